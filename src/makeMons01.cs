@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class makeMons01 : MonoBehaviour
+{
+    public GameObject monster01;
+    Transform[] MyPosS;
+    void Start()
+    {
+        // GetComponentsInChildren also returns this object's own Transform, so one monster spawns
+        // at the root as well as at each child.
+        MyPosS = GetComponentsInChildren<Transform>();
+
+        foreach (var monser in MyPosS)
+        {
+            Instantiate(monster01, monser.position,Quaternion.identity,eventhings.AllmonsterS_GameObject.transform);
+        }
+
+        // The spawner removes itself once its monsters exist; they are parented elsewhere and
+        // remain.
+        Destroy(gameObject);
+    }
+}
