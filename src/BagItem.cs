@@ -22,7 +22,7 @@ public class BagItem : MonoBehaviour
             Destroy(showBug.gameObject);
         }
 
-        RoleUnlockData roleUnlockData = DrareRo.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(data.bugData.id);
+        RoleUnlockData roleUnlockData = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(data.bugData.id);
         GameObject go = Resources.Load<GameObject>("Prefab/Snack/bug_" + roleUnlockData.anim_name);
         Bug temp = Instantiate(go).GetComponent<Bug>();
         temp.transform.SetParent(transform, false);

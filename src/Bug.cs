@@ -1,4 +1,4 @@
-using DrareRo;
+using CoffeeBean;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

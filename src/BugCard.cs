@@ -77,8 +77,8 @@ public class BugCard : MonoBehaviour
             return;
         }
 
-        RoleUnlockData roleUnlockData = DrareRo.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(data.id);
-        LuckyDrawData luckyDrawData = DrareRo.CSingleton<SnakeInfoManager>.Instance.GetLuckyDrawData(data.id);
+        RoleUnlockData roleUnlockData = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(data.id);
+        LuckyDrawData luckyDrawData = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetLuckyDrawData(data.id);
 
         // Higher grades show a merged icon and a grade frame instead of the animated skeleton.
         if (data.grade > 1)

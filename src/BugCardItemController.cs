@@ -45,7 +45,7 @@ public class BugCardItemController : MonoBehaviour
         }
         nameText.text = roleUnlockData.name;
         // Locked while the player's level is below this creature's unlock level.
-        bool isLock = roleUnlockData.unlock > DrareRo.CSingleton<SnakeInfoManager>.Instance.CurrentLv;
+        bool isLock = roleUnlockData.unlock > CoffeeBean.CSingleton<SnakeInfoManager>.Instance.CurrentLv;
         lockObj.SetActive(isLock);
         Color c = Color.white;
         if (isLock)
@@ -60,7 +60,7 @@ public class BugCardItemController : MonoBehaviour
         bool isUnlock = isLock;
         if (isUnlock && roleUnlockData.id > 1)
         {
-            isUnlock = DrareRo.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(roleUnlockData.id - 1).unlock <= DrareRo.CSingleton<SnakeInfoManager>.Instance.CurrentLv;
+            isUnlock = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(roleUnlockData.id - 1).unlock <= CoffeeBean.CSingleton<SnakeInfoManager>.Instance.CurrentLv;
         }
         unlockObj.SetActive(isUnlock);
         if (unlockObj.activeSelf)

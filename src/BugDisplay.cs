@@ -1,5 +1,5 @@
 using System.Collections;
-using DrareRo;
+using CoffeeBean;
 using Spine.Unity;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using DrareRo;
+using CoffeeBean;
 using Spine;
 using UnityEngine;
 using UnityEngine.UI;

@@ -31,7 +31,7 @@ public static class DateTimeExtend
     /// </summary>
     /// <param name="unixTimeStamp">Unix时间戳格式</param>
     /// <returns>DateTime时间格式</returns>
-    public static DateTime UnixTimeStamp2DateTime(long unixTimeStamp)
+    public static DateTime UnixTimeStamp2DateTime(this long unixTimeStamp)
     {
         // Inverse of ToUnixTimeStamp; the result is in local time.
         DateTime dtDateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(unixTimeStamp);

@@ -1,5 +1,5 @@
 using System;
-using DrareRo;
+using CoffeeBean;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -40,7 +40,7 @@ public class HeroSystem : MonoBehaviour
         // Sorting order starts at 39 for the leader and drops by one per hero down to a floor of
         // 18, so earlier heroes draw over later ones.
         int paixu = 39;
-        foreach (var ttt in DrareRo.CSingleton<SnakeInfoManager>.Instance.GetBugDatas())
+        foreach (var ttt in CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas())
         {
             var jj = Instantiate(heroPrefab, raodao, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
             jj.GetComponent<Hero_controller>().heroID = ttt.id;
@@ -135,7 +135,7 @@ public class HeroSystem : MonoBehaviour
     private void ChangeSnakeColor()//根据召唤物，圆形换色 
     {
         // Color follows the first bug entry, so the list must hold at least one item here.
-        int idss = DrareRo.CSingleton<SnakeInfoManager>.Instance.GetBugDatas()[0].id;
+        int idss = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas()[0].id;
         switch (idss)
         {
             case 1:

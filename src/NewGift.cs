@@ -1,4 +1,4 @@
-using DrareRo;
+using CoffeeBean;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -132,7 +132,7 @@ public class NewGift : MonoBehaviour {
             getGoldbutton.gameObject.SetActive(false);
             // Time passed while offline is subtracted from the stored minutes before the countdown
             // resumes.
-            PlayerPrefs.SetFloat("十分钟", PlayerPrefs.GetFloat("十分钟") - ZalviniaSystem.offineTime);
+            PlayerPrefs.SetFloat("十分钟", PlayerPrefs.GetFloat("十分钟") - (float)ZalviniaSystem.offineTime);
             StartCoroutine(daojishi1000());
 
         }
@@ -146,7 +146,7 @@ public class NewGift : MonoBehaviour {
         {
             linGold.SetActive(false);
             linHeroT.SetActive(true);
-            PlayerPrefs.SetFloat("24小时", PlayerPrefs.GetFloat("24小时") - ZalviniaSystem.offineTime);
+            PlayerPrefs.SetFloat("24小时", PlayerPrefs.GetFloat("24小时") - (float)ZalviniaSystem.offineTime);
             StartCoroutine(daojishi24());
 
 

@@ -48,7 +48,7 @@ public class SnackController : MonoBehaviour
 		// The upper bound is exclusive, so the grade is 1, 2 or 3.
 		var grade = Random.Range(1, 4);
 
-		bugsController.AddBug(id,grade);
+		bugsController.AddBug(id,grade,false);
 	}
 	
 	public void OnClickZoomIn()

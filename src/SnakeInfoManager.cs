@@ -3,7 +3,7 @@ using System.Linq;
 using LitJson;
 using UnityEngine;
 
-public class SnakeInfoManager : DrareRo.CSingleton<SnakeInfoManager>, DrareRo.IMsgSender
+public class SnakeInfoManager : CoffeeBean.CSingleton<SnakeInfoManager>, CoffeeBean.IMsgSender
 {
     private List<BugData> _bugDatas;
     private List<BagItemData> _bagDatas;
@@ -185,7 +185,7 @@ public class SnakeInfoManager : DrareRo.CSingleton<SnakeInfoManager>, DrareRo.IM
         set
         {
             MoneyController.AllGold = value;
-            DrareRo.CMsgDispatcher.DispatchMessage(this, DrareRo.ECustomMessageType.UPDATE_GOLD, MoneyController.AllGold, true);
+            CoffeeBean.CMsgDispatcher.DispatchMessage(this, CoffeeBean.ECustomMessageType.UPDATE_GOLD, MoneyController.AllGold, true);
         }
     }
 
@@ -198,7 +198,7 @@ public class SnakeInfoManager : DrareRo.CSingleton<SnakeInfoManager>, DrareRo.IM
         set
         {
             MoneyController.AllDiamonds = value;
-            DrareRo.CMsgDispatcher.DispatchMessage(this, DrareRo.ECustomMessageType.UPDATE_DIAMOND, MoneyController.AllDiamonds, true);
+            CoffeeBean.CMsgDispatcher.DispatchMessage(this, CoffeeBean.ECustomMessageType.UPDATE_DIAMOND, MoneyController.AllDiamonds, true);
         }
     }
 
@@ -214,7 +214,7 @@ public class SnakeInfoManager : DrareRo.CSingleton<SnakeInfoManager>, DrareRo.IM
             _bugCapacity = Mathf.Min(value, MaxBugCapacity);
 
             SaveBugCapacity();
-            DrareRo.CMsgDispatcher.DispatchMessage(this, DrareRo.ECustomMessageType.UPDATA_BUG_CAPACITY);
+            CoffeeBean.CMsgDispatcher.DispatchMessage(this, CoffeeBean.ECustomMessageType.UPDATA_BUG_CAPACITY);
         }
     }
 

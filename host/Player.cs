@@ -1,0 +1,42 @@
+// What the Unity player does around the game: settings, loading scenes, the first frames and quitting.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityStandIn;
+
+namespace Host
+{
+    public class HostOptions
+    {
+        public string PrefsFile;        // null: PlayerPrefs stay in memory (tests)
+        public string Version = "1.0";  // Application.version
+        public string VersionList;      // local file that stands in for the version server
+        public bool Offline;            // the game server can't be reached
+        public string DataPath;         // folder holding Resources (default: beside the program)
+    }
+
+    public static class Player
+    {
+        public static void Start(string scene, HostOptions options)
+        {
+            Engine.Reset();
+            Settings.DataPath = options.DataPath ?? AppContext.BaseDirectory;
+            Settings.PrefsFile = options.PrefsFile;
+            Settings.Clear();
+            if (options.PrefsFile != null && File.Exists(options.PrefsFile)) Settings.LoadPrefs();
+            Settings.Version = options.Version;
+            PRIBETECHttp.Offline = options.Offline;
+            string list = options.VersionList == null ? null : Path.GetFullPath(options.VersionList);
+            WebRequests.Redirect = url => url.StartsWith("http://version.example/") ? list : null;
+            Engine.SceneLoader = Scenes.Load;
+            Scenes.Load(scene);
+            Engine.Run(0.5f);
+        }
+
+        public static void Quit()
+        {
+            Engine.Quit();
+            PlayerPrefs.Save();
+        }
+    }
+}

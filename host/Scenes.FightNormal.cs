@@ -1,0 +1,155 @@
+// The scene FightNormal (the stage mode with its title screen), its root objects as the scene held them; and, for
+// now, the other two scenes as empty placeholders.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void BuildFightNormal(List<GameObject> roots)
+        {
+            // Cameras: the virtual camera follows the player, holds the lens the title and the stage set, and is kept
+            // inside the level background by its confiner; the main camera takes its view (CinemachineBrain).
+            var mainCamera = Obj(roots, "Main Camera", typeof(Camera), typeof(CinemachineBrain), typeof(FightCamera));
+            mainCamera.tag = "MainCamera";
+            mainCamera.transform.position = new Vector3(0, 0, -10);
+            mainCamera.GetComponent<Camera>().orthographicSize = 5.2f;
+            var vcam = Obj(roots, "CM vcam1", typeof(CinemachineVirtualCamera), typeof(CinemachineConfiner), typeof(NewCamera));
+            vcam.transform.position = new Vector3(0, 0, -10);
+
+            // The world: the level background goes under ===GameBackground===; heroes, monsters, bullets and the rest
+            // under the roots eventhings hands out.
+            Obj(roots, "===GameBackground===");
+            eventhings.AllHeroS_GameObject = Obj(roots, "AllHeroS");
+            eventhings.AllmonsterS_GameObject = Obj(roots, "AllmonsterS");
+            eventhings.allbulletS_GameObject = Obj(roots, "allbulletS");
+            eventhings.AllotherS_GameObject = Obj(roots, "AllotherS");
+            eventhings.Allwalls_GameObject = Obj(roots, "Allwalls");
+
+            var player = BuildPlayer(roots);
+            vcam.GetComponent<CinemachineVirtualCamera>().Follow = player.transform;
+
+            var level = Obj(roots, "NormalGameLevel", typeof(NormalGameLevel)).GetComponent<NormalGameLevel>();
+            level.cameraCinemachine = vcam;
+            level.spine10_02 = Res<GameObject>("Prefab/Monster/spine10_02");
+            level.MonS = Series("Prefab/Monster/Mon");
+            level.bgS = new[] { Res<GameObject>("Prefab/Bg/bg0"), Res<GameObject>("Prefab/Bg/bg1"), Res<GameObject>("Prefab/Bg/bg2") };
+
+            Obj(roots, "HeroSystem", typeof(HeroSystem)).GetComponent<HeroSystem>().heroPrefab = Res<GameObject>("Prefab/Hero/hero");
+
+            var tables = Obj(roots, "txt_controller", typeof(txt_controller)).GetComponent<txt_controller>();
+            tables.role_BB_AttLv = Res<TextAsset>("Datas/txt/role_BB_AttLv");
+            tables.monsterHPTxt = Res<TextAsset>("Datas/txt/monsterHPTxt");
+            tables.levelcheckpoint = Res<TextAsset>("Datas/txt/levelcheckpoint");
+            tables.rewardputongcsv = Res<TextAsset>("Datas/txt/rewardputongcsv");
+
+            Obj(roots, "ZalviniaSystem", typeof(ZalviniaSystem));
+
+            var audio = Obj(roots, "Audio_Controller", typeof(AudioSource), typeof(Audio_Controller));
+            var sounds = audio.GetComponent<Audio_Controller>();
+            sounds.bullet01 = Res<AudioClip>("Audio/bullet01");
+            sounds.bullet02 = Res<AudioClip>("Audio/bullet02");
+            sounds.bullet03 = Res<AudioClip>("Audio/bullet03");
+            sounds.bullet04 = Res<AudioClip>("Audio/bullet04");
+            sounds.bullet05 = Res<AudioClip>("Audio/bullet05");
+            sounds.MonOnHit = Res<AudioClip>("Audio/MonOnHit");
+            sounds.button01 = Res<AudioClip>("Audio/button01");
+            sounds.button02 = Res<AudioClip>("Audio/button02");
+            var music = Child(audio, "backMp3", typeof(AudioSource));
+            music.GetComponent<AudioSource>().clip = Res<AudioClip>("Audio/back");
+            sounds.backMp3 = music;
+
+            // The ad service; its status line is a hidden debug label.
+            var ads = Obj(roots, "Example", typeof(Example));
+            var info = Child(ads, "information", typeof(RectTransform), typeof(Text));
+            info.SetActive(false);
+            Set(ads.GetComponent<Example>(), "information", info.GetComponent<Text>());
+
+            Obj(roots, "StartSettingGet", typeof(StartSettingGet));
+            Obj(roots, "MiniFightControl", typeof(MiniFightControl));
+            Obj(roots, "UmengAndroidLifeCycleCallBack", typeof(UmengAndroidLifeCycleCallBack));
+
+            // The UI: the main canvas (title, level strip, currency bar, stage panels) and the canvas above it that
+            // holds the bottom bar, the update panels and the mini battle preview.
+            var ui = CanvasObj(roots, "Canvas-UIMain", 0);
+            var bar = CanvasObj(roots, "Canvas_4Button", 50);
+            ui.AddComponent<UiMainNormal>();
+            var main = ui.GetComponent<UiMainNormal>();
+            main.CMvcam1 = vcam;
+            main.UI4button50C = bar;
+        }
+
+        /// <summary>The player: the ring marker (move) inside the object move carries around, with the point the second
+        /// hero follows, the collider monsters hit (PlayerHP) and the charge skill's hit circle.</summary>
+        static GameObject BuildPlayer(List<GameObject> roots)
+        {
+            var holder = Obj(roots, "Player");
+            var player = Child(holder, "playercq", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(move));
+            player.tag = "Player";
+            player.GetComponent<SpriteRenderer>().sprite = Res<Sprite>("textures/player/ring");
+            player.GetComponent<SpriteRenderer>().sortingOrder = 40;
+            player.GetComponent<Rigidbody2D>().isKinematic = true;
+
+            var follow = Child(player, "followPos");
+            follow.transform.localPosition = new Vector3(0, -0.6f, 0);
+
+            var hit = Child(player, "hitMon", typeof(CircleCollider2D), typeof(PlayerHP));
+            hit.tag = "Player";
+            hit.GetComponent<CircleCollider2D>().isTrigger = true;
+            hit.GetComponent<CircleCollider2D>().radius = 0.35f;
+
+            var charge = Child(player, "attMon", typeof(CircleCollider2D), typeof(SKill06_playerhitMon));
+            charge.GetComponent<CircleCollider2D>().isTrigger = true;
+            charge.GetComponent<CircleCollider2D>().radius = 0.8f;
+            charge.GetComponent<CircleCollider2D>().enabled = false;
+
+            var m = player.GetComponent<move>();
+            m.followPos = follow.transform;
+            m.myhitMon = hit;
+            m.myAttMon = charge;
+            m.wudi_chong_spine = Res<GameObject>("Prefab/Effect/wudi_chong");
+            return player;
+        }
+
+        /// <summary>A screen-space canvas covering the screen (its children are placed from the screen's centre).</summary>
+        static GameObject CanvasObj(List<GameObject> roots, string name, int order)
+        {
+            var go = Obj(roots, name, typeof(RectTransform), typeof(Canvas));
+            var rt = (RectTransform)go.transform;
+            rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+            rt.anchoredPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            go.GetComponent<Canvas>().sortingOrder = order;
+            return go;
+        }
+
+        /// <summary>The views path1, path2, ... up to the first one missing.</summary>
+        static GameObject[] Series(string path)
+        {
+            var list = new List<GameObject>();
+            for (int i = 1; ; i++)
+            {
+                var go = Res<GameObject>(path + i);
+                if (go == null) return list.ToArray();
+                list.Add(go);
+            }
+        }
+
+        /// <summary>Sets an inspector field the class keeps private ([SerializeField]).</summary>
+        static void Set(object target, string field, object value)
+        {
+            var f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    ?? throw new ArgumentException("no field " + field + " on " + target.GetType().Name);
+            f.SetValue(target, value);
+        }
+
+        // Later issues: the endless mode's and the level editor's scenes.
+        static void BuildFightEndless(List<GameObject> roots) { }
+
+        static void BuildEditScene(List<GameObject> roots) { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CoffeeBean
+{
+    /// <summary>
+    /// Marks a class that dispatches messages through CMsgDispatcher.
+    /// </summary>
+    public interface IMsgSender
+    {
+    }
+}
