@@ -17,15 +17,17 @@ namespace Host
 
     public static class Player
     {
-        public static void Start(string scene, HostOptions options)
+        public static void Start(string scene, HostOptions options, bool keepPrefs = false)
         {
             Engine.Reset();
             Settings.DataPath = options.DataPath ?? AppContext.BaseDirectory;
             Settings.PrefsFile = options.PrefsFile;
-            Settings.Clear();
-            if (options.PrefsFile != null && File.Exists(options.PrefsFile)) Settings.LoadPrefs();
+            if (!keepPrefs) Settings.Clear();
+            Settings.LoadPrefs();
+            // As the device runs the game scenes and the Unity editor runs the level editor.
+            Settings.Platform = scene == "EditScene" ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android;
             Settings.Version = options.Version;
-            PRIBETECHttp.Offline = options.Offline;
+            GameServer.Offline = options.Offline;
             string list = options.VersionList == null ? null : Path.GetFullPath(options.VersionList);
             WebRequests.Redirect = url => url.StartsWith("http://version.example/") ? list : null;
             Engine.SceneLoader = Scenes.Load;

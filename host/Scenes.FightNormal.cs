@@ -1,5 +1,4 @@
-// The scene FightNormal (the stage mode with its title screen), its root objects as the scene held them; and, for
-// now, the other two scenes as empty placeholders.
+// The scene FightNormal (the stage mode with its title screen), its root objects as the scene held them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -48,8 +47,6 @@ namespace Host
             tables.levelcheckpoint = Res<TextAsset>("Datas/txt/levelcheckpoint");
             tables.rewardputongcsv = Res<TextAsset>("Datas/txt/rewardputongcsv");
 
-            Obj(roots, "ZalviniaSystem", typeof(ZalviniaSystem));
-
             var audio = Obj(roots, "Audio_Controller", typeof(AudioSource), typeof(Audio_Controller));
             var sounds = audio.GetComponent<Audio_Controller>();
             sounds.bullet01 = Res<AudioClip>("Audio/bullet01");
@@ -82,6 +79,9 @@ namespace Host
             var main = ui.GetComponent<UiMainNormal>();
             main.CMvcam1 = vcam;
             main.UI4button50C = bar;
+
+            // Woken after the main canvas: its version check (run in its Awake) puts panels under UiMainNormal.
+            Obj(roots, "ZalviniaSystem", typeof(ZalviniaSystem));
         }
 
         /// <summary>The player: the ring marker (move) inside the object move carries around, with the point the second
@@ -147,9 +147,5 @@ namespace Host
             f.SetValue(target, value);
         }
 
-        // Later issues: the endless mode's and the level editor's scenes.
-        static void BuildFightEndless(List<GameObject> roots) { }
-
-        static void BuildEditScene(List<GameObject> roots) { }
     }
 }

@@ -85,6 +85,7 @@ public class GamepLevel : MonoBehaviour
         gameEndlessLevel = PlayerPrefs.GetInt("无尽等级");
         expbang.GetComponent<Expbang>().ShowLevelText(gameEndlessLevel);
         myEXP = 0;
+        thislevelMonsterMaxHP = thislevelMonsterNowHP = everEndless.LevelMonsterHP(gameEndlessLevel);
         expbang.GetComponent<Image>().fillAmount = 0;
 
         // Only active spawn points are collected, because GetComponentsInChildren skips inactive
@@ -457,6 +458,7 @@ public class GamepLevel : MonoBehaviour
             SaveEndlessLevel(gameEndlessLevel);
             print("目前累计钻石" + councilDiamonds);
             myEXP = 0;
+            thislevelMonsterMaxHP = thislevelMonsterNowHP = everEndless.LevelMonsterHP(gameEndlessLevel);
             expbang.GetComponent<Image>().fillAmount = 0;
             mytxt_controller = GetComponent<txt_controller>();
 

@@ -247,6 +247,10 @@ public class MonHP : MonoBehaviour
         {
             NormalGameLevel._NormalGameLevel.Xiayibo();
         }
+        else if (scene.name == "FightEndless")
+        {
+            GamepLevel._gamepLevel.HowMonsNow(MaxmyHP);
+        }
 
         myHP = 0;
         Imdead = true;

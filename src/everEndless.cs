@@ -53,6 +53,11 @@ public static class everEndless
     /// Extra HP share per endless level: level 3 adds 3 * 0.1 = 30 %.
     /// </summary>
     public static float addHPEndlesslevel = 0.1f;
+    /// <summary>
+    /// Monster HP to kill for one endless level (the EXP bar), growing like the monsters' HP.
+    /// </summary>
+    public static long levelMonsterHP = 600;
+    public static long LevelMonsterHP(int level) => (long)System.Math.Round(levelMonsterHP * (1 + level * addHPEndlesslevel));
     #endregion
 
     #region 道具

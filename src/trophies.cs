@@ -2,11 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Drops when a monster dies: id coins (bigger kinds drop more) scattered around it under the
-/// "other" root, and one more kill on the kill counter when it is shown.
+/// "other" root, a power-up in buffChance percent of deaths, and one more kill on the kill
+/// counter when it is shown.
 /// </summary>
 public class trophies : MonoBehaviour
 {
     public GameObject coin;
+    public GameObject buff;
+    public int buffChance = 20;
 
     public void DropTrophies(int id)
     {
@@ -16,6 +19,10 @@ public class trophies : MonoBehaviour
             {
                 Instantiate(coin, transform.position, Quaternion.identity, eventhings.AllotherS_GameObject.transform);
             }
+        }
+        if (buff != null && Random.Range(0, 100) < buffChance)
+        {
+            Instantiate(buff, transform.position, Quaternion.identity, eventhings.AllotherS_GameObject.transform);
         }
         if (UIshowCoinKill._uIshow != null)
         {

@@ -9,8 +9,6 @@ public class PRIBETECHttp
     static PRIBETECHttp instance;
     public static PRIBETECHttp Instance => instance ??= new PRIBETECHttp();
 
-    /// <summary>Host setting / test switch: the server cannot be reached (same as UnityStandIn.GameServer.Offline).</summary>
-    public static bool Offline { get => UnityStandIn.GameServer.Offline; set => UnityStandIn.GameServer.Offline = value; }
 
     static readonly List<(int frame, Action action)> pending = new List<(int, Action)>();
     static int lastFrame;
@@ -21,6 +19,8 @@ public class PRIBETECHttp
     public void PostRequest(string path, object body, Action<string> onSuccess, Action onError, bool flag)
     {
         string reply = UnityStandIn.GameServer.Post(path, body);
+        if (Time.frameCount < lastFrame) pending.Clear();   // the engine was reset: drop what was asked before
+        lastFrame = Time.frameCount;
         pending.Add((Time.frameCount, () =>
         {
             if (reply == null) onError?.Invoke();

@@ -66,10 +66,19 @@ namespace UnityStandIn
         {
             if (!t.gameObject.activeSelf) return;
             var g = t.GetComponent<Graphic>();
-            if (g != null && g.enabled && g.raycastTarget && t is RectTransform rt
-                && RectTransformUtility.RectangleContainsScreenPoint(rt, p, null))
+            if (g != null && g.enabled && g.raycastTarget && t is RectTransform rt && Contains(rt, p))
                 hit = t.gameObject;
             for (int i = 0; i < t.childCount; i++) Visit(t.GetChild(i), p, ref hit);
+        }
+
+        // A world-space canvas is seen through the main camera; the others are overlays, in screen pixels.
+        static bool Contains(RectTransform rt, Vector2 p)
+        {
+            var canvas = rt.GetComponentInParent<Canvas>();
+            if (canvas == null || canvas.renderMode != RenderMode.WorldSpace || Camera.main == null)
+                return RectTransformUtility.RectangleContainsScreenPoint(rt, p, null);
+            Vector3 local = rt.InverseTransformPoint(Camera.main.ScreenToWorldPoint(p));
+            return rt.rect.Contains(new Vector2(local.x, local.y));
         }
 
         static void Press(GameObject target, PointerEventData ev)

@@ -1,9 +1,14 @@
-// Stands in for UnityEngine.UI.InputField: an editable text box (the host types into it).
+// Stands in for UnityEngine.UI.InputField: an editable text box (the host types into it); its label (textComponent) shows the text.
 namespace UnityEngine.UI
 {
     public class InputField : Selectable
     {
         string m_Text = "";
-        public string text { get => m_Text; set => m_Text = value ?? ""; }
+        public Text textComponent { get; set; }
+        public string text
+        {
+            get => m_Text;
+            set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; }
+        }
     }
 }
