@@ -8,6 +8,8 @@ using System.Reflection.Emit;
 using Host;
 using UnityStandIn;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public static class Game
