@@ -15,7 +15,7 @@ public class Hero_controller : MonoBehaviour
     public Renderer SpineRenderer;
     private void Start()
     {
-        // myAnimator is never assigned in this class and must be set before Start runs.
+        myAnimator = GetComponentInChildren<Animator>();
         myAnimator.SetFloat("ID", heroID);
         GetComponent<shoot>().gunID = heroID;
     }

@@ -126,7 +126,12 @@ namespace UnityStandIn
             for (var t = target.GetType(); t != null; t = t.BaseType)
             {
                 var f = t.GetField(member, Members);
+                // A game script keeps only what Unity serializes: public fields and [SerializeField] ones.
+                bool script = t.Assembly != typeof(ViewLoader).Assembly;
+                if (f != null && script && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+                    throw new FormatException("field '" + member + "' of " + t.FullName + " is not serialized (neither public nor [SerializeField])");
                 if (f != null) { f.SetValue(target, Convert(value, f.FieldType, byPath)); return; }
+                if (script) continue;
                 var p = t.GetProperty(member, Members);
                 if (p != null && p.GetIndexParameters().Length == 0)
                 {
