@@ -26,7 +26,6 @@ namespace Host
             var field = Cell(canvas, "ClickBackground", 0, 0, typeof(Image), typeof(ClickBackground));
             ((RectTransform)field.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
             ((RectTransform)field.transform).anchoredPosition = Vector2.zero;
-            field.GetComponent<Image>().color = new Color(1, 1, 1, 0);
 
             // Levels and waves (rows 0-3), with the unsaved warning, the formation templates, the wave import.
             var editor = Child(canvas, "SysEditor", typeof(SysEditor), typeof(WarringToSave), typeof(SaveJiedian), typeof(ZhuRu));

@@ -34,6 +34,7 @@ namespace Tests
         {
             var c = Game.Start(prefs: ("普通过关", 15));
             c.Execute("click " + Sign + "take3");
+            c.Execute("wait 0.5");
             Assert.Equal(300, PlayerPrefs.GetInt("新金币"));
             Assert.Equal("300", Text("Canvas-UIMain/SignedReward(Clone)/frame/content/num"));
             Assert.Equal("[1,0,0,0,0,0,0]", PlayerPrefs.GetString("DAILY_SIGN_TAKE_STATES"));
@@ -127,7 +128,6 @@ namespace Tests
         public void J25_ChangedVersionGivesTheGiftOnce()
         {
             var c = Game.Start("FightNormal", new HostOptions { Version = "1.1" }, ("版本号", "1.0"));
-            Console.Error.WriteLine(Game.Screen() + string.Join("\n", LogBook.Lines));
             c.Execute("click Canvas_4Button/Ui_500z(Clone)/frame/take");
             Assert.Equal(500, PlayerPrefs.GetInt("新钻石"));
             Assert.Null(Engine.FindPath("Canvas_4Button/Ui_500z(Clone)"));

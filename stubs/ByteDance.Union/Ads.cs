@@ -155,7 +155,11 @@ namespace UnityStandIn
             });
         }
 
-        static void Post(Action a) => pending.Add((UnityEngine.Time.frameCount, a));
+        static void Post(Action a)
+        {
+            if (UnityEngine.Time.frameCount < lastFrame) { pending.Clear(); lastFrame = UnityEngine.Time.frameCount; }   // reset since
+            pending.Add((UnityEngine.Time.frameCount, a));
+        }
 
         static void Call(Action a)
         {

@@ -18,6 +18,7 @@ namespace UnityEngine
         public static string dataPath => Settings.DataPath;
         public static string version => Settings.Version;
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+        public static void Quit() => Engine.Quit();
     }
 }
 
@@ -31,6 +32,7 @@ namespace UnityStandIn
         public static string PrefsFile;                              // null = PlayerPrefs in memory only
         public static string Version = "1.0";
         public static RuntimePlatform Platform = RuntimePlatform.Android;
+        public static System.Collections.Generic.HashSet<(int, int)> IgnoredLayerPairs => Physics2DWorld.IgnoredLayerPairs;   // layer pairs that do not touch
 
         // Replaces PlayerPrefs with the content of PrefsFile, when it is set and exists.
         public static void LoadPrefs()

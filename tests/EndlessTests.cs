@@ -1,0 +1,227 @@
+// The older endless mode (host FightEndless): start screen UIstat and its tabs (J26-J28), the endless run (J29), death,
+// settlement and pause (J30); then the rules they rest on.
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class EndlessTests
+    {
+        const string Stat = "Canvas-UI/UIstat/";
+        const string Cell = Stat + "skillUPbroad_Image/list/SkillCell(Clone)/";
+        const string Fight = "Canvas-UI/fightUI/";
+
+        static Commands Start(params (string, object)[] prefs) => Game.Start("FightEndless", null, prefs);
+        static string Text(string path) => Engine.FindPath(path).GetComponent<Text>().text;
+        static bool Shown(string path) => Engine.FindPath(path)?.activeInHierarchy == true;
+
+        [Fact]
+        public void J26_SkillLevelUpgradeSpendsGoldThenNoMoney()
+        {
+            var c = Start(("金币", 150));
+            c.Execute("click " + Stat + "allbutton/Skillbutton2");
+            c.Execute("wait 0.1");
+            c.Execute("click " + Cell + "item1/btn");
+            Assert.Equal("Lv2", Text(Cell + "item1/icon/lv"));
+            Assert.Equal("200", Text(Cell + "item1/btn/consumeNum"));
+            Assert.Equal("50", Text(Stat + "top/coin/coinTxt"));
+            Assert.Contains("\"1001001\"],\"values\":[2]", PlayerPrefs.GetString("SKILL_LV_DICT"));
+            c.Execute("click " + Cell + "item1/btn");
+            Assert.Equal("金币不足", Text(Cell + "item1/NOmoney/Text"));
+            Assert.True(Shown(Cell + "item1/NOmoney"));
+            c.Execute("click " + Cell + "item3/btn");
+            Assert.Equal("钻石不足", Text(Cell + "item3/NOmoney/Text"));
+            Assert.Equal(50, PlayerPrefs.GetInt("金币"));
+        }
+
+        [Theory]
+        [InlineData(1, 100)]
+        [InlineData(2, 200)]
+        [InlineData(4, 800)]
+        public void SkillLevelPriceIsTheCurrentLevelsGold(int lv, int price)
+        {
+            Game.Restart();
+            Assert.Equal(price, SkillInfoManager.GetSkillData(1001, 1, lv).gold);
+            Assert.NotNull(SkillInfoManager.GetSkillData(1001, 1, lv + 1));
+            Assert.Null(SkillInfoManager.GetSkillData(1001, 1, 6));
+        }
+
+        [Fact]
+        public void SkillAtTopLevelShowsMaxAndCannotBeBought()
+        {
+            var c = Start(("金币", 1600));
+            c.Execute("click " + Stat + "allbutton/Skillbutton2");
+            c.Execute("wait 0.1");
+            for (int i = 0; i < 5; i++) c.Execute("click " + Cell + "item1/btn");
+            Assert.Equal(100, PlayerPrefs.GetInt("金币"));
+            Assert.Equal("Max", Text(Cell + "item1/icon/lv"));
+            Assert.Equal("满级", Text(Cell + "item1/btn/consumeNum"));
+            Assert.False(Engine.FindPath(Cell + "item1/btn").GetComponent<Button>().interactable);
+        }
+
+        [Fact]
+        public void J27_UnlockASkillAndBuyAHero()
+        {
+            var c = Start(("金币", 3500));
+            c.Execute("click " + Stat + "allbutton/Playerbutton1");
+            c.Execute("click " + Stat + "playerUPbroad_Image/wind");
+            Assert.Equal(1, PlayerPrefs.GetInt("风球"));
+            Assert.True(Shown(Stat + "playerUPbroad_Image/wind/unlock"));
+            c.Execute("click " + Stat + "playerUPbroad_Image/black_hole");
+            Assert.True(Shown("Canvas-UI/tips/noMoney"));
+            c.Execute("wait 0.6");
+            c.Execute("click " + Stat + "allbutton/HeroSbutton3");
+            c.Execute("click " + Stat + "heroUPbroad_Image/Icon2");
+            Assert.Equal("1000", Text(Stat + "heroUPbroad_Image/buyButton/price"));
+            c.Execute("click " + Stat + "heroUPbroad_Image/buyButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("蓝有"));
+            Assert.Equal(500, PlayerPrefs.GetInt("金币"));
+            Assert.Equal(2, ZalviniaSystem.playerStartID);
+            Assert.True(Shown(Stat + "heroUPbroad_Image/hasButton"));
+            c.Execute("click " + Stat + "heroUPbroad_Image/Icon5");
+            c.Execute("click " + Stat + "heroUPbroad_Image/buyButton");
+            Assert.True(Shown("Canvas-UI/tips/noMoney"));
+            Assert.Equal(0, PlayerPrefs.GetInt("绿有"));
+        }
+
+        [Theory]
+        [InlineData("Icon2", "蓝有", 1000)]
+        [InlineData("Icon3", "紫有", 4000)]
+        [InlineData("Icon4", "红有", 8000)]
+        [InlineData("Icon5", "绿有", 2000)]
+        public void HeroPrices(string icon, string owned, int price)
+        {
+            var c = Start(("金币", price));
+            c.Execute("click " + Stat + "allbutton/HeroSbutton3");
+            c.Execute("click " + Stat + "heroUPbroad_Image/" + icon);
+            c.Execute("click " + Stat + "heroUPbroad_Image/buyButton");
+            Assert.Equal(1, PlayerPrefs.GetInt(owned));
+            Assert.Equal(0, PlayerPrefs.GetInt("金币"));
+        }
+
+        [Fact]
+        public void J28_NewcomerGiftsGoldThenRedHero()
+        {
+            var c = Start(("十分钟", 0.02f));
+            c.Execute("click " + Stat + "allbutton/Moneybutton4");
+            c.Execute("click " + Stat + "moneyUPbroad_Image/linGold/notime01");
+            Assert.True(Shown("Canvas-UI/tips/noTime"));
+            c.Execute("wait 1.1");
+            c.Execute("click " + Stat + "moneyUPbroad_Image/linGold/getGoldbutton");
+            Assert.Equal(3000, PlayerPrefs.GetInt("金币"));
+            Assert.Equal("3K", Text(Stat + "top/coin/coinTxt"));
+            c.Execute("wait 1.1");
+            Assert.True(Shown(Stat + "moneyUPbroad_Image/linHeroT"));
+            Assert.False(Shown(Stat + "moneyUPbroad_Image/linHeroT/getHeroTbutton"));
+            PlayerPrefs.SetFloat("24小时", 0.01f);
+            c.Execute("wait 1.1");
+            c.Execute("click " + Stat + "moneyUPbroad_Image/linHeroT/getHeroTbutton");
+            Assert.Equal(1, PlayerPrefs.GetInt("红有"));
+            Assert.Equal(4, PlayerPrefs.GetInt("测试礼物"));
+        }
+
+        [Fact]
+        public void J29_EndlessRunSpawnsRecruitsAndLevelsUp()
+        {
+            var c = Start();
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 8");
+            Assert.False(Shown("Canvas-UI/UIstat"));
+            Assert.Equal("1", Text(Fight + "expbang/now/Textmain"));
+            Assert.True(eventhings.AllmonsterS_GameObject.transform.childCount > 0);
+            var pickups = eventhings.AllHeroS_GameObject.GetComponentsInChildren<Transform>().Select(t => t.name).ToList();
+            Assert.Contains("heroBuff(Clone)", pickups);
+            Assert.Contains("buff(Clone)", pickups);
+            // The heroes' fire brings the monsters down; the kills fill the EXP bar to the next level.
+            for (int i = 0; i < 120 && Text(Fight + "expbang/now/Textmain") == "1"; i++)
+            {
+                eventhings.AllmonsterS_GameObject.GetComponentsInChildren<MonHP>().FirstOrDefault()?.Hpless(1000);
+                c.Execute("wait 0.5");
+            }
+            Assert.Equal("2", Text(Fight + "expbang/now/Textmain"));
+            Assert.Equal("1", Text(Fight + "expbang/image_1/Textmain_1"));
+            Assert.NotNull(Engine.FindPath(Fight + "coinKill/levelUP(Clone)"));
+        }
+
+        [Fact]
+        public void J30_DeathReviveByAdThenSettlementTimesThreeThenBack()
+        {
+            var c = Start(("击杀", 3));
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 5");
+            eventhings.playerCoins = 250;
+            eventhings.playerkill = 7;
+            Die(c);
+            Assert.True(Shown(Fight + "gameOverUI"));
+            c.Execute("click " + Fight + "gameOverUI/tili_Button");
+            Assert.False(Shown(Fight + "gameOverUI"));
+            Assert.Equal(3, PlayerHP._playerHP.myNowMeHP);
+            c.Execute("wait 4");
+            Die(c);
+            c.Execute("wait 2");
+            Assert.True(Shown(Fight + "settlementUI"));
+            Assert.Equal("25", Text(Fight + "settlementUI/levelcoin"));
+            Assert.Equal("7", Text(Fight + "settlementUI/nowkill"));
+            Assert.Equal(25, PlayerPrefs.GetInt("金币"));
+            Assert.Equal(7, PlayerPrefs.GetInt("击杀"));
+            c.Execute("click " + Fight + "settlementUI/x3");
+            Assert.Equal(75, PlayerPrefs.GetInt("金币"));
+            Assert.True(Shown("Canvas-UI/UIstat"));
+            Assert.False(Shown(Fight));
+        }
+
+        // Hits on the player until its HP is gone (one hit a second).
+        static void Die(Commands c)
+        {
+            for (int i = 0; i < 4 && PlayerHP._playerHP.myNowMeHP > 0; i++)
+            {
+                PlayerHP._playerHP.Onhit();
+                c.Execute("wait 1.1");
+            }
+        }
+
+        [Fact]
+        public void J30_PauseSettingsAndQuitWithoutSettlement()
+        {
+            var c = Start();
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 3");
+            eventhings.playerCoins = 90;
+            eventhings.playerkill = 4;
+            c.Execute("click " + Fight + "pauseButton");
+            Assert.Equal(0, Time.timeScale);
+            c.Execute("click " + Fight + "PauseUI/music");
+            Assert.Equal(0, PlayerPrefs.GetInt("音乐"));
+            c.Execute("click " + Fight + "PauseUI/end");
+            Assert.True(Shown(Fight + "querenUI"));
+            c.Execute("click " + Fight + "querenUI/yes");
+            Assert.True(Shown("Canvas-UI/UIstat"));
+            Assert.False(Shown(Fight));
+            Assert.Equal(4, PlayerPrefs.GetInt("击杀"));
+            Assert.Equal(0, PlayerPrefs.GetInt("金币"));
+            Assert.Equal(0, eventhings.playerCoins);
+        }
+
+        [Theory]
+        [InlineData(0, 0, 0, 0)]
+        [InlineData(9, 2, 0, 2)]
+        [InlineData(255, 3, 25, 3)]
+        public void SettlementPaysATenthOfTheCoinsAndTheDiamondsThreeTimesByAd(int coins, int diamonds, int gold, int gems)
+        {
+            Start();
+            var over = Engine.FindPath(Fight).GetComponent<UIGameOver>();
+            eventhings.playerCoins = coins;
+            GamepLevel._gamepLevel.councilDiamonds = diamonds;
+            over.GoTosettlementUI();
+            Assert.Equal(gold, PlayerPrefs.GetInt("金币"));
+            Assert.Equal(gems, PlayerPrefs.GetInt("钻石"));
+            over.GGX3_Guanggao();
+            Assert.Equal(gold + (int)(coins * 2 * 0.1f), PlayerPrefs.GetInt("金币"));
+            Assert.Equal(3 * gems, PlayerPrefs.GetInt("钻石"));
+        }
+    }
+}
