@@ -31,6 +31,12 @@ namespace Host
             string list = options.VersionList == null ? null : Path.GetFullPath(options.VersionList);
             WebRequests.Redirect = url => url.StartsWith("http://version.example/") ? list : null;
             Engine.SceneLoader = Scenes.Load;
+            // A banner tip is printed as it shows, as the log lines are.
+            Playback.Played = anim =>
+            {
+                var tips = anim.GetComponentInParent<BannerTips>();
+                if (tips != null && LogBook.Echo) Console.WriteLine("[banner] " + tips.tipsText.text);
+            };
             Scenes.Load(scene);
             Engine.Run(0.5f);
         }

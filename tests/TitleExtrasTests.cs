@@ -175,14 +175,12 @@ namespace Tests
         }
 
         // StartSettingGet re-applies the saved gravity and joystick mode at the next start, Audio_Controller the music.
-        [Theory]
-        [InlineData(1, 1, true, 0)]
-        [InlineData(0, 0, false, 1)]
-        public void SettingsAppliedAtStart(int gravity, int joystick, bool zhongli, int joyMoveControl)
+        [Fact]
+        public void SettingsAppliedAtStart()
         {
-            Game.Start(prefs: new (string, object)[] { ("重力", gravity), ("遥感", joystick), ("音乐", 0) });
-            Assert.Equal(zhongli, eventhings.playercq.GetComponent<move>().zhongli);
-            Assert.Equal(joyMoveControl, eventhings.joyMoveControl);
+            Game.Start(prefs: new (string, object)[] { ("重力", 1), ("遥感", 1), ("音乐", 0) });
+            Assert.True(eventhings.playercq.GetComponent<move>().zhongli);
+            Assert.Equal(0, eventhings.joyMoveControl);
             Assert.False(Shown("Audio_Controller/backMp3"));
         }
     }

@@ -24,7 +24,7 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         /// <summary>Starts the default clip; there are no clips here, so it plays until stopped.</summary>
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { isPlaying = true; UnityStandIn.Playback.Played?.Invoke(this); return true; }
         public void Stop() { isPlaying = false; }
     }
 
@@ -35,5 +35,14 @@ namespace UnityEngine
         /// <summary>Plays clip (nothing is heard); with no clip nothing plays, as in Unity.</summary>
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
+    }
+}
+
+namespace UnityStandIn
+{
+    /// <summary>Tells the host when an Animation starts (the banner tips show that way).</summary>
+    public static class Playback
+    {
+        public static System.Action<UnityEngine.Animation> Played;
     }
 }
