@@ -29,7 +29,6 @@ public class RewardMoreController : MonoBehaviour
 		}
 		
 		bgBtn.onClick.AddListener(OnClickBg);
-		Init(2001);
 		
 		VFXUtil.PlayOnceVFX("Prefab/VFX/ribbon",transform.Find("frame/title"),3.0f,new Vector2(0,-0.5f));
 	}

@@ -136,7 +136,7 @@ namespace Tests
             var pickups = eventhings.AllHeroS_GameObject.GetComponentsInChildren<Transform>().Select(t => t.name).ToList();
             Assert.Contains("heroBuff(Clone)", pickups);
             Assert.Contains("buff(Clone)", pickups);
-            // The heroes' fire brings the monsters down; the kills fill the EXP bar to the next level.
+            // Hits bring the monsters down one by one; their HP fills the EXP bar up to the next level.
             for (int i = 0; i < 120 && Text(Fight + "expbang/now/Textmain") == "1"; i++)
             {
                 eventhings.AllmonsterS_GameObject.GetComponentsInChildren<MonHP>().FirstOrDefault()?.Hpless(1000);
