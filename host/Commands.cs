@@ -28,7 +28,7 @@ namespace Host
                 {
                     case "click": Click(words); break;
                     case "drag":
-                        Pointer.Drag(Find(words[1]), new Vector2(F(words[2]), F(words[3])), new Vector2(F(words[4]), F(words[5])));
+                        Pointer.Drag(Find(words[1], true), new Vector2(F(words[2]), F(words[3])), new Vector2(F(words[4]), F(words[5])));
                         Engine.Step();
                         break;
                     case "type":
@@ -67,7 +67,7 @@ namespace Host
             }
             else
             {
-                target = Find(rest[0]);
+                target = Find(rest[0], true);
                 if (rest.Count >= 3) at = new Vector2(F(rest[1]), F(rest[2]));
             }
             Hold(mods, true);
@@ -105,10 +105,12 @@ namespace Host
 
         static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-        static GameObject Find(string path)
+        // A hidden object can't be touched; show and type reach hidden ones too.
+        static GameObject Find(string path, bool touched = false)
         {
             var go = Engine.FindPath(path);
             if (go == null) throw new ArgumentException("no object at " + path);
+            if (touched && !go.activeInHierarchy) throw new ArgumentException("hidden: " + path);
             return go;
         }
 

@@ -30,6 +30,7 @@ namespace Host
             GameServer.Offline = options.Offline;
             string list = options.VersionList == null ? null : Path.GetFullPath(options.VersionList);
             WebRequests.Redirect = url => url.StartsWith("http://version.example/") ? list : null;
+            Layers.Apply();
             Engine.SceneLoader = Scenes.Load;
             // A banner tip is printed as it shows, as the log lines are.
             Playback.Played = anim =>

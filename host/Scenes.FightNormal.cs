@@ -39,6 +39,16 @@ namespace Host
             level.MonS = Series("Prefab/Monster/Mon");
             level.bgS = new[] { Res<GameObject>("Prefab/Bg/bg0"), Res<GameObject>("Prefab/Bg/bg1"), Res<GameObject>("Prefab/Bg/bg2") };
 
+            // The power-ups: what each casts (buffController), and the stage driver that counts them (GamepLevel; its
+            // stage-passed banner guoguan is not used by the stage mode and stays hidden).
+            var buffs = Obj(roots, "buffController", typeof(buffController)).GetComponent<buffController>();
+            buffs.buffPerfab = Res<GameObject>("Prefab/Buff/buff");
+            buffs.heiGatefab = Res<GameObject>("Prefab/Skill/blackHole");
+            buffs.fireAndIce = Res<GameObject>("Prefab/Skill/fireAndIce");
+            var gamep = Obj(roots, "GamepLevel", typeof(GamepLevel)).GetComponent<GamepLevel>();
+            gamep.guoguan = Child(gamep.gameObject, "guoguan");
+            gamep.guoguan1 = Child(gamep.guoguan, "guoguan1", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+
             Obj(roots, "HeroSystem", typeof(HeroSystem)).GetComponent<HeroSystem>().heroPrefab = Res<GameObject>("Prefab/Hero/hero");
 
             var tables = Obj(roots, "txt_controller", typeof(txt_controller)).GetComponent<txt_controller>();
@@ -89,7 +99,7 @@ namespace Host
         static GameObject BuildPlayer(List<GameObject> roots)
         {
             var holder = Obj(roots, "Player");
-            var player = Child(holder, "playercq", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(move));
+            var player = Child(holder, "playercq", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(move), typeof(SkillShot));
             player.tag = "Player";
             player.GetComponent<SpriteRenderer>().sprite = Res<Sprite>("textures/player/ring");
             player.GetComponent<SpriteRenderer>().sortingOrder = 40;
@@ -100,6 +110,7 @@ namespace Host
 
             var hit = Child(player, "hitMon", typeof(CircleCollider2D), typeof(PlayerHP));
             hit.tag = "Player";
+            hit.layer = Layers.Player;
             hit.GetComponent<CircleCollider2D>().isTrigger = true;
             hit.GetComponent<CircleCollider2D>().radius = 0.35f;
 
@@ -107,6 +118,17 @@ namespace Host
             charge.GetComponent<CircleCollider2D>().isTrigger = true;
             charge.GetComponent<CircleCollider2D>().radius = 0.8f;
             charge.GetComponent<CircleCollider2D>().enabled = false;
+            charge.layer = Layers.Player;
+
+            // What picks up power-ups (thisBuff looks for this name) and the coin catcher.
+            var getbuff = Child(player, "Getbuff", typeof(CircleCollider2D));
+            getbuff.layer = Layers.Player;
+            getbuff.GetComponent<CircleCollider2D>().isTrigger = true;
+            getbuff.GetComponent<CircleCollider2D>().radius = 0.5f;
+            var coins = Child(player, "GetCoin", typeof(CircleCollider2D), typeof(GetCoin));
+            coins.layer = Layers.CoinCatcher;
+            coins.GetComponent<CircleCollider2D>().isTrigger = true;
+            coins.GetComponent<CircleCollider2D>().radius = 0.6f;
 
             var m = player.GetComponent<move>();
             m.followPos = follow.transform;

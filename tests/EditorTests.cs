@@ -46,15 +46,15 @@ namespace Tests
         [Fact]
         public void J31_OpensOrCreatesALevelAndAWave()
         {
-            Run("click SysEditor/readBO", "type SysEditor/inputLevel 9", "click SysEditor/readGuanka");
+            Run("click SysEditor/readBO", "type SysEditor/inputLevel 22", "click SysEditor/readGuanka");
             Assert.True(Game.Logged("未加载关卡"));
             Assert.True(Game.Logged("超出最大关卡数"));
-            Run("type SysEditor/inputLevel 6", "click SysEditor/readGuanka", "click SysEditor/BackGround2",
+            Run("type SysEditor/inputLevel 21", "click SysEditor/readGuanka", "click SysEditor/BackGround2",
                 "type SysEditor/inputBo 3", "type SysEditor/inputTxtTime 15", "click SysEditor/readBO");
-            Assert.Equal("最大关卡:6", Text("SysEditor/maxLevel"));
+            Assert.Equal("最大关卡:21", Text("SysEditor/maxLevel"));
             Assert.Equal("总共波数:3", Text("SysEditor/maxBO"));
             Assert.NotNull(Engine.FindPath("===black===/bg2(Clone)"));
-            Assert.Equal(new[] { 0.1f, 999, 15 }, Level(6).lv_bo);
+            Assert.Equal(new[] { 0.1f, 999, 15 }, Level(21).lv_bo);
         }
 
         [Fact]
