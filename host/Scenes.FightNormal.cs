@@ -57,25 +57,8 @@ namespace Host
             tables.levelcheckpoint = Res<TextAsset>("Datas/txt/levelcheckpoint");
             tables.rewardputongcsv = Res<TextAsset>("Datas/txt/rewardputongcsv");
 
-            var audio = Obj(roots, "Audio_Controller", typeof(AudioSource), typeof(Audio_Controller));
-            var sounds = audio.GetComponent<Audio_Controller>();
-            sounds.bullet01 = Res<AudioClip>("Audio/bullet01");
-            sounds.bullet02 = Res<AudioClip>("Audio/bullet02");
-            sounds.bullet03 = Res<AudioClip>("Audio/bullet03");
-            sounds.bullet04 = Res<AudioClip>("Audio/bullet04");
-            sounds.bullet05 = Res<AudioClip>("Audio/bullet05");
-            sounds.MonOnHit = Res<AudioClip>("Audio/MonOnHit");
-            sounds.button01 = Res<AudioClip>("Audio/button01");
-            sounds.button02 = Res<AudioClip>("Audio/button02");
-            var music = Child(audio, "backMp3", typeof(AudioSource));
-            music.GetComponent<AudioSource>().clip = Res<AudioClip>("Audio/back");
-            sounds.backMp3 = music;
-
-            // The ad service; its status line is a hidden debug label.
-            var ads = Obj(roots, "Example", typeof(Example));
-            var info = Child(ads, "information", typeof(RectTransform), typeof(Text));
-            info.SetActive(false);
-            Set(ads.GetComponent<Example>(), "information", info.GetComponent<Text>());
+            BuildAudio(roots);
+            BuildAds(roots);
 
             Obj(roots, "StartSettingGet", typeof(StartSettingGet));
             Obj(roots, "MiniFightControl", typeof(MiniFightControl));
