@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Camera (orthographic 2D camera), Canvas, RenderMode and RectTransformUtility.
-// Geometry per the team contract: canvases are Screen Space - Overlay, so a RectTransform's position is in screen pixels.
+// Geometry: canvases are Screen Space - Overlay, so a RectTransform's position is in screen pixels.
 namespace UnityEngine
 {
     public class Camera : Behaviour

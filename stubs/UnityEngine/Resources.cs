@@ -21,7 +21,7 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class AudioClip : Object { }
 
-    // Looks up <DataPath>/Resources/<path>.view | .txt/.csv/.json/.bytes | .png (see the team contract).
+    // Looks up <DataPath>/Resources/<path>.view | .txt/.csv/.json/.bytes | .png.
     public static class Resources
     {
         static readonly string[] TextExtensions = { ".txt", ".csv", ".json", ".bytes" };

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Screen: a 1080x1920 portrait phone screen (team contract).
+// Stands in for UnityEngine.Screen: a 1080x1920 portrait phone screen.
 namespace UnityEngine
 {
     public static class Screen
