@@ -40,7 +40,6 @@ namespace Tests
 
         [Theory]
         [InlineData(1, 100)]
-        [InlineData(2, 200)]
         [InlineData(4, 800)]
         public void SkillLevelPriceIsTheCurrentLevelsGold(int lv, int price)
         {

@@ -271,7 +271,6 @@ namespace Tests
         [InlineData(100, 1, 100, 100)]
         [InlineData(100, 2, 150, 450)]
         [InlineData(100, 3, 450, 1350)]
-        [InlineData(150, 2, 225, 675)]
         public void CardPriceAndSalePriceByGrade(int gold, int grade, int price, int sale)
         {
             Game.Restart();

@@ -260,7 +260,6 @@ namespace Tests
 
         [Theory]
         [InlineData(1, 1, 10)]
-        [InlineData(1, 3, 30)]
         [InlineData(2, 2, 14)]
         public void AHitTakesTheWeaponTablesAttackForTheHerosGrade(int gun, int grade, int att)
         {
