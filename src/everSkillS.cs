@@ -1,6 +1,6 @@
 /// <summary>
-/// Weapon and skill settings. playershootSpeed and playerbulletSpeed change while the attack-speed
-/// button is active.
+/// Weapon and skill settings. playershootSpeed (the factor on the weapon table's wait between shots)
+/// and playerbulletSpeed change while the attack-speed button is active.
 /// </summary>
 public static class everSkillS
 {

@@ -340,7 +340,7 @@ public class shoot : MonoBehaviour
 		obj.GetComponent<Playerbullet01>().myLevel = myLevel();
 		// The cooldown comes from the table for this weapon at the current level, read again when
 		// the shot ends.
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -369,7 +369,7 @@ public class shoot : MonoBehaviour
 		obj.transform.localScale *= UPattackSiez();
 		obj.GetComponent<PlayerbulletICE02>().myLevel = myLevel();
 		obj.GetComponent<PlayerbulletICE02>().sizeIce = UPattackSiez();
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -409,7 +409,7 @@ public class shoot : MonoBehaviour
 			// size.
 			obj.transform.localScale *= txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f;
 		}
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -421,7 +421,7 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(poisonbulletPrefab, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 		obj.transform.localScale *= UPattackSiez();
 		obj.GetComponent<bulletPoison05>().damage = txt_controller.GetBBAttack(gunID, myLevel()).attPoint;
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -438,7 +438,7 @@ public class shoot : MonoBehaviour
 		Quaternion identity = Quaternion.identity;
 		identity.eulerAngles = new Vector3(0f, 0f, 90f);
 		obj.transform.Rotate(identity.eulerAngles, Space.World);
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -458,7 +458,7 @@ public class shoot : MonoBehaviour
 			GameObject obj = UnityEngine.Object.Instantiate(TornadobulletSkill5, list[index], myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 			obj.transform.localScale *= txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f;
 			obj.GetComponent<Skillbullet05>().mylevel = myLevel();
-			yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+			yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		}
 		attProcess = 4;
 		canshoot = true;
@@ -509,7 +509,7 @@ public class shoot : MonoBehaviour
 		obj.GetComponent<Bullet10>().baba = base.transform;
 		obj.GetComponent<Bullet10>().myLevel = myLevel();
 		obj.transform.localScale *= txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f;
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -522,7 +522,7 @@ public class shoot : MonoBehaviour
 		obj.GetComponent<BulletRay11>().level = myLevel();
 		Transform transform = obj.transform;
 		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 2f);
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -534,7 +534,7 @@ public class shoot : MonoBehaviour
 		obj.GetComponent<Bullet12>().level = myLevel();
 		obj.GetComponent<Bullet12>().imNotYanshi = imNotYanshi;
 		obj.transform.localScale *= UPattackSiez();
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}
@@ -547,7 +547,7 @@ public class shoot : MonoBehaviour
 		obj.GetComponent<bullet13>().level = myLevel();
 		Transform transform = obj.transform;
 		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 1f);
-		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed);
+		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
 	}

@@ -1,5 +1,6 @@
 // J2-J8, J10, J11 and J9 inside a stage: a stage of the stage mode played through the host's scene code and input.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -207,21 +208,42 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("新金币"));
         }
 
-        [Fact]
-        public void AttackSpeedButtonBoostsForItsTimeThenCoolsDown()
+        /// <summary>The times at which the heroes fire gun-1 shots while the player runs laps for that many sides.</summary>
+        static List<float> ShotsDuringLaps(Commands host, int sides)
         {
-            var host = Play();
-            float speed = everSkillS.playerbulletSpeed;
-            host.Execute("click Canvas-UIJoy(Clone)/attackSpeed");
-            Assert.Equal(speed + everSkillS.playerbulletSpeedSkill01, everSkillS.playerbulletSpeed);
-            host.Execute("click Canvas-UIJoy(Clone)/attackSpeed");          // no second boost while it runs
-            Assert.Equal(speed + everSkillS.playerbulletSpeedSkill01, everSkillS.playerbulletSpeed);
-            host.Execute("wait 40.1");                                         // 2000 frames
-            Assert.Equal(speed, everSkillS.playerbulletSpeed);
-            var fill = Engine.FindPath("Canvas-UIJoy(Clone)/attackSpeed").GetComponent<UnityEngine.UI.Image>();
-            Assert.True(fill.fillAmount < 1);
-            host.Execute("wait 4.1");
-            Assert.Equal(1, fill.fillAmount);
+            var seen = new HashSet<int>();
+            var times = new List<float>();
+            void Look()
+            {
+                foreach (var b in eventhings.allbulletS_GameObject.GetComponentsInChildren<Playerbullet01>())
+                    if (seen.Add(b.GetInstanceID())) times.Add(Time.time);
+            }
+            Engine.Frame += Look;
+            Laps(host, () => false, sides);
+            Engine.Frame -= Look;
+            return times;
+        }
+
+        static float ShortestGap(List<float> t) => t.Zip(t.Skip(1), (a, b) => b - a).Min();
+
+        [Fact]
+        public void AttackSpeedButtonMakesTheHeroesFireFasterForItsTime()
+        {
+            const string Button = "Canvas-UIJoy(Clone)/attackSpeed";
+            var host = Play(("普通过关", 2));
+            float table = txt_controller.GetBBAttack(1, 1).attSpeed, from = Time.time;
+            var plain = ShotsDuringLaps(host, 8);
+
+            host = Play(("普通过关", 2));
+            host.Execute("click " + Button);
+            host.Execute("click " + Button);                                  // no second boost while it runs
+            var boosted = ShotsDuringLaps(host, 21);                          // the level is won in it
+            var first = boosted.Where(t => t < from + 17).ToList();
+            var after = boosted.Where(t => t > from + 40.1f).ToList();     // the boost lasts 2000 frames
+            Assert.True(first.Count > plain.Count, $"{first.Count} shots with the boost, {plain.Count} without");
+            Assert.InRange(ShortestGap(first), table - everSkillS.playershootSkill01 * table, table - 0.01f);
+            Assert.True(ShortestGap(plain) >= table);
+            Assert.True(after.Count > 1 && ShortestGap(after) >= table);
         }
 
         [Fact]
