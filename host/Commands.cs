@@ -133,7 +133,8 @@ namespace Host
             return words;
         }
 
-        /// <summary>The active objects under root (or every scene root) with their texts, sprites and buttons.</summary>
+        /// <summary>The active objects under root (or every scene root) with their texts, sprites and buttons, the
+        /// positions of world objects and the camera's size.</summary>
         public static string Screen(GameObject root)
         {
             var sb = new StringBuilder();
@@ -145,6 +146,7 @@ namespace Host
         static void Print(Transform t, int depth, StringBuilder sb)
         {
             sb.Append(' ', depth * 2).Append(t.name);
+            if (!(t is RectTransform)) sb.Append(FormattableString.Invariant($" @({t.position.x:0.##},{t.position.y:0.##})"));
             foreach (var c in t.GetComponents<Component>())
             {
                 switch (c)
@@ -154,6 +156,7 @@ namespace Host
                     case Toggle tg: sb.Append(tg.isOn ? " [on]" : " [off]"); break;
                     case Button b when b.enabled: sb.Append(b.interactable ? " [button]" : " [button off]"); break;
                     case Image img when img.enabled && img.sprite != null: sb.Append(" <").Append(img.sprite.name).Append('>'); break;
+                    case Camera cam: sb.Append(FormattableString.Invariant($" size {cam.orthographicSize:0.##}")); break;
                     case SpriteRenderer sr when sr.enabled && sr.sprite != null: sb.Append(" <").Append(sr.sprite.name).Append('>'); break;
                 }
             }

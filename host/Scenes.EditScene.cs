@@ -52,7 +52,10 @@ namespace Host
             templates.jiedianINgame = group;
             templates.jiedianName = InputBox(editor, "jiedianName", 0, 10);
             templates.SaveJiedianButton = Btn(editor, "SaveJiedianButton", 1, 10);
-            templates.jiedianjiedian = (RectTransform)Cell(editor, "jiedianList", 1, 11).transform;
+            // The template rows go down the right half from below the top panels.
+            templates.jiedianjiedian = (RectTransform)Cell(editor, "jiedianList", 0, 0, typeof(VerticalLayoutGroup)).transform;
+            templates.jiedianjiedian.pivot = new Vector2(0.5f, 1);
+            templates.jiedianjiedian.anchoredPosition = new Vector2(270, 540);
 
             var import = editor.GetComponent<ZhuRu>();
             import.jiedian = group;

@@ -150,6 +150,12 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 			return;
 		}
 
+		// A grade 1 card needs free capacity; without it no gold is taken.
+		if (bugCard.data.grade == 1 && !SnakeInfoManager.Instance.HasIdleCapacity())
+		{
+			buyBugCapacityTipsObj.SetActive(true);
+			return;
+		}
 		// The price depends on both the base gold of the draw entry and the card grade.
 		var cost = BugCardData.GetPrice(SnakeInfoManager.Instance.GetLuckyDrawData(bugCard.data.id).gold, bugCard.data.grade);
 		if (SnakeInfoManager.Instance.GoldNum >= cost)

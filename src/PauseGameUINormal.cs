@@ -87,9 +87,13 @@ public class PauseGameUINormal : MonoBehaviour
 	private void No_button()
 	{
         Audio_Controller._myAUD.Button02Mp3Play();
-        // Restores time and closes the whole panel. B5 creates the panel with no timeScale change,
-        // so time is presumably paused elsewhere.
+        // Restores time, shows the joystick again inside a level and closes the whole panel.
+        // B5 creates the panel with no timeScale change, so time is presumably paused elsewhere.
         Time.timeScale = 1;
+        if (NormalGameLevel._NormalGameLevel.InTheLevel)
+        {
+            UiMainNormal._uiMain.UI_Joy.SetActive(true);
+        }
 		Destroy(this.gameObject);
     }
 	private void EndGame01()

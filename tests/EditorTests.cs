@@ -98,11 +98,11 @@ namespace Tests
             var saved = JsonMapper.ToObject<JiedianList[]>(File.ReadAllText(DataFile("jiedian/jiedianS.txt")));
             Assert.Equal(new[] { "三竖", "一排", "两侧" }, saved.Select(t => t.name));
             Assert.Equal(3, saved[0].jiedianStateS[0].MonsPosS.Count);
-            Run("click " + row + "Del", "wait 0.1", "key Z", "click " + row + "Load");
-            Assert.Equal("一排", Text(row + "name"));
-            Assert.Equal(new[] { "1@-2,6", "1@-4,6", "1@0,6", "1@2,6", "1@4,6" }, Monsters());
+            Run("wait 0.1", "click 1020 1410", "wait 0.1", "key Z", "click 900 1410");   // the second row's Del, then its Load
+            Assert.Equal(new[] { "三竖", "两侧" }, Engine.FindPath("SysEditor/jiedianList").GetComponentsInChildren<JiedianShowGOB>().Select(r => r.myTxt.text));
+            Assert.Equal(new[] { "2@-4,3", "2@4,3" }, Monsters());
             Run("type SysEditor/zhuruLevel 1", "type SysEditor/zhuruBo 2", "click SysEditor/zhuru");
-            Assert.Equal(8, Monsters().Length);
+            Assert.Equal(5, Monsters().Length);
             Assert.True(Engine.FindPath("SysEditor/warring").activeSelf);
         }
 

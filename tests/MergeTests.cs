@@ -97,19 +97,18 @@ namespace Tests
             Assert.Equal("2/8", Text(L + "preview/progress"));
         }
 
-        // Short of gold the card stays; with a full queue the buy-slot tip opens (the price is already taken).
+        // Short of gold the card stays; with a full queue the buy-slot tip opens and no price is taken.
         [Theory]
         [InlineData(150, 1, 50, "金币不足")]
-        [InlineData(1000, 8, -1, null)]
+        [InlineData(1000, 8, 900, null)]
         public void BuyCardRefusals(int gold, int queued, int goldAfter, string banner)
         {
             var c = Open(("普通过关", 2), ("新金币", gold), ("BUG_DATA_LIST", Queue(Enumerable.Repeat(1, queued).ToArray())));
             Draw(c);
-            int price = Cards[0].id == 1 ? 100 : 150;
             c.Execute("click " + L + "lucky/card1");
             c.Execute("click " + L + "lucky/card1");
             c.Execute("wait 1");
-            Assert.Equal(goldAfter >= 0 ? goldAfter : gold - 100 - price, Gold);
+            Assert.Equal(goldAfter, Gold);
             Assert.Equal(queued, Ids.Length);
             Assert.NotNull(Cards[0]);
             if (banner != null) Assert.Equal(banner, Banner);
@@ -247,9 +246,11 @@ namespace Tests
             Assert.Equal(5, items.Length);
             Assert.Equal(new[] { false, false, false, true, true }, items.Select(i => i.lockObj.activeSelf));
             Assert.True(items[3].unlockObj.activeSelf);
-            c.Execute("click 540 1000");
+            c.Execute("click 220 1160");                               // the grid's rows of three: card 4, then card 5
+            Assert.Equal("第7关解锁", Banner);
+            c.Execute("click 540 1160");
             Assert.Equal("第10关解锁", Banner);
-            c.Execute("click bugMap/content/bugCardItem(Clone)");
+            c.Execute("click 540 1560");                               // card 2
             Assert.NotNull(Find("Canvas_4Button/Battle_RawImage(Clone)"));
             c.Execute("click bugMap/bugDetail(Clone)");
             Assert.Null(Find("bugMap/bugDetail(Clone)"));
@@ -260,7 +261,7 @@ namespace Tests
         public void J21_BackRebuildsTheHeroChainFromTheQueue()
         {
             var c = Open(("普通过关", 2), ("BUG_DATA_LIST", Queue(1, 2, 1)));
-            c.Execute("click Canvas_4Button/5button(Clone)/backBotton");
+            c.Execute("click 540 100");                                // the bar's back button, drawn over the screen
             c.Execute("wait 0.5");
             Assert.Null(Find("bugLucky"));
             var heroes = eventhings.AllHeroS_GameObject.GetComponentsInChildren<Hero_controller>();

@@ -186,7 +186,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PauseStopsTimeThenResumesOrQuitsWithoutReward()
+        public void PauseStopsTimeThenResumesCancelsOrQuitsWithoutReward()
         {
             var host = Play();
             host.Execute("wait 4");
@@ -196,6 +196,11 @@ namespace Tests
             host.Execute("wait 1");
             Assert.Equal(at, eventhings.playerPos);
             host.Execute("click Canvas-UIMain/Pause_Panel(Clone)/frame/resume");
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(Shown(Joy));
+            host.Execute("click Canvas-UIJoy(Clone)/pauseButton");
+            host.Execute("click Canvas-UIMain/Pause_Panel(Clone)/frame/end");
+            host.Execute("click Canvas-UIMain/Pause_Panel(Clone)/queren/no");
             Assert.Equal(1, Time.timeScale);
             Assert.True(Shown(Joy));
             host.Execute("click Canvas-UIJoy(Clone)/pauseButton");

@@ -54,21 +54,26 @@ namespace UnityStandIn
             Release(target, ev);
         }
 
-        // Front-most active UI object under the screen point whose Graphic takes raycasts (later in hierarchy order wins).
+        // Front-most active UI object under the screen point whose Graphic takes raycasts: the canvas with the highest
+        // sortingOrder first, then later in hierarchy order.
         public static GameObject HitTest(Vector2 screenPos)
         {
             GameObject hit = null;
-            foreach (var root in Engine.SceneRoots()) Visit(root.transform, screenPos, ref hit);
+            int order = int.MinValue;
+            foreach (var root in Engine.SceneRoots()) Visit(root.transform, screenPos, ref hit, ref order);
             return hit;
         }
 
-        static void Visit(Transform t, Vector2 p, ref GameObject hit)
+        static void Visit(Transform t, Vector2 p, ref GameObject hit, ref int order)
         {
             if (!t.gameObject.activeSelf) return;
             var g = t.GetComponent<Graphic>();
             if (g != null && g.enabled && g.raycastTarget && t is RectTransform rt && Contains(rt, p))
-                hit = t.gameObject;
-            for (int i = 0; i < t.childCount; i++) Visit(t.GetChild(i), p, ref hit);
+            {
+                int o = rt.GetComponentInParent<Canvas>()?.sortingOrder ?? 0;
+                if (o >= order) { hit = t.gameObject; order = o; }
+            }
+            for (int i = 0; i < t.childCount; i++) Visit(t.GetChild(i), p, ref hit, ref order);
         }
 
         // A world-space canvas is seen through the main camera; the others are overlays, in screen pixels.
