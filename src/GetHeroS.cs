@@ -63,11 +63,11 @@ public class GetHeroS : MonoBehaviour
             // position.
             if (eventhings.heroTranS.Count<3)
             {
-                Instantiate(heroPrefab , transform.position , Quaternion.identity , eventhings.AllHeroS_GameObject.transform);
+                Instantiate(heroPrefab , transform.position , Quaternion.identity , eventhings.AllHeroS_GameObject.transform).GetComponent<Hero_controller>().heroID = Random.Range(11, 16);
             }
             else
             {
-                Instantiate(heroPrefab, eventhings.heroTranS[eventhings.heroTranS.Count-1].position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+                Instantiate(heroPrefab, eventhings.heroTranS[eventhings.heroTranS.Count-1].position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform).GetComponent<Hero_controller>().heroID = Random.Range(11, 16);
             }
             GamepLevel._gamepLevel.nowMaxheroBuff -= 1;
             Destroy(gameObject);

@@ -57,6 +57,10 @@ public class followPlayer : MonoBehaviour
     private void Update()
     {
         rotationToFollower();
+        if (!HeroSystem._me.bugsList.Contains(gameObject))
+        {
+            OldfollowMove();
+        }
     }
     void NewMove()
     {

@@ -1,5 +1,6 @@
 // The older endless mode (host FightEndless): start screen UIstat and its tabs (J26-J28), the endless run (J29), death,
 // settlement and pause (J30); then the rules they rest on.
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -132,9 +133,7 @@ namespace Tests
             Assert.False(Shown("Canvas-UI/UIstat"));
             Assert.Equal("1", Text(Fight + "expbang/now/Textmain"));
             Assert.True(eventhings.AllmonsterS_GameObject.transform.childCount > 0);
-            var pickups = eventhings.AllHeroS_GameObject.GetComponentsInChildren<Transform>().Select(t => t.name).ToList();
-            Assert.Contains("heroBuff(Clone)", pickups);
-            Assert.Contains("buff(Clone)", pickups);
+            Assert.NotNull(eventhings.AllHeroS_GameObject.transform.Find("buff(Clone)"));
             // Hits bring the monsters down one by one; their HP fills the EXP bar up to the next level.
             for (int i = 0; i < 120 && Text(Fight + "expbang/now/Textmain") == "1"; i++)
             {
@@ -144,6 +143,44 @@ namespace Tests
             Assert.Equal("2", Text(Fight + "expbang/now/Textmain"));
             Assert.Equal("1", Text(Fight + "expbang/image_1/Textmain_1"));
             Assert.NotNull(Engine.FindPath(Fight + "coinKill/levelUP(Clone)"));
+        }
+
+        [Fact]
+        public void J29_RecruitFightsAndTheHeroesFollowThePlayer()
+        {
+            var c = Start();
+            UnityEngine.Random.InitState(1);
+            c.Execute("click " + Stat + "buttonStrat");
+            for (int i = 0; i < 20 && eventhings.AllHeroS_GameObject.transform.Find("heroBuff(Clone)") == null; i++) c.Execute("wait 0.5");
+            var pickup = eventhings.AllHeroS_GameObject.transform.Find("heroBuff(Clone)");
+            for (int i = 0; i < 60 && eventhings.heroTranS.Count < 3; i++)
+            {
+                Steer(c, (Vector2)pickup.position - eventhings.playerPos);
+                c.Execute("wait 0.2");
+            }
+            // The chain: the stage hero, the start hero (11), the recruit with a role of its own.
+            Transform start = eventhings.heroTranS[1], recruit = eventhings.heroTranS[2];
+            Assert.Equal(12, recruit.GetComponent<Hero_controller>().heroID);
+            var from = eventhings.playerPos;
+            Steer(c, Vector2.right);
+            var shots = new HashSet<string>();
+            for (int i = 0; i < 60; i++)
+            {
+                c.Execute("wait 0.05");
+                foreach (Transform b in eventhings.allbulletS_GameObject.transform) shots.Add(b.name);
+            }
+            Assert.True(eventhings.playerPos.x - from.x > 5);
+            Assert.InRange(Vector2.Distance(start.position, eventhings.playerPos), 0, 1.5f);
+            Assert.InRange(Vector2.Distance(recruit.position, eventhings.playerPos), 0, 2f);
+            Assert.Contains("bullet12(Clone)", shots);
+            Assert.False(Game.Logged("武器异常了") || Game.Logged("Exception"));
+        }
+
+        /// <summary>A short push of the stick that way; the player keeps heading there.</summary>
+        static void Steer(Commands c, Vector2 way)
+        {
+            var d = way.normalized * 150;
+            c.Execute($"drag {Fight}joyback 540 400 {540 + (int)d.x} {400 + (int)d.y}");
         }
 
         [Fact]
