@@ -193,6 +193,10 @@ public class UIstat : MonoBehaviour
         Time.timeScale = 1;
         fightUI.SetActive(true);
         FightCamera._fightCamera.CanmerDA();
+        PlayerHP._playerHP.myNowMeHP = eventhings.playerhp;
+        PlayerHP._playerHP.ImDead = false;
+        eventhings.playerCoins = 0;
+        UIshowCoinKill._uIshow.monsterKills = 0;
 
 
         var go = Instantiate(heroPrefab, eventhings.AllHeroS_GameObject.transform);

@@ -187,8 +187,10 @@ namespace Tests
         public void J30_DeathReviveByAdThenSettlementTimesThreeThenBack()
         {
             var c = Start(("击杀", 3));
+            UnityEngine.Random.InitState(1);
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 5");
+            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
             eventhings.playerCoins = 250;
             eventhings.playerkill = 7;
             Die(c);
@@ -208,6 +210,16 @@ namespace Tests
             Assert.Equal(75, PlayerPrefs.GetInt("金币"));
             Assert.True(Shown("Canvas-UI/UIstat"));
             Assert.False(Shown(Fight));
+            // The next run starts afresh, and its settlement pays only the coins it picks up.
+            Assert.True(UIshowCoinKill._uIshow.monsterKills > 0);
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 1");
+            Assert.Equal((3, 0, 0), (PlayerHP._playerHP.myNowMeHP, eventhings.playerCoins, UIshowCoinKill._uIshow.monsterKills));
+            eventhings.playerCoins += 40;
+            Die(c);
+            c.Execute("wait 8");
+            Assert.Equal("4", Text(Fight + "settlementUI/levelcoin"));
+            Assert.Equal(79, PlayerPrefs.GetInt("金币"));
         }
 
         // Hits on the player until its HP is gone (one hit a second).
@@ -228,6 +240,7 @@ namespace Tests
             c.Execute("wait 3");
             eventhings.playerCoins = 90;
             eventhings.playerkill = 4;
+            PlayerHP._playerHP.Onhit();
             c.Execute("click " + Fight + "pauseButton");
             Assert.Equal(0, Time.timeScale);
             c.Execute("click " + Fight + "PauseUI/music");
@@ -239,7 +252,8 @@ namespace Tests
             Assert.False(Shown(Fight));
             Assert.Equal(4, PlayerPrefs.GetInt("击杀"));
             Assert.Equal(0, PlayerPrefs.GetInt("金币"));
-            Assert.Equal(0, eventhings.playerCoins);
+            c.Execute("click " + Stat + "buttonStrat");
+            Assert.Equal((3, 0, 0), (PlayerHP._playerHP.myNowMeHP, eventhings.playerCoins, eventhings.playerkill));
         }
 
         [Theory]
