@@ -1,7 +1,7 @@
-// Stands in for Unity UI's layout groups and ContentSizeFitter: once a frame, after LateUpdate (as a canvas rebuilds
-// its layout before it is drawn), a group places its active children in sibling order from the top of its rect,
+// Stands in for Unity UI's layout groups and ContentSizeFitter: once a frame, in the group's LateUpdate (Unity rebuilds
+// a canvas's layout before it is drawn), a group places its active children in sibling order from the top of its rect,
 // centred across its width. A ContentSizeFitter on the group gives it the height the children need.
-using UnityEngine;
+using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
@@ -10,7 +10,7 @@ namespace UnityEngine.UI
         private void LateUpdate()
         {
             var rt = (RectTransform)transform;
-            var children = new System.Collections.Generic.List<RectTransform>();
+            var children = new List<RectTransform>();
             foreach (Transform child in rt)
                 if (child.gameObject.activeSelf && !child.gameObject.destroyed && child is RectTransform c) children.Add(c);
             float height = Place(rt.rect, children);
@@ -20,7 +20,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Places the children in the rect; returns the height they take.</summary>
-        protected abstract float Place(Rect rect, System.Collections.Generic.List<RectTransform> children);
+        protected abstract float Place(Rect rect, List<RectTransform> children);
 
         /// <summary>Puts the child's rect with its top-left corner at (left, top) of the parent's space.</summary>
         protected static void At(RectTransform child, float left, float top, Vector2 size) =>
@@ -31,7 +31,7 @@ namespace UnityEngine.UI
     {
         public float spacing { get; set; }
 
-        protected override float Place(Rect rect, System.Collections.Generic.List<RectTransform> children)
+        protected override float Place(Rect rect, List<RectTransform> children)
         {
             float y = rect.yMax;
             foreach (var c in children)
@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
 
-        protected override float Place(Rect rect, System.Collections.Generic.List<RectTransform> children)
+        protected override float Place(Rect rect, List<RectTransform> children)
         {
             int columns = Mathf.Max(1, Mathf.FloorToInt((rect.width + spacing.x) / (cellSize.x + spacing.x)));
             int used = Mathf.Min(columns, children.Count);
