@@ -252,6 +252,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AttackSpeedButtonCoolsDownAfterItsBoost()
+        {
+            var host = Play();
+            host.Execute("click Canvas-UIJoy(Clone)/attackSpeed");
+            host.Execute("wait 40.1");                                         // 2000 frames
+            var fill = Engine.FindPath("Canvas-UIJoy(Clone)/attackSpeed").GetComponent<UnityEngine.UI.Image>();
+            Assert.True(fill.fillAmount < 1);
+            host.Execute("wait 4.1");
+            Assert.Equal(1, fill.fillAmount);
+        }
+
+        [Fact]
         public void TheCameraZoomsOutFollowsAndStaysInsideTheBackground()
         {
             var host = Play();
