@@ -191,6 +191,8 @@ namespace Tests
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 5");
             eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
+            PickUpACoin(c);
+            Assert.Equal(("1", "1"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
             eventhings.playerCoins = 250;
             eventhings.playerkill = 7;
             Die(c);
@@ -215,11 +217,25 @@ namespace Tests
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 1");
             Assert.Equal((3, 0, 0), (PlayerHP._playerHP.myNowMeHP, eventhings.playerCoins, UIshowCoinKill._uIshow.monsterKills));
+            Assert.Equal(("0", "0"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
+            c.Execute("wait 4");
+            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
+            PickUpACoin(c);
+            Assert.Equal("1", Text(Fight + "coinKill/coin/coinText"));
             eventhings.playerCoins += 40;
             Die(c);
             c.Execute("wait 8");
             Assert.Equal("4", Text(Fight + "settlementUI/levelcoin"));
             Assert.Equal(79, PlayerPrefs.GetInt("金币"));
+        }
+
+        // Puts one dropped coin on the player's coin catcher.
+        static void PickUpACoin(Commands c)
+        {
+            c.Execute("wait 0.5");
+            var coin = eventhings.AllotherS_GameObject.GetComponentInChildren<coin01>();
+            coin.transform.position = eventhings.playercq.transform.Find("GetCoin").position;
+            c.Execute("wait 0.1");
         }
 
         // Hits on the player until its HP is gone (one hit a second).
@@ -238,6 +254,8 @@ namespace Tests
             var c = Start();
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 3");
+            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
+            PickUpACoin(c);
             eventhings.playerCoins = 90;
             eventhings.playerkill = 4;
             PlayerHP._playerHP.Onhit();
@@ -254,6 +272,7 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("金币"));
             c.Execute("click " + Stat + "buttonStrat");
             Assert.Equal((3, 0, 0), (PlayerHP._playerHP.myNowMeHP, eventhings.playerCoins, eventhings.playerkill));
+            Assert.Equal(("0", "0"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
         }
 
         [Theory]
