@@ -190,8 +190,7 @@ namespace Tests
             UnityEngine.Random.InitState(1);
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 5");
-            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
-            PickUpACoin(c);
+            KillAMonsterAndPickUpACoin(c);
             Assert.Equal(("1", "1"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
             eventhings.playerCoins = 250;
             eventhings.playerkill = 7;
@@ -219,8 +218,7 @@ namespace Tests
             Assert.Equal((3, 0, 0), (PlayerHP._playerHP.myNowMeHP, eventhings.playerCoins, UIshowCoinKill._uIshow.monsterKills));
             Assert.Equal(("0", "0"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
             c.Execute("wait 4");
-            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
-            PickUpACoin(c);
+            KillAMonsterAndPickUpACoin(c);
             Assert.Equal("1", Text(Fight + "coinKill/coin/coinText"));
             eventhings.playerCoins += 40;
             Die(c);
@@ -229,9 +227,10 @@ namespace Tests
             Assert.Equal(79, PlayerPrefs.GetInt("金币"));
         }
 
-        // Puts one dropped coin on the player's coin catcher.
-        static void PickUpACoin(Commands c)
+        // Kills a monster and puts one of the coins it drops on the player's coin catcher.
+        static void KillAMonsterAndPickUpACoin(Commands c)
         {
+            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
             c.Execute("wait 0.5");
             var coin = eventhings.AllotherS_GameObject.GetComponentInChildren<coin01>();
             coin.transform.position = eventhings.playercq.transform.Find("GetCoin").position;
@@ -254,8 +253,7 @@ namespace Tests
             var c = Start();
             c.Execute("click " + Stat + "buttonStrat");
             c.Execute("wait 3");
-            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
-            PickUpACoin(c);
+            KillAMonsterAndPickUpACoin(c);
             eventhings.playerCoins = 90;
             eventhings.playerkill = 4;
             PlayerHP._playerHP.Onhit();
