@@ -197,6 +197,7 @@ public class UIstat : MonoBehaviour
         PlayerHP._playerHP.ImDead = false;
         eventhings.playerCoins = 0;
         UIshowCoinKill._uIshow.monsterKills = 0;
+        eventhings.playerkill = 0;
         UIshowCoinKill._uIshow.VoidCoinText();
         UIshowCoinKill._uIshow.killText.text = eventhings.playerkill.ToString();
 

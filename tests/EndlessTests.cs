@@ -207,6 +207,9 @@ namespace Tests
             Assert.Equal("7", Text(Fight + "settlementUI/nowkill"));
             Assert.Equal(25, PlayerPrefs.GetInt("金币"));
             Assert.Equal(7, PlayerPrefs.GetInt("击杀"));
+            // A monster still on the field dies while the settlement is open.
+            eventhings.AllmonsterS_GameObject.GetComponentInChildren<MonHP>().Hpless(1000);
+            c.Execute("wait 1");
             c.Execute("click " + Fight + "settlementUI/x3");
             Assert.Equal(75, PlayerPrefs.GetInt("金币"));
             Assert.True(Shown("Canvas-UI/UIstat"));
@@ -219,7 +222,7 @@ namespace Tests
             Assert.Equal(("0", "0"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
             c.Execute("wait 4");
             KillAMonsterAndPickUpACoin(c);
-            Assert.Equal("1", Text(Fight + "coinKill/coin/coinText"));
+            Assert.Equal(("1", "1"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
             eventhings.playerCoins += 40;
             Die(c);
             c.Execute("wait 8");
