@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
@@ -34,7 +35,6 @@ namespace Tests
         void Run(params string[] lines) { foreach (string line in lines) host.Execute(line); }
         string DataFile(string path) => Path.Combine(data, "Resources", "Datas", path);
         ZalviniaLevelData Level(int n) => JsonMapper.ToObject<ZalviniaLevelData>(File.ReadAllText(DataFile("Lv" + n + ".txt")));
-        static string Text(string path) => Engine.FindPath(path).GetComponent<Text>().text;
         // The monsters on the field, as "id@x,y".
         static string[] Monsters() => UnityEngine.Object.FindObjectsOfType<MonHP>()
             .Select(m => $"{m.id}@{P(m.transform.position.x)},{P(m.transform.position.y)}").OrderBy(s => s, StringComparer.Ordinal).ToArray();

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
@@ -17,8 +18,6 @@ namespace Tests
         const string Fight = "Canvas-UI/fightUI/";
 
         static Commands Start(params (string, object)[] prefs) => Game.Start("FightEndless", null, prefs);
-        static string Text(string path) => Engine.FindPath(path).GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.FindPath(path)?.activeInHierarchy == true;
 
         [Fact]
         public void J26_SkillLevelUpgradeSpendsGoldThenNoMoney()

@@ -76,5 +76,9 @@ namespace Tests
         public static string Screen() => Commands.Screen(null);
 
         public static bool Logged(string text) => LogBook.Lines.Any(l => l.Contains(text));
+
+        public static string Text(string path) => Engine.FindPath(path)?.GetComponent<UnityEngine.UI.Text>().text;
+        public static bool Shown(string path) => Engine.FindPath(path)?.activeInHierarchy == true;
+        public static string Banner => Text("bannerTips(Clone)/tips/text");
     }
 }

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
@@ -29,9 +30,6 @@ namespace Tests
 
         static Commands Open(params (string, object)[] prefs) => Open("b3", prefs);
         static GameObject Find(string path) => Engine.FindPath(path);
-        static string Text(string path) => Find(path)?.GetComponent<Text>().text;
-        static bool Shown(string path) => Find(path)?.activeInHierarchy == true;
-        static string Banner => Text("bannerTips(Clone)/tips/text");
         static int Gold => PlayerPrefs.GetInt("新金币");
         static int[] Ids => JsonMapper.ToObject<BugData[]>(PlayerPrefs.GetString("BUG_DATA_LIST")).Select(b => b.id).ToArray();
         static BugCardData[] Cards => JsonMapper.ToObject<BugCardData[]>(PlayerPrefs.GetString("BUG_CARD_DATA_LIST"));

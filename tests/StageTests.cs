@@ -6,6 +6,7 @@ using Host;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
@@ -23,7 +24,6 @@ namespace Tests
         }
 
         static MonHP[] Monsters => eventhings.AllmonsterS_GameObject.GetComponentsInChildren<MonHP>();
-        static bool Shown(string path) => Engine.FindPath(path)?.activeInHierarchy == true;
         static int HpIcons => new[] { 1, 2, 3, 4 }.Count(i => Shown("Canvas-UIMain/HPImage(Clone)/h" + i));
 
         /// <summary>A short push of the stick that way; the player keeps heading there.</summary>

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
@@ -25,9 +26,6 @@ namespace Tests
             return new Commands(TextWriter.Null);
         }
 
-        static string Text(string path) => Engine.FindPath(path)?.GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.FindPath(path)?.activeInHierarchy == true;
-        static string Banner => Text("bannerTips(Clone)/tips/text");
 
         [Fact]
         public void J22_SignInTakesTodaysRewardThreeTimesByAd()
