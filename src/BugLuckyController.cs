@@ -74,6 +74,15 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 		UpdateView();
 	}
 
+	private void OnDestroy()
+	{
+		// The card effects are created without a parent, so they are removed with this screen.
+		foreach (var xFxComponent in fxList)
+		{
+			if (xFxComponent != null) Destroy(xFxComponent.transform.parent.gameObject);
+		}
+	}
+
 	private void OnClickGreyBg() {
 		detail_flag = false;
 		if (focusBugCard != null)

@@ -102,9 +102,9 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
         } else if (diffNum < 0) {
             for (int i = 0; i < -diffNum; i++) {
                 // Destroy is deferred to the end of the frame, so childCount does not drop inside
-                // this loop. The check only guards against a layer that had no children at all.
-                if (emptyBugLayerTf.childCount > 0) {
-                    Destroy(emptyBugLayerTf.GetChild(emptyBugLayerTf.childCount-1).gameObject);
+                // this loop; each pass takes the next child from the end.
+                if (emptyBugLayerTf.childCount > i) {
+                    Destroy(emptyBugLayerTf.GetChild(emptyBugLayerTf.childCount-1-i).gameObject);
                 }
             }
         }
@@ -135,7 +135,8 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
             int needNum = 3;
             int[] synthesisIndexs = SnakeInfoManager.Instance.GetBugSynthesisIndexs(id, grade, needNum);
             // Needs exactly needNum matches. blockObj blocks input until the first bug's scale
-            // tween finishes.
+            // tween finishes; the tween's target is the bug, so UpdateBugs' DOKill on the bug's
+            // transform, run by an earlier hide callback, leaves it running.
             if (synthesisIndexs.Length == needNum) {
                 blockObj.SetActive(true);
                 int firstIndex = synthesisIndexs[0];
@@ -144,7 +145,7 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
                 bugSynthesisController1.transform.localPosition = bugList[firstIndex].transform.localPosition;
                 // 聚集
                 Bug tempBug1 = bugList[firstIndex];
-                tempBug1.transform.DOScale(0.1f, 0.3f).onComplete = () => {
+                tempBug1.transform.DOScale(0.1f, 0.3f).SetTarget(tempBug1).onComplete = () => {
                     // The index is looked up again at completion because the hide callbacks below
                     // may already have removed other bugs and shifted positions.
                     int tempBugIndex = bugList.IndexOf(tempBug1);

@@ -204,6 +204,9 @@ namespace Tests
             c.Execute("click " + L + "hechengTips/frame/content/hechengTipsItem(Clone)");
             Assert.Equal("150", Text(L + "hechengDetail(Clone)/frame/gold/num"));
             c.Execute($"click {L}hechengDetail(Clone)/frame/{button}");
+            // Paid with gold, the two vanishing bugs' effect ends before the first bug has shrunk: the merge still completes.
+            foreach (var fx in Find(Bugs).GetComponentsInChildren<BugSynthesisController>())
+                if (button == "gold" && fx.skeleton.AnimationState.GetCurrent(0).Animation.Name == "b_birth") fx.skeleton.AnimationState.Update(1f);
             c.Execute("wait 2");
             Assert.Equal(goldAfter, Gold);
             if (!merged) { Assert.Equal("金币不足", Banner); Assert.Equal(4, Ids.Length); return; }

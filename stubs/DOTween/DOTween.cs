@@ -110,6 +110,13 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
+        /// <summary>What DOKill finds the tween by, instead of the shortcut's transform.</summary>
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            t.target = target;
+            return t;
+        }
+
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
         {
             t.autoKill = autoKillOnCompletion;
