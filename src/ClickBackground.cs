@@ -77,6 +77,8 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
         linshimonst.Clear();
         
         float jiaodu = GetJiaodu(out float Banjin);
+        // A zero or negative step would never reach 360, so it places nothing.
+        if (jiaodu <= 0) return;
             var g = Instantiate(quanPrefab, wPos, Quaternion.identity);
 
             // Stretching x by the radius moves the child sprite out to that distance, assuming it
@@ -87,7 +89,7 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
             var jiedian = Instantiate(jiedianPrefab).transform;
             jiedian.GetComponent<JiedianScript>().AllEdit = true;
             // Steps from jiaodu up to 360 inclusive: with 30 that is 30, 60 ... 360, so 12 enemies
-            // and the last lands where 0 would be. A zero or negative angle never ends this loop.
+            // and the last lands where 0 would be.
             for (float i = jiaodu; i <= 360;)
             {
                 g.transform.rotation = Quaternion.Euler(0,0,i);
@@ -123,7 +125,7 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
     {
         linshimonst.Clear();
         GetRanksParameter(out var Spaceing);
-        int shu = GetHengShu(out var heng);
+        int heng = GetHengShu(out var shu);
 
             // Start is half of (count+1) spacings left and up, so the first step of each loop
             // lands on the first cell. With shu 3 and spacing 0.5, x shifts by 1 and columns fall

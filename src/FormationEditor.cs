@@ -30,6 +30,7 @@ public class FormationEditor : MonoBehaviour
         // All buttons are reset to white first so only the chosen one shows red.
         BackColor();
         Dange.GetComponent<Image>().color = Color.red;
+        xuanzeID = 1;
     }
 
     /// <summary>

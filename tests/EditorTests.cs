@@ -106,18 +106,19 @@ namespace Tests
             Assert.True(Engine.FindPath("SysEditor/warring").activeSelf);
         }
 
-        // Clicked at the screen's centre, world (0,0); the grid's heng field counts columns, shu rows.
+        // Clicked at the screen's centre, world (0,0); the grid's heng field counts rows, shu columns; a zero circle step places nothing.
         [Theory]
         [InlineData("U", "", "1@0,0")]
         [InlineData("I", "count 3", "1@-0.5,0 1@0,0 1@0.5,0")]
         [InlineData("O", "interval 1", "1@0,-1 1@0,-2 1@0,0 1@0,1 1@0,2")]
-        [InlineData("P", "heng 3|shu 2", "1@-0.5,-0.25 1@-0.5,0.25 1@0,-0.25 1@0,0.25 1@0.5,-0.25 1@0.5,0.25")]
+        [InlineData("P", "heng 3|shu 2", "1@-0.25,-0.5 1@-0.25,0 1@-0.25,0.5 1@0.25,-0.5 1@0.25,0 1@0.25,0.5")]
         [InlineData("[", "jiaodu 90|banjin 2", "1@-2,0 1@0,-2 1@0,2 1@2,0")]
+        [InlineData("[", "jiaodu 0", "")]
         public void FormationPositions(string key, string inputs, string expected)
         {
             foreach (string input in inputs.Split('|', StringSplitOptions.RemoveEmptyEntries)) Run("type FormationEditor/" + input);
             Run("key " + key, "click 540 960");
-            Assert.Equal(expected.Split(' '), Monsters());
+            Assert.Equal(expected.Split(' ', StringSplitOptions.RemoveEmptyEntries), Monsters());
         }
 
         [Fact]
