@@ -90,9 +90,10 @@ public class DailySignInfoManager : CSingleton<DailySignInfoManager>
         }
         else
         {
-            // With nothing saved, the week counts from now; this value is only written to storage
-            // on reset.
+            // With nothing saved, the week counts from now, and is saved so later launches count
+            // from the same start.
             flushTimeStamp = ServerTimeManager.Instance.CurrentStamp;
+            SaveFlushTimeStampData();
         }
     }
 
@@ -195,7 +196,7 @@ public class DailySignInfoManager : CSingleton<DailySignInfoManager>
                 MoneyController.AllDiamonds += num;
                 break;
             case 3:
-                SnakeInfoManager.Instance.TakeRewardBug(dailySignData.bugbao, 1, num);
+                SnakeInfoManager.Instance.TakeRewardBug(dailySignData.bugbao, 1, mul);
                 break;
         }
 

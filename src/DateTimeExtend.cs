@@ -8,8 +8,8 @@ public static class DateTimeExtend
     /// </summary>
     public static int WeekOfYear(this DateTime dateTime)
     {
-        // Weeks are counted from DayOfYear: days 1 to 6 give week 1 and day 7 gives week 2.
-        int i = dateTime.DayOfYear / 7;
+        // Weeks are counted from DayOfYear: days 1 to 7 give week 1 and day 8 gives week 2.
+        int i = (dateTime.DayOfYear - 1) / 7;
         return i + 1;
     }
 

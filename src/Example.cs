@@ -297,6 +297,8 @@ public sealed class Example : MonoBehaviour
                 " name:" + rewardName);
             example.information.text = "verify:" + rewardVerify + " amount:" + rewardAmount +
                " name:" + rewardName;
+            // An unverified view (skipped, or refused by the server) earns nothing.
+            if (!rewardVerify) return;
 
             //视频奖励
             //脚本控制兑换类型

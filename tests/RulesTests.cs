@@ -199,6 +199,28 @@ namespace Tests
                 PlayerPrefs.GetString("DAILY_SIGN_FLUSH_TIME_STAMP"));
         }
 
+        // The first launch saves when its week began: relaunched eight days on, the claims are reset.
+        [Fact]
+        public void SignInWeekCountsFromTheFirstLaunch()
+        {
+            var now = DateTimeOffset.Parse("2024-06-12T12:00:00Z");
+            string flush = null, taken = null;
+            for (int launch = 0; launch < 2; launch++)
+            {
+                Game.Restart();
+                GameServer.Clock = () => now.AddDays(8 * launch);
+                if (flush != null) { PlayerPrefs.SetString("DAILY_SIGN_FLUSH_TIME_STAMP", flush); PlayerPrefs.SetString("DAILY_SIGN_TAKE_STATES", taken); }
+                ServerTimeManager.Instance.InitServerTime(null);
+                Engine.Run(0.1f);                               // the server's time arrives
+                bool? done = null;
+                DailySignInfoManager.Instance.IsTakeFinish(t => done = t);
+                Assert.False(done);
+                DailySignInfoManager.Instance.PayReward(1, 1);
+                flush = PlayerPrefs.GetString("DAILY_SIGN_FLUSH_TIME_STAMP");
+                taken = PlayerPrefs.GetString("DAILY_SIGN_TAKE_STATES");
+            }
+        }
+
         [Theory]
         [InlineData(59, 0)]          // Hang_up: 10 gold a 60 s, capped at 7200 s
         [InlineData(60, 10)]

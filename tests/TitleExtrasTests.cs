@@ -31,6 +31,11 @@ namespace Tests
         public void J22_SignInTakesTodaysRewardThreeTimesByAd()
         {
             var c = Game.Start(prefs: ("普通过关", 15));
+            AdService.UnverifiedNextShow = true;                  // skipped: no reward, the day stays open
+            c.Execute("click " + Sign + "take3");
+            c.Execute("wait 0.5");
+            Assert.Equal(0, PlayerPrefs.GetInt("新金币"));
+            Assert.False(Shown(Sign + "frame/day1/right"));
             c.Execute("click " + Sign + "take3");
             c.Execute("wait 0.5");
             Assert.Equal(300, PlayerPrefs.GetInt("新金币"));

@@ -114,11 +114,13 @@ namespace UnityStandIn
 {
     /// <summary>The stand-in ad server: every load succeeds on the next frame (loaded, then cached)
     /// unless a test set FailNextLoad; a shown ad plays through on the next frame: OnAdShow,
-    /// OnVideoComplete, OnRewardVerify(true, amount, name), OnAdClose.</summary>
+    /// OnVideoComplete, OnRewardVerify(true, amount, name; false once a test set UnverifiedNextShow), OnAdClose.</summary>
     public static class AdService
     {
         /// <summary>Makes the next load fail with OnError (then resets itself).</summary>
         public static bool FailNextLoad;
+        /// <summary>Makes the next shown ad report its reward unverified, as when the viewer skips it (then resets itself).</summary>
+        public static bool UnverifiedNextShow;
         public static int Loads, Shows;
 
         static readonly List<(int frame, Action action)> pending = new List<(int, Action)>();
@@ -144,13 +146,15 @@ namespace UnityStandIn
             if (ad.shown) return;
             ad.shown = true;
             Shows++;
+            bool verified = !UnverifiedNextShow;
+            UnverifiedNextShow = false;
             Post(() =>
             {
                 var l = ad.interactionListener;
                 if (l == null) return;
                 Call(l.OnAdShow);
                 Call(l.OnVideoComplete);
-                Call(() => l.OnRewardVerify(true, ad.slot.RewardAmount, ad.slot.RewardName));
+                Call(() => l.OnRewardVerify(verified, ad.slot.RewardAmount, ad.slot.RewardName));
                 Call(l.OnAdClose);
             });
         }
