@@ -60,7 +60,7 @@ public class ExcelData {
                     }
                     else if (field.FieldType == typeof(float))
                     {
-                        field.SetValue(data, float.Parse(value));
+                        field.SetValue(data, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else
                     {

@@ -22,9 +22,10 @@ public class MiniFightControl : MonoBehaviour
         onYanshi = true;
         timejishu = 5;
         Scene currentScene = SceneManager.GetActiveScene();//获取当前场景对象
-        // No preview is built in the HeCheng scene, though the timer flags are already set.
+        // No preview is built in the HeCheng scene, so its timer stays off.
         if (currentScene.name == "HeCheng")
         {
+            onYanshi = false;
 
             return;
         }

@@ -244,6 +244,12 @@ public class NewGift : MonoBehaviour {
         text_Getcoin.transform.GetChild(0).GetComponent<Text>().text = "Get " + (signNum * 3).ToString() + " coins";
         text_Getcoin.gameObject.SetActive(true);
         text_Getcoin.transform.GetChild(0).transform.localScale = new Vector3(1, 1, 1);
+        StartCoroutine(HideGetcoin());
+    }
+
+    private IEnumerator HideGetcoin()
+    {
+        yield return new WaitForSeconds(1f);
         text_Getcoin.gameObject.SetActive(false);
     }
     #endregion
@@ -260,8 +266,8 @@ public class NewGift : MonoBehaviour {
     private bool NeedClean()
     {
         //计算相差天数
-        TimeSpan currentSpan = new TimeSpan(today.Ticks);
-        TimeSpan signSpan = new TimeSpan(signData.Ticks);
+        TimeSpan currentSpan = new TimeSpan(today.Date.Ticks);
+        TimeSpan signSpan = new TimeSpan(signData.Date.Ticks);
         TimeSpan duration = currentSpan.Subtract(signSpan).Duration();
         //更新签到数据
         signNum = GetSignNum();

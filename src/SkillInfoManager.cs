@@ -114,15 +114,14 @@ public class SkillInfoManager
                 subDict.Add(subId,list);
             }
 
-            // The row is inserted before the last entry with a higher lv. Rows already in
-            // ascending lv order go to the end.
+            // The row is inserted before the first of the entries with a higher lv, so the list
+            // stays in ascending lv order. Rows already in ascending lv order go to the end.
             var index = list.Count;
             for (int i = index - 1; i >= 0; i--)
             {
                 if (list[i].lv > it.lv)
                 {
                     index = i;
-                    break;
                 }
             }
             list.Insert(index, it);

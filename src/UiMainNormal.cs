@@ -34,9 +34,9 @@ public class UiMainNormal : MonoBehaviour
         }
         else
         {
-            // Only this component is removed; the duplicate GameObject remains. Everything below
-            // still runs, and the new start screen and panels get parented to the duplicate.
+            // Only this component is removed; the duplicate GameObject remains.
             Destroy(this);
+            return;
         }
         Start_Image = Instantiate(Resources.Load("Prefab/ui/Start_Image"), transform) as GameObject;
         StartCoroutine(LoadOrderUI());

@@ -285,8 +285,8 @@ public class ZalviniaSystem : MonoBehaviour
             else
             {
                 // The fraction is read as hours-to-minutes: "2.5" becomes 0.5×60/100 = 0.3, and
-                // the padding then slices out "30", giving "2:30".
-                strT = (double.Parse("0." + strT) * 60 / 100 + "00").Substring(2, 2);
+                // the padding then slices out "30", giving "2:30"; a zero fraction pads to "00".
+                strT = (double.Parse("0." + strT) * 60 / 100 + "000").Substring(2, 2);
             }
             time = strS + ":" + strT;
         }
