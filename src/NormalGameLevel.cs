@@ -140,6 +140,7 @@ public class NormalGameLevel : MonoBehaviour
     IEnumerator MakemmCoroutine()
     {
         thisBOmaxCount = 0;
+        boClear = false;
         foreach (var item in thisLevel.Mons)
         {
             if (item.bo_ID == boci)
@@ -196,8 +197,8 @@ public class NormalGameLevel : MonoBehaviour
         // MonID counts from 1, so it indexes MonS at MonID-1.
         var GO = Instantiate(MonS[mon.MonID - 1], mmpos, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
         GO.GetComponent<MonHP>().id = mon.MonID;
-        // boClear stays false until a monster has spawned, so an empty field before the first
-        // spawn does not count as cleared.
+        // boClear stays false from a wave's start until one of its monsters has spawned, so an empty
+        // field before that does not count as cleared.
         boClear = true;
     }
 

@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Host;
 using LitJson;
 using UnityEngine;
@@ -86,6 +87,20 @@ namespace Tests
             Run("click SysEditor/testThisLevel", "wait 1", "click \"Canvas-UIMain/logo-Image(Clone)/startButton\"", "wait 4");
             Assert.Equal(2, PlayerPrefs.GetInt("普通过关"));
             Assert.Equal(5, Engine.FindPath("AllmonsterS").GetComponentsInChildren<MonHP>().Count(m => m.id == 3));
+        }
+
+        [Fact]
+        public void J33_ALevelTestedInGameKeepsAWaveBornAfterTheFieldIsCleared()
+        {
+            // Level 1 with wave 2 born 2 s after its start.
+            File.WriteAllText(DataFile("Lv1.txt"), Regex.Replace(File.ReadAllText(DataFile("Lv1.txt")),
+                @"(""bo_ID"": 2, ""MonID"": \d, ""BirthTime"": )0\.0", "${1}2.0"));
+            Run("type SysEditor/inputLevel 1", "click SysEditor/readGuanka", "click SysEditor/testThisLevel", "wait 1",
+                "click \"Canvas-UIMain/logo-Image(Clone)/startButton\"", "wait 3",
+                "drag Canvas-UIJoy(Clone)/joyBack 540 400 540 250", "wait 12.3");   // away from wave 1; wave 2 started at 15 s
+            foreach (var m in Engine.FindPath("AllmonsterS").GetComponentsInChildren<MonHP>()) m.ImGOtoDead();
+            Run("wait 3");                                                          // born at 17 s, shown 1 s later
+            Assert.Equal(new[] { 1, 1, 2 }, Engine.FindPath("AllmonsterS").GetComponentsInChildren<MonHP>().Select(m => m.id).OrderBy(i => i));
         }
 
         [Fact]
