@@ -467,6 +467,7 @@ public class GamepLevel : MonoBehaviour
             // afterwards.
             GetComponent<MakeMonArray>().MonsterPosS();
             posS = GetComponentsInChildren<SpriteRenderer>();
+            StartCoroutine(buguaiStart());
         }
         else
         {
@@ -491,7 +492,6 @@ public class GamepLevel : MonoBehaviour
                 expbang.GetComponent<Image>().fillAmount = 0;
             }
         }
-        StartCoroutine(buguaiStart());
     }
 
     /// <summary>
