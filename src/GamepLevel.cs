@@ -51,7 +51,7 @@ public class GamepLevel : MonoBehaviour
     /// Per-run copy of eventhings.herobuffS with the same shape. runtoMakehero1 overwrites column 0
     /// to mark entries as used, so the shared table is left untouched.
     /// </summary>
-    private int[,] thisherobuffS = new int[eventhings.herobuffS.GetLength(0), eventhings.herobuffS.GetLength(1)];
+    private int[,] thisherobuffS = (int[,])eventhings.herobuffS.Clone();
 
     public bool makeherobuff;
     public txt_controller mytxt_controller;

@@ -275,6 +275,16 @@ namespace Tests
             Assert.Equal(("0", "0"), (Text(Fight + "coinKill/coin/coinText"), Text(Fight + "coinKill/kill/killText")));
         }
 
+        [Fact]
+        public void TimedHeroPickupsComeByTheHeroBuffTable()
+        {
+            var c = Start();
+            GamepLevel._gamepLevel.makeherobuff = true;                 // the timed hero pickups, off in this scene
+            c.Execute("wait 10.5");
+            // eventhings.herobuffS: at 10 s, a sure chance of exactly one
+            Assert.Single(eventhings.AllHeroS_GameObject.transform.Cast<Transform>(), t => t.name == "heroBuff(Clone)");
+        }
+
         [Theory]
         [InlineData(0, 0, 0, 0)]
         [InlineData(9, 2, 0, 2)]
