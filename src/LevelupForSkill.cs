@@ -34,11 +34,10 @@ public class LevelupForSkill : MonoBehaviour {
     }
     void upUI ()
     {
-        // The text shows the count before this click's decrement.
-        text_skillpoint.text = "技能点：" + eventhings.Startskillpoint + " 点";
-        // The comparison uses the value before the decrement. Pressing at 0 drops the count to -1,
-        // then the panel slides down.
-        if (eventhings.Startskillpoint-- < 1)
+        // The text shows the points left after this click.
+        text_skillpoint.text = "技能点：" + --eventhings.Startskillpoint + " 点";
+        // Spending the last point slides the panel down.
+        if (eventhings.Startskillpoint < 1)
         {
             text_skillpoint.text = "技能点：" + eventhings.Startskillpoint + " 点";
             // Moves 9 units every 0.05 s. stopbutton cancels after 1 s, about 20 steps or 180
