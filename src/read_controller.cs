@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -197,9 +198,9 @@ public class txt_controller : MonoBehaviour
             attackJijiao.name = rowArray[1];
             attackJijiao.level = int.Parse(rowArray[2]);
             attackJijiao.attPoint = int.Parse(rowArray[3]);
-            attackJijiao.attSpeed = float.Parse(rowArray[4]);
-            attackJijiao.shotRange = float.Parse(rowArray[5]);
-            attackJijiao.aoe = float.Parse(rowArray[6]);
+            attackJijiao.attSpeed = float.Parse(rowArray[4], CultureInfo.InvariantCulture);
+            attackJijiao.shotRange = float.Parse(rowArray[5], CultureInfo.InvariantCulture);
+            attackJijiao.aoe = float.Parse(rowArray[6], CultureInfo.InvariantCulture);
             attackJijiao.attCount = int.Parse(rowArray[7]);
 
             // The second-to-last split piece is the final data row, so the group being built is

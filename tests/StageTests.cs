@@ -1,6 +1,7 @@
 // J2-J8, J10, J11 and J9 inside a stage: a stage of the stage mode played through the host's scene code and input.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -249,6 +250,20 @@ namespace Tests
             Assert.InRange(ShortestGap(first), table - everSkillS.playershootSkill01 * table, table - 0.01f);
             Assert.True(ShortestGap(plain) >= table);
             Assert.True(after.Count > 1 && ShortestGap(after) >= table);
+        }
+
+        [Fact]
+        public void OnADeviceWithDecimalCommasTheHeroesFireAtTheTablesRate()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var shots = ShotsDuringLaps(Play(), 8);
+                Assert.True(shots.Count > 1);
+                Assert.InRange(ShortestGap(shots), 0.5f, 0.6f);             // gun 1, grade 1: 0.5 s in the weapon table
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
