@@ -291,6 +291,6 @@ public class UIGameOver : MonoBehaviour
 		noTili_image.SetActive(true);
 		noCoin_image.SetActive(false);
 		yield return new WaitForSeconds(0.003f);
-		noCoin_image.SetActive(false);
+		noTili_image.SetActive(false);
 	}
 }
