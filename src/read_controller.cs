@@ -204,9 +204,14 @@ public class txt_controller : MonoBehaviour
             attackJijiao.attCount = int.Parse(rowArray[7]);
 
             // The second-to-last split piece is the final data row, so the group being built is
-            // stored here.
+            // stored here; a final row of a new id first closes the previous group.
             if (i == monsterLines.Length - 2)
             {
+                if (int.Parse(rowArray[0]) != thisID)
+                {
+                    ReadBBAttackDictionary.Add(thisID++, tempAttackJijiao);
+                    tempAttackJijiao = new BBAttack();
+                }
                 tempAttackJijiao.id = int.Parse(rowArray[0]);
                 tempAttackJijiao.levelToatt.Add(attackJijiao.level, attackJijiao);
                 ReadBBAttackDictionary.Add(thisID, tempAttackJijiao);
