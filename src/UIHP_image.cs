@@ -20,9 +20,8 @@ public class UIHP_image : MonoBehaviour
         }
         else
         {
-            // This destroys the instance already stored in _me, not this new one, and _me keeps
-            // pointing at the destroyed component.
-            Destroy(_me);
+            // A later instance removes only its own component; _me keeps the first.
+            Destroy(this);
         }
         // The string must match the method name Update01. It first runs after 0.1 s and then every
         // 0.1 s of scaled time.
