@@ -178,7 +178,7 @@ public class UIstat : MonoBehaviour
     public void theEixtbutton()
     {
         logoimage.GetComponent<Image>().color = Color.white;
-        allbutton.GetComponent<RectTransform>().localPosition = allbutton.GetComponent<RectTransform>().localPosition;
+        allbutton.GetComponent<RectTransform>().position = uiPosition.position;
 
     }
 
