@@ -51,7 +51,7 @@ public class GamepLevel : MonoBehaviour
     /// Per-run copy of eventhings.herobuffS with the same shape. runtoMakehero1 overwrites column 0
     /// to mark entries as used, so the shared table is left untouched.
     /// </summary>
-    private int[,] thisherobuffS = new int[eventhings.herobuffS.GetLength(0), eventhings.herobuffS.GetLength(1)];
+    private int[,] thisherobuffS = (int[,])eventhings.herobuffS.Clone();
 
     public bool makeherobuff;
     public txt_controller mytxt_controller;
@@ -467,6 +467,7 @@ public class GamepLevel : MonoBehaviour
             // afterwards.
             GetComponent<MakeMonArray>().MonsterPosS();
             posS = GetComponentsInChildren<SpriteRenderer>();
+            StartCoroutine(buguaiStart());
         }
         else
         {
@@ -491,7 +492,6 @@ public class GamepLevel : MonoBehaviour
                 expbang.GetComponent<Image>().fillAmount = 0;
             }
         }
-        StartCoroutine(buguaiStart());
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -197,15 +198,20 @@ public class txt_controller : MonoBehaviour
             attackJijiao.name = rowArray[1];
             attackJijiao.level = int.Parse(rowArray[2]);
             attackJijiao.attPoint = int.Parse(rowArray[3]);
-            attackJijiao.attSpeed = float.Parse(rowArray[4]);
-            attackJijiao.shotRange = float.Parse(rowArray[5]);
-            attackJijiao.aoe = float.Parse(rowArray[6]);
+            attackJijiao.attSpeed = float.Parse(rowArray[4], CultureInfo.InvariantCulture);
+            attackJijiao.shotRange = float.Parse(rowArray[5], CultureInfo.InvariantCulture);
+            attackJijiao.aoe = float.Parse(rowArray[6], CultureInfo.InvariantCulture);
             attackJijiao.attCount = int.Parse(rowArray[7]);
 
             // The second-to-last split piece is the final data row, so the group being built is
-            // stored here.
+            // stored here; a final row of a new id first closes the previous group.
             if (i == monsterLines.Length - 2)
             {
+                if (int.Parse(rowArray[0]) != thisID)
+                {
+                    ReadBBAttackDictionary.Add(thisID++, tempAttackJijiao);
+                    tempAttackJijiao = new BBAttack();
+                }
                 tempAttackJijiao.id = int.Parse(rowArray[0]);
                 tempAttackJijiao.levelToatt.Add(attackJijiao.level, attackJijiao);
                 ReadBBAttackDictionary.Add(thisID, tempAttackJijiao);
