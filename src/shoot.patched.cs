@@ -558,10 +558,9 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(bullet14, pos1.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
 		obj.GetComponent<bullet14>().bb = base.transform;
 		obj.GetComponent<bullet14>().level = myLevel();
-		// Fixed 0.15 s delay, then back to state 3 with no range check, so this weapon keeps
-		// firing at the same target.
+		// Fixed 0.15 s delay, then state 4 checks the target, as after every other weapon's shot.
 		yield return new WaitForSeconds(0.15f);
-		attProcess = 3;
+		attProcess = 4;
 		canshoot = true;
 	}
 

@@ -175,6 +175,32 @@ namespace Tests
             Assert.False(Game.Logged("武器异常了") || Game.Logged("Exception"));
         }
 
+        [Fact]
+        public void J29_TheRedHeroFiresOnlyWhileItHasATarget()
+        {
+            var c = Start(("红有", 1));
+            UnityEngine.Random.InitState(1);
+            c.Execute("click " + Stat + "allbutton/HeroSbutton3");
+            c.Execute("click " + Stat + "heroUPbroad_Image/Icon4");
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 0.1");
+            var red = eventhings.heroTranS.Select(t => t.GetComponent<shoot>()).Single(s => s.gunID == 14);
+            var seen = new HashSet<int>();
+            var targets = new HashSet<Transform>();
+            int shots = 0, blind = 0;
+            void Look()
+            {
+                if (red.traget != null) targets.Add(red.traget);
+                foreach (var b in eventhings.allbulletS_GameObject.GetComponentsInChildren<bullet14>())
+                    if (seen.Add(b.GetInstanceID())) { shots++; if (red.traget == null) blind++; }
+            }
+            Engine.Frame += Look;
+            c.Execute("wait 10");
+            Engine.Frame -= Look;
+            Assert.True(targets.Count > 1 && shots > 0, $"{targets.Count} targets, {shots} shots");
+            Assert.Equal(0, blind);
+        }
+
         /// <summary>A short push of the stick that way; the player keeps heading there.</summary>
         static void Steer(Commands c, Vector2 way)
         {
