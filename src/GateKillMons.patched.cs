@@ -58,4 +58,10 @@ public class GateKillMons : MonoBehaviour
 			}
 		}
 	}
+
+	// A monster that stays inside is met again here, so it counts again after each clear.
+	private void OnTriggerStay2D(Collider2D collision)
+	{
+		OnTriggerEnter2D(collision);
+	}
 }

@@ -297,6 +297,20 @@ namespace Tests
             Assert.Contains(Monsters, m => m.id == 2);
         }
 
+        [Fact]
+        public void TheBlackHoleHurtsABossThatStaysInItEveryHalfSecond()
+        {
+            var host = Play();
+            host.Execute("wait 3");
+            // A boss out of the heroes' reach, and a black hole of the power-up on it.
+            var boss = UnityEngine.Object.Instantiate(NormalGameLevel._NormalGameLevel.MonS[7], new Vector2(0, -12), Quaternion.identity, eventhings.AllmonsterS_GameObject.transform).GetComponent<MonHP>();
+            boss.id = 8;
+            host.Execute("wait 0.2");
+            UnityEngine.Object.Instantiate(buffController._buffController.heiGatefab, boss.transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+            host.Execute("wait 3.5");
+            Assert.True(boss.MaxmyHP - boss.myHP >= 4 * txt_controller.GetBBAttack(15, 1).attPoint, $"{boss.myHP} of {boss.MaxmyHP}");
+        }
+
         [Theory]
         [InlineData(1, 1, 10)]
         [InlineData(2, 2, 14)]
