@@ -41,7 +41,7 @@ public class GateKillMons : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (!monss.Contains(collision.gameObject))
+		if (collision.tag == "Monster" && !monss.Contains(collision.gameObject))
 		{
 			monss.Add(collision.gameObject);
 			MonHP component = collision.gameObject.GetComponent<MonHP>();

@@ -35,9 +35,8 @@ public class Skillbullet05 : MonoBehaviour
 		{
 			collision.GetComponent<MonHP>().Hpless(txt_controller.GetBBAttack(8, mylevel).attPoint);
 		}
-		// This runs for any collider, monster or not; GetComponent returns null on objects without
-		// MonHP.
-		if (!collision.GetComponent<MonHP>().imBoss)
+		// Only monsters are pushed back, and bosses are not.
+		if (collision.tag == "Monster" && !collision.GetComponent<MonHP>().imBoss)
 		{
 			StartCoroutine(OnhitME(collision.transform));
 		}
