@@ -51,11 +51,12 @@ public class bulletLight03Node : MonoBehaviour
     }
     void Update()
     {
-        // When the parent link is destroyed, each child destroys itself the next frame, so the
-        // whole chain unwinds from the front.
+        // When the parent link is destroyed, each child destroys itself (and its beam) the next
+        // frame, so the whole chain unwinds from the front.
         if (myFather == null)
         {
             Destroy(gameObject);
+            Destroy(myLightbullet);
         }
         if (target != null && imCanAtt)
         {

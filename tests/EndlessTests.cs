@@ -276,6 +276,25 @@ namespace Tests
         }
 
         [Fact]
+        public void J30_AfterTheLastDeathTheHeroesAndTheirLightningAreGone()
+        {
+            var c = Start(("BUG_DATA_LIST", "[{\"id\":4,\"grade\":1}]"));
+            UnityEngine.Random.InitState(1);
+            c.Execute("click " + Stat + "buttonStrat");
+            int Beams() => eventhings.allbulletS_GameObject.GetComponentsInChildren<bulletLight03>().Length;
+            for (int i = 0; i < 40 && Beams() == 0; i++) c.Execute("wait 0.5");
+            Assert.True(Beams() > 0);
+            Die(c);
+            c.Execute("click " + Fight + "gameOverUI/tili_Button");
+            c.Execute("wait 1");
+            Die(c);
+            c.Execute("wait 2");
+            Assert.True(Shown(Fight + "settlementUI"));
+            Assert.Empty(eventhings.allbulletS_GameObject.GetComponentsInChildren<bulletLight03Node>());
+            Assert.Equal(0, Beams());
+        }
+
+        [Fact]
         public void J30_PauseSettingsAndQuitWithoutSettlement()
         {
             var c = Start();
