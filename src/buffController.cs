@@ -72,8 +72,11 @@ public class buffController : MonoBehaviour
 
                 break;
             case 5:
-                // Only the first hero fires the tornado, so this throws if heroTranS is empty.
-                eventhings.heroTranS[0].GetComponent<shoot>().ShootTornado();
+                // Only the first hero fires the tornado; with no hero there is no tornado.
+                if (eventhings.heroTranS.Count > 0)
+                {
+                    eventhings.heroTranS[0].GetComponent<shoot>().ShootTornado();
+                }
                 break;
             case 6:
                 // The player gets the charge message first, then every hero in heroTranS.

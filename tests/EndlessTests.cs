@@ -288,6 +288,8 @@ namespace Tests
             c.Execute("click " + Fight + "gameOverUI/tili_Button");
             c.Execute("wait 1");
             Die(c);
+            Assert.Empty(eventhings.heroTranS);
+            buffController._buffController.runBuff(5, null);             // a tornado picked up now: no hero to fire it
             c.Execute("wait 2");
             Assert.True(Shown(Fight + "settlementUI"));
             Assert.Empty(eventhings.allbulletS_GameObject.GetComponentsInChildren<bulletLight03Node>());
