@@ -19,8 +19,7 @@ public class GetHeroS : MonoBehaviour
     void Start()
     {
         InvokeRepeating("randomMove", 1.5f, 4f);
-        // Counted after 0.1s, and OnDestroy always subtracts, so a collection also subtracting in
-        // OnTriggerEnter2D takes two off the count.
+        // Counted after 0.1s; OnDestroy takes it off the count again, also after a collection.
         Invoke("countAdd", 0.1f);
 
         Destroy(this.gameObject, eventhings.buffdestroyTime);
@@ -69,7 +68,6 @@ public class GetHeroS : MonoBehaviour
             {
                 Instantiate(heroPrefab, eventhings.heroTranS[eventhings.heroTranS.Count-1].position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform).GetComponent<Hero_controller>().heroID = Random.Range(11, 16);
             }
-            GamepLevel._gamepLevel.nowMaxheroBuff -= 1;
             Destroy(gameObject);
         }
         if (collision.gameObject.tag == "buffwall")

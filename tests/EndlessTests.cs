@@ -157,6 +157,7 @@ namespace Tests
                 Steer(c, (Vector2)pickup.position - eventhings.playerPos);
                 c.Execute("wait 0.2");
             }
+            Assert.Equal(eventhings.AllHeroS_GameObject.GetComponentsInChildren<GetHeroS>().Length, GamepLevel._gamepLevel.nowMaxheroBuff);
             // The chain: the stage hero, the start hero (11), the recruit with a role of its own.
             Transform start = eventhings.heroTranS[1], recruit = eventhings.heroTranS[2];
             Assert.Equal(12, recruit.GetComponent<Hero_controller>().heroID);
