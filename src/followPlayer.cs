@@ -222,6 +222,11 @@ public class followPlayer : MonoBehaviour
 
     public void NowInvincible()
     {
+        // Invincibility replaces a charge, as a charge replaces invincibility.
+        if (imCharge)
+        {
+            ChargeOFF();
+        }
         // Effects are only made once; calling again while active just resets the timer.
         if (!imWUDI)
         {

@@ -188,6 +188,12 @@ public class move : MonoBehaviour
     bool imWUDI;
     public void NowInvincible()
     {
+        // Invincibility replaces a charge (its cooldown too), as a charge replaces invincibility:
+        // both use the same effect fields and hit collider.
+        if (imCharge != 0)
+        {
+            CancelCharge();
+        }
         // The effects are spawned only once, but a repeat call still resets the timer to the full
         // duration.
         if (!imWUDI)

@@ -119,6 +119,20 @@ namespace Tests
         }
 
         [Fact]
+        public void InvincibilityDuringAChargeEndsItAndLeavesNoEffectBehind()
+        {
+            var host = Play();
+            host.Execute("wait 3");
+            buffController._buffController.runBuff(6, null);                 // the charge power-up
+            host.Execute("wait 0.5");
+            eventhings.playercq.SendMessage("NowInvincible");                 // as a revive does, for the player and the heroes
+            foreach (var hero in eventhings.heroTranS) hero.SendMessage("NowInvincible");
+            host.Execute("wait 5");
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<followTarget_skill06>());
+            Assert.True(PlayerHP._playerHP.GetComponent<CircleCollider2D>().enabled);
+        }
+
+        [Fact]
         public void MonstersTakeHpAfterTheStartShieldAndTheIconsFollow()
         {
             var host = Play();
