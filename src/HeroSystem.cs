@@ -21,7 +21,7 @@ public class HeroSystem : MonoBehaviour
         }
         else
         {
-            Destroy(_me);
+            Destroy(this);
         }
         // The first spawn waits 0.3 seconds before creating heroes.
         StartCoroutine(MakeHero01(0.3f));
