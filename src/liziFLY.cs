@@ -46,7 +46,7 @@ public class liziFLY : MonoBehaviour
         // added after Start aren't picked up.
         if (lastorder != order)
         {
-            int renderArrayLength = renderArray.Length;
+            int renderArrayLength = renderArray != null ? renderArray.Length : 0;
             if (renderArray != null && renderArrayLength > 0)
             {
                 for (int i = 0; i < renderArrayLength; i++)
