@@ -57,8 +57,8 @@ public class thisBuff : MonoBehaviour
                 print("技能脚本出错" + this);
                 break;
         }
-        // The pulse runs 8 steps up and 9 down at 0.08 s each, leaving the scale 0.12 below where
-        // it started.
+        // The pulse runs 9 steps up and 9 down at 0.08 s each, ending at the scale it started
+        // with.
         StartCoroutine(startBigSmall());//大小大小显示
         // The first move comes 1.5 s after spawn, well after mykuang and mydi exist, because
         // randomMove uses them.
@@ -151,6 +151,8 @@ public class thisBuff : MonoBehaviour
     {
         float f = 0.12f;
         float t = 0.08f;
+        yield return new WaitForSeconds(t);
+        transform.localScale += new Vector3(f, f);
         yield return new WaitForSeconds(t);
         transform.localScale += new Vector3(f, f);
         yield return new WaitForSeconds(t);
