@@ -20,7 +20,7 @@ public class followPlayer : MonoBehaviour
     bool imCharge;
     void Start()
     {
-        // Merge targets stay out of heroTranS, so they take no place in the follow order.
+        // SynthesisController puts a merge target into heroTranS itself, at index 0 or 1.
         if (!imSynthesis)//合成目标不charu
         {
             eventhings.heroTranS.Add(transform);
