@@ -41,7 +41,7 @@ public class GateKillMons : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		if (!monss.Contains(collision.gameObject))
+		if (collision.tag == "Monster" && !monss.Contains(collision.gameObject))
 		{
 			monss.Add(collision.gameObject);
 			MonHP component = collision.gameObject.GetComponent<MonHP>();
@@ -57,5 +57,11 @@ public class GateKillMons : MonoBehaviour
 				component.startONheidong(myStartPos);
 			}
 		}
+	}
+
+	// A monster that stays inside is met again here, so it counts again after each clear.
+	private void OnTriggerStay2D(Collider2D collision)
+	{
+		OnTriggerEnter2D(collision);
 	}
 }

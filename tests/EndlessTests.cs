@@ -157,6 +157,7 @@ namespace Tests
                 Steer(c, (Vector2)pickup.position - eventhings.playerPos);
                 c.Execute("wait 0.2");
             }
+            Assert.Equal(eventhings.AllHeroS_GameObject.GetComponentsInChildren<GetHeroS>().Length, GamepLevel._gamepLevel.nowMaxheroBuff);
             // The chain: the stage hero, the start hero (11), the recruit with a role of its own.
             Transform start = eventhings.heroTranS[1], recruit = eventhings.heroTranS[2];
             Assert.Equal(12, recruit.GetComponent<Hero_controller>().heroID);
@@ -173,6 +174,32 @@ namespace Tests
             Assert.InRange(Vector2.Distance(recruit.position, eventhings.playerPos), 0, 2f);
             Assert.Contains("bullet12(Clone)", shots);
             Assert.False(Game.Logged("武器异常了") || Game.Logged("Exception"));
+        }
+
+        [Fact]
+        public void J29_TheRedHeroFiresOnlyWhileItHasATarget()
+        {
+            var c = Start(("红有", 1));
+            UnityEngine.Random.InitState(1);
+            c.Execute("click " + Stat + "allbutton/HeroSbutton3");
+            c.Execute("click " + Stat + "heroUPbroad_Image/Icon4");
+            c.Execute("click " + Stat + "buttonStrat");
+            c.Execute("wait 0.1");
+            var red = eventhings.heroTranS.Select(t => t.GetComponent<shoot>()).Single(s => s.gunID == 14);
+            var seen = new HashSet<int>();
+            var targets = new HashSet<Transform>();
+            int shots = 0, blind = 0;
+            void Look()
+            {
+                if (red.traget != null) targets.Add(red.traget);
+                foreach (var b in eventhings.allbulletS_GameObject.GetComponentsInChildren<bullet14>())
+                    if (seen.Add(b.GetInstanceID())) { shots++; if (red.traget == null) blind++; }
+            }
+            Engine.Frame += Look;
+            c.Execute("wait 10");
+            Engine.Frame -= Look;
+            Assert.True(targets.Count > 1 && shots > 0, $"{targets.Count} targets, {shots} shots");
+            Assert.Equal(0, blind);
         }
 
         /// <summary>A short push of the stick that way; the player keeps heading there.</summary>
@@ -247,6 +274,27 @@ namespace Tests
                 PlayerHP._playerHP.Onhit();
                 c.Execute("wait 1.1");
             }
+        }
+
+        [Fact]
+        public void J30_AfterTheLastDeathTheHeroesAndTheirLightningAreGone()
+        {
+            var c = Start(("BUG_DATA_LIST", "[{\"id\":4,\"grade\":1}]"));
+            UnityEngine.Random.InitState(1);
+            c.Execute("click " + Stat + "buttonStrat");
+            int Beams() => eventhings.allbulletS_GameObject.GetComponentsInChildren<bulletLight03>().Length;
+            for (int i = 0; i < 40 && Beams() == 0; i++) c.Execute("wait 0.5");
+            Assert.True(Beams() > 0);
+            Die(c);
+            c.Execute("click " + Fight + "gameOverUI/tili_Button");
+            c.Execute("wait 1");
+            Die(c);
+            Assert.Empty(eventhings.heroTranS);
+            buffController._buffController.runBuff(5, null);             // a tornado picked up now: no hero to fire it
+            c.Execute("wait 2");
+            Assert.True(Shown(Fight + "settlementUI"));
+            Assert.Empty(eventhings.allbulletS_GameObject.GetComponentsInChildren<bulletLight03Node>());
+            Assert.Equal(0, Beams());
         }
 
         [Fact]

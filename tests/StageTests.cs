@@ -120,6 +120,20 @@ namespace Tests
         }
 
         [Fact]
+        public void InvincibilityDuringAChargeEndsItAndLeavesNoEffectBehind()
+        {
+            var host = Play();
+            host.Execute("wait 3");
+            buffController._buffController.runBuff(6, null);                 // the charge power-up
+            host.Execute("wait 0.5");
+            eventhings.playercq.SendMessage("NowInvincible");                 // as a revive does, for the player and the heroes
+            foreach (var hero in eventhings.heroTranS) hero.SendMessage("NowInvincible");
+            host.Execute("wait 5");
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<followTarget_skill06>());
+            Assert.True(PlayerHP._playerHP.GetComponent<CircleCollider2D>().enabled);
+        }
+
+        [Fact]
         public void MonstersTakeHpAfterTheStartShieldAndTheIconsFollow()
         {
             var host = Play();
@@ -310,6 +324,20 @@ namespace Tests
             foreach (var m in Monsters) m.ImGOtoDead();
             host.Execute("wait 3");                                       // removal 0.5 s, checks 0.1 + 0.8 s, warning 1 s
             Assert.Contains(Monsters, m => m.id == 2);
+        }
+
+        [Fact]
+        public void TheBlackHoleHurtsABossThatStaysInItEveryHalfSecond()
+        {
+            var host = Play();
+            host.Execute("wait 3");
+            // A boss out of the heroes' reach, and a black hole of the power-up on it.
+            var boss = UnityEngine.Object.Instantiate(NormalGameLevel._NormalGameLevel.MonS[7], new Vector2(0, -12), Quaternion.identity, eventhings.AllmonsterS_GameObject.transform).GetComponent<MonHP>();
+            boss.id = 8;
+            host.Execute("wait 0.2");
+            UnityEngine.Object.Instantiate(buffController._buffController.heiGatefab, boss.transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+            host.Execute("wait 3.5");
+            Assert.True(boss.MaxmyHP - boss.myHP >= 4 * txt_controller.GetBBAttack(15, 1).attPoint, $"{boss.myHP} of {boss.MaxmyHP}");
         }
 
         [Theory]
