@@ -40,20 +40,20 @@ public class BagController : MonoBehaviour
 
         for (int i = 0; i < layoutTf.childCount; i++)
         {
-            BagItem _showBug = layoutTf.GetChild(i).GetComponent<BagItem>();
-            if (_showBug.showBug == bug)
+            BagItem bagItem = layoutTf.GetChild(i).GetComponent<BagItem>();
+            if (bagItem.showBug == bug)
             {
                 // A fresh copy stays in the slot, so the dragged creature can leave it and the
                 // slot still shows one; the count drops by one now and is put back if the drop is
                 // cancelled.
-                _showBug.CloneBug();
-                _showBug.RemoveBug();
+                bagItem.CloneBug();
+                bagItem.RemoveBug();
 
                 // Reparenting outside the layout keeps the dragged creature free of the layout and
                 // of its scaling.
                 bug.transform.SetParent(transform.parent);
                 bug.transform.localScale = Vector3.one;
-                dragBagItem = _showBug;
+                dragBagItem = bagItem;
                 return;
             }
         }
@@ -179,14 +179,14 @@ public class BagController : MonoBehaviour
         // Deferred a frame so the layout has recomputed its size before it is measured.
         StartCoroutine(BugDisplay.DelayTime(0, () =>
         {
-            float b = 1;
+            float scale = 1;
             if (layoutTf.sizeDelta.y > bgTf.sizeDelta.y)
             {
                 // Shrinks the layout to fit the background, e.g. 800 tall in a 600 background
                 // gives 0.75; it is never scaled up.
-                b = bgTf.sizeDelta.y / layoutTf.sizeDelta.y;
+                scale = bgTf.sizeDelta.y / layoutTf.sizeDelta.y;
             }
-            layoutTf.localScale = Vector3.one * b;
+            layoutTf.localScale = Vector3.one * scale;
         }));
     }
 }
