@@ -24,10 +24,10 @@ public class BagItem : MonoBehaviour
 
         RoleUnlockData roleUnlockData = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetRoleUnlockData(data.bugData.id);
         GameObject go = Resources.Load<GameObject>("Prefab/Snack/bug_" + roleUnlockData.anim_name);
-        Bug temp = Instantiate(go).GetComponent<Bug>();
-        temp.transform.SetParent(transform, false);
-        temp.SetData(data.bugData);
-        showBug = temp;
+        Bug bug = Instantiate(go).GetComponent<Bug>();
+        bug.transform.SetParent(transform, false);
+        bug.SetData(data.bugData);
+        showBug = bug;
 
         // Kept first so the count text draws over it.
         showBug.transform.SetAsFirstSibling();
