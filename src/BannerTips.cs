@@ -31,14 +31,14 @@ public class BannerTips : MonoBehaviour
         if (instance == null)
         {
             instance = Instantiate(Resources.Load<GameObject>("Prefab/Ui/bannerTips")).GetComponent<BannerTips>();
-            instance.Show2(text);
+            instance.ShowText(text);
             return;
         }
 
-        instance.Show2(text);
+        instance.ShowText(text);
     }
 
-    public void Show2(string text)
+    public void ShowText(string text)
     {
         instance.tipsText.text = text;
         instance.anim.Stop();
