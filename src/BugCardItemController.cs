@@ -47,12 +47,12 @@ public class BugCardItemController : MonoBehaviour
         // Locked while the player's level is below this creature's unlock level.
         bool isLock = roleUnlockData.unlock > CoffeeBean.CSingleton<SnakeInfoManager>.Instance.CurrentLv;
         lockObj.SetActive(isLock);
-        Color c = Color.white;
+        Color color = Color.white;
         if (isLock)
         {
-            c = new Color(1, 1, 1, 0.5f);
+            color = new Color(1, 1, 1, 0.5f);
         }
-        bugSkeleton.color = c;
+        bugSkeleton.color = color;
 
 
         // The level badge shows only on the next one to unlock: locked, with the previous id
