@@ -257,7 +257,7 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 		var currentLv = SnakeInfoManager.Instance.CurrentLv;
 		// Only bugs that are unlocked at the current level and have an animation name can be
 		// drawn.
-		var lv = SnakeInfoManager.Instance.GetLuckyDrawDatas().Where(it =>
+		var unlockedIds = SnakeInfoManager.Instance.GetLuckyDrawDatas().Where(it =>
 		{
 			var roleUnlockData = SnakeInfoManager.Instance.GetRoleUnlockData(it.id);
 			return currentLv >= roleUnlockData.unlock && roleUnlockData.anim_name.Length > 0;
@@ -269,7 +269,6 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 		// pt1 and pt2 start empty, so cardPtCount is 0 and only the grade 1 weighted branch below
 		// runs.
 		var cardPtCount = pt1.Count + pt2.Count;
-		var lvList = lv;
 		var ptCard = 0;
 		for (var i = 0; i < 3; i++)
 		{
@@ -345,16 +344,16 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 				// reaches 40 at index 1. The pick falls back to index 0 if nothing matches, and
 				// Random.Range(0, 0) returns 0 when the sum is 0.
 				var sum = 0;
-				foreach (var id in lvList)
+				foreach (var id in unlockedIds)
 				{
 					sum += SnakeInfoManager.Instance.GetLuckyDrawData(id).probability;
 				}
 				var rand = Random.Range(0, sum);
 				var index = 0;
 				var tempSum = 0;
-				for (var j = 0; j < lvList.Count; j++)
+				for (var j = 0; j < unlockedIds.Count; j++)
 				{
-					tempSum += SnakeInfoManager.Instance.GetLuckyDrawData(lvList[j]).probability;
+					tempSum += SnakeInfoManager.Instance.GetLuckyDrawData(unlockedIds[j]).probability;
 					if (rand < tempSum)
 					{
 						index = j;
@@ -364,7 +363,7 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 
 				var data = new BugCardData
 				{
-					id = lvList[index],
+					id = unlockedIds[index],
 					grade = 1,
 					focusFlag = false,
 					videoFlag = false
@@ -383,7 +382,7 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 			if (luckyCount == 1 || luckyCount == 3 || luckyCount == 8 || (luckyCount > 8 && luckyCount % 5 == 0))
 			{
 				var maxColour = 0;
-				foreach (var id in lvList)
+				foreach (var id in unlockedIds)
 				{
 					maxColour = Mathf.Max(SnakeInfoManager.Instance.GetRoleUnlockData(id).colour, maxColour);
 				}
@@ -391,16 +390,16 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 				// The required colour is capped at 3, so the pool is bugs of colour 3 or more, or
 				// the top colour if it is lower.
 				maxColour = Mathf.Min(3, maxColour);
-				var lv2 = lvList.Where(it => SnakeInfoManager.Instance.GetRoleUnlockData(it).colour >= maxColour)
+				var topColourIds = unlockedIds.Where(it => SnakeInfoManager.Instance.GetRoleUnlockData(it).colour >= maxColour)
 					.ToList();
-				var newId = lv2[Random.Range(0, lv2.Count)];
+				var newId = topColourIds[Random.Range(0, topColourIds.Count)];
 				// A grade 1 card is overwritten when one exists, so a higher-grade card is not
 				// replaced.
-				var temp1 = bugCardDataList.Where(it => it.grade == 1).ToList();
+				var gradeOneCards = bugCardDataList.Where(it => it.grade == 1).ToList();
 				BugCardData target;
-				if (temp1.Count > 0)
+				if (gradeOneCards.Count > 0)
 				{
-					target = temp1[Random.Range(0, temp1.Count)];
+					target = gradeOneCards[Random.Range(0, gradeOneCards.Count)];
 				}
 				else
 				{
