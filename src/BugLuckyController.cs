@@ -448,12 +448,12 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 			if (i >= fxList.Count)
 			{
 				var cardTransform = bugCards[i].transform;
-				var cardPrefab = Resources.Load<Transform>("Prefab/VFX/fx");
-				var iconFrameTransform = Instantiate(cardPrefab);
-				var ui = cardTransform.GetUIWorldPoint();
-				ui.z = 0;
-				iconFrameTransform.position = ui;
-				fxList.Add(iconFrameTransform.GetChild(0).GetComponent<XffectComponent>());
+				var fxPrefab = Resources.Load<Transform>("Prefab/VFX/fx");
+				var fxTransform = Instantiate(fxPrefab);
+				var worldPoint = cardTransform.GetUIWorldPoint();
+				worldPoint.z = 0;
+				fxTransform.position = worldPoint;
+				fxList.Add(fxTransform.GetChild(0).GetComponent<XffectComponent>());
 			}
 
 			fxList[i].Scale = (0.55f * SnakeInfoManager.Instance.scaleFactor);
