@@ -281,7 +281,7 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 				
 				if (pt1.Count > 0 && pt2.Count > 0)
 				{
-					if (Random.Range(0, COST_NUM) % 2 == 0)
+					if (Random.Range(0, 100) % 2 == 0)
 					{
 						listPt = pt2;
 						pt = 3;
@@ -307,14 +307,14 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 				cardPtCount--;
 				ptCard++;
 				
-			}else if (cardPtCount > 0 && Random.Range(0, COST_NUM) < 30)
+			}else if (cardPtCount > 0 && Random.Range(0, 100) < 30)
 			{
 				var listPt = pt1;
 				var pt = 2;
 				
 				if (pt1.Count > 0 && pt2.Count > 0)
 				{
-					if (Random.Range(0, COST_NUM) % 2 == 0)
+					if (Random.Range(0, 100) % 2 == 0)
 					{
 						listPt = pt2;
 						pt = 3;
@@ -409,7 +409,7 @@ public class BugLuckyController : MonoBehaviour, IMsgSender
 				target.id = newId;
 				target.videoFlag = true;
 			}
-			else if (Random.Range(0, COST_NUM) < 20)
+			else if (Random.Range(0, 100) < 20)
 			{
 				// Otherwise there is a 20 percent chance to mark the card with the highest gold
 				// value as video; on a tie the earlier card keeps the mark.
