@@ -18,8 +18,8 @@ public class BugMapController : MonoBehaviour
 	{
 		// One card item is instantiated per frame so that a long list does not stall a single
 		// frame.
-		var arr = SnakeInfoManager.Instance.GetRoleUnlockDatas().ToArray();
-		foreach (var roleUnlockData in arr)
+		var roleUnlockDatas = SnakeInfoManager.Instance.GetRoleUnlockDatas().ToArray();
+		foreach (var roleUnlockData in roleUnlockDatas)
 		{
 			var item = Instantiate(Resources.Load<BugCardItemController>("Prefab/Snack/bugCardItem"), contentTf);
 			item.SetData(roleUnlockData);
