@@ -141,17 +141,17 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
                 blockObj.SetActive(true);
                 int firstIndex = synthesisIndexs[0];
                 // 播出来两个图标
-                BugSynthesisController bugSynthesisController1 = GenBugSynthesisController();
-                bugSynthesisController1.transform.localPosition = bugList[firstIndex].transform.localPosition;
+                BugSynthesisController firstSynthesisController = GenBugSynthesisController();
+                firstSynthesisController.transform.localPosition = bugList[firstIndex].transform.localPosition;
                 // 聚集
-                Bug tempBug1 = bugList[firstIndex];
-                tempBug1.transform.DOScale(0.1f, 0.3f).SetTarget(tempBug1).onComplete = () => {
+                Bug firstBug = bugList[firstIndex];
+                firstBug.transform.DOScale(0.1f, 0.3f).SetTarget(firstBug).onComplete = () => {
                     // The index is looked up again at completion because the hide callbacks below
                     // may already have removed other bugs and shifted positions.
-                    int tempBugIndex = bugList.IndexOf(tempBug1);
-                    BugData tempBugData = tempBug1.bugData;
-                    tempBug1.transform.DOKill(false);
-                    Destroy(tempBug1.gameObject);
+                    int tempBugIndex = bugList.IndexOf(firstBug);
+                    BugData tempBugData = firstBug.bugData;
+                    firstBug.transform.DOKill(false);
+                    Destroy(firstBug.gameObject);
                     // Data is removed and re-added at the same index with grade+1, so the list and
                     // the data stay aligned.
                     SnakeInfoManager.Instance.RemoveBugData(tempBugIndex, false);
@@ -162,7 +162,7 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
                     AddBug(newBugData, tempBugIndex, true);
                     // The replacement starts where the shrunk bug was, so UpdateBugs animates it
                     // into its slot.
-                    bugList[tempBugIndex].transform.localPosition = tempBug1.transform.localPosition;
+                    bugList[tempBugIndex].transform.localPosition = firstBug.transform.localPosition;
                     UpdateBugs(true);
                     // 更新队列容量
                     CMsgDispatcher.DispatchMessage(this, ECustomMessageType.UPDATA_BUG_CAPACITY);
@@ -170,32 +170,32 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
                     blockObj.SetActive(false);
                 };
                 
-                bugSynthesisController1.PlaySynthesis(() => {
-                    Destroy(bugSynthesisController1.gameObject);
+                firstSynthesisController.PlaySynthesis(() => {
+                    Destroy(firstSynthesisController.gameObject);
                 });
 
                 //播出来 消失
                 for (int i = 1; i < synthesisIndexs.Length; i ++) {
                     int bugindex = synthesisIndexs[i];
-                    BugSynthesisController bugSynthesisController2 = GenBugSynthesisController();
-                    bugSynthesisController2.transform.localPosition = bugList[bugindex].transform.localPosition;
+                    BugSynthesisController otherSynthesisController = GenBugSynthesisController();
+                    otherSynthesisController.transform.localPosition = bugList[bugindex].transform.localPosition;
                     // 聚集
-                    Bug tempBug = bugList[bugindex];
+                    Bug otherBug = bugList[bugindex];
                     // These bugs shrink while the effect plays; they are removed in its hide
                     // callback, by object lookup and not by the stale index.
-                    tempBug.transform.DOScale(0.1f, 0.3f);
+                    otherBug.transform.DOScale(0.1f, 0.3f);
                     // 消失
-                    bugSynthesisController2.PlayHide(() => {
-                        int tempBugIndex = bugList.IndexOf(tempBug);
-                        tempBug.transform.DOKill(false);
-                        Destroy(tempBug.gameObject);
+                    otherSynthesisController.PlayHide(() => {
+                        int tempBugIndex = bugList.IndexOf(otherBug);
+                        otherBug.transform.DOKill(false);
+                        Destroy(otherBug.gameObject);
                         SnakeInfoManager.Instance.RemoveBugData(tempBugIndex, true);
                         bugList.RemoveAt(tempBugIndex);
                         UpdateTotalLen();
                         UpdateBugs(true);
                         // 更新队列容量
                         CMsgDispatcher.DispatchMessage(this, ECustomMessageType.UPDATA_BUG_CAPACITY);
-                        Destroy(bugSynthesisController2.gameObject);
+                        Destroy(otherSynthesisController.gameObject);
                     });
                 }
             } else {
@@ -319,11 +319,11 @@ public class BugsController : MonoBehaviour, IMsgReceiver, IMsgSender
             posY -= height;
         }
 
-        Vector3 toPos1 = new Vector3(0, posY, 0);
+        Vector3 emptyLayerPos = new Vector3(0, posY, 0);
         if (bAnim) {
-            emptyBugLayerTf.DOLocalMove(toPos1, 0.15f, false);
+            emptyBugLayerTf.DOLocalMove(emptyLayerPos, 0.15f, false);
         } else {
-            emptyBugLayerTf.transform.localPosition = toPos1;
+            emptyBugLayerTf.transform.localPosition = emptyLayerPos;
         }
     }
 
