@@ -32,8 +32,7 @@ public class Card_prefab : MonoBehaviour,
         //把获取的世界坐标转换为细胞（格子）坐标
         Vector3Int positionInt = grid_.WorldToCell(wroldPoint);
         // Spawn position is snapped to the cell's corner from CellToWorld, not its centre.
-        GameObject prefabObj = Instantiate(wallPrefab, grid_.CellToWorld(positionInt), Quaternion.identity, eventhings.Allwalls_GameObject.transform);
-        myWall = prefabObj;
+        myWall = Instantiate(wallPrefab, grid_.CellToWorld(positionInt), Quaternion.identity, eventhings.Allwalls_GameObject.transform);
     }
 
     public void OnPointerUp(PointerEventData eventData)
