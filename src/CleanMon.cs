@@ -14,10 +14,10 @@ public class CleanMon : MonoBehaviour , IDragHandler,IPointerDownHandler
     {
        
         //拖动
-        Vector3 v = Camera.main.ScreenToWorldPoint(eventData.position);
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(eventData.position);
         // Clears the camera depth so the monster stays on the 2D plane.
-        v.z = 0;
-        myfather.transform.position = v;
+        worldPos.z = 0;
+        myfather.transform.position = worldPos;
 
         //警告开始
         WarringToSave._WarringToSave.WarringStart();
@@ -35,16 +35,16 @@ public class CleanMon : MonoBehaviour , IDragHandler,IPointerDownHandler
         }
         if (Input.GetKey(KeyCode.LeftShift))
         {
-            List<GameObject> desUI = new List<GameObject>();
+            List<GameObject> sameIdMons = new List<GameObject>();
             int ID = myfather.GetComponent<MonHP>().id;
             foreach (var item in SysEditor.nowMonS)
             {
                 if (item.GetComponent<MonHP>().id == ID)
                 {
-                    desUI.Add(item);
+                    sameIdMons.Add(item);
                 }
             }
-            foreach (var item in desUI)
+            foreach (var item in sameIdMons)
             {
                 SysEditor.nowMonS.Remove(item);
                 Destroy(item);
