@@ -15,30 +15,30 @@ namespace CoffeeBean
 
         public static void AddMessageHandler(IMsgReceiver receiver, ECustomMessageType type, MsgHandler handler)
         {
-            if (!handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> list))
+            if (!handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> receivers))
             {
-                list = new Dictionary<IMsgReceiver, MsgHandler>();
-                handlers.Add(type, list);
+                receivers = new Dictionary<IMsgReceiver, MsgHandler>();
+                handlers.Add(type, receivers);
             }
-            list[receiver] = handler;
+            receivers[receiver] = handler;
         }
 
         public static void RemoveMessageHandler(IMsgReceiver receiver, ECustomMessageType type)
         {
-            if (handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> list))
+            if (handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> receivers))
             {
-                list.Remove(receiver);
+                receivers.Remove(receiver);
             }
         }
 
         public static void DispatchMessage(IMsgSender sender, ECustomMessageType type, params object[] args)
         {
-            if (!handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> list))
+            if (!handlers.TryGetValue(type, out Dictionary<IMsgReceiver, MsgHandler> receivers))
             {
                 return;
             }
             // A copy, so handlers may add or remove listeners while the message is delivered.
-            foreach (MsgHandler handler in new List<MsgHandler>(list.Values))
+            foreach (MsgHandler handler in new List<MsgHandler>(receivers.Values))
             {
                 handler(args);
             }
