@@ -79,11 +79,11 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
         float jiaodu = GetJiaodu(out float Banjin);
         // A zero or negative step would never reach 360, so it places nothing.
         if (jiaodu <= 0) return;
-            var g = Instantiate(quanPrefab, wPos, Quaternion.identity);
+            var quanObj = Instantiate(quanPrefab, wPos, Quaternion.identity);
 
             // Stretching x by the radius moves the child sprite out to that distance, assuming it
             // sits on the x axis.
-            g.transform.localScale  = new Vector2(Banjin,1);
+            quanObj.transform.localScale  = new Vector2(Banjin,1);
             
 
             var jiedian = Instantiate(jiedianPrefab).transform;
@@ -92,8 +92,8 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
             // and the last lands where 0 would be.
             for (float i = jiaodu; i <= 360;)
             {
-                g.transform.rotation = Quaternion.Euler(0,0,i);
-                var point = g.GetComponentInChildren<SpriteRenderer>().transform.position;
+                quanObj.transform.rotation = Quaternion.Euler(0,0,i);
+                var point = quanObj.GetComponentInChildren<SpriteRenderer>().transform.position;
                 // nowXuanZhe is 1-based, so the Mons index is one less.
                 var monj = Instantiate(_editMonSpos.Mons[_editMonSpos.nowXuanZhe-1],point,Quaternion.identity,jiedian);
                 
@@ -107,15 +107,15 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
                 linshimonst.Add(monj);
 
               var cans = GameObject.Instantiate(Resources.Load( "Prefab/EditMap/EditMonCanvas"), monj.transform) as GameObject;    
-                var g1 = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
-                var clean = g1.AddComponent<CleanMon>();
+                var imageObj = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
+                var clean = imageObj.AddComponent<CleanMon>();
                 clean.myfather = monj;
                 
                 
                 i += jiaodu;
             }
             // The helper only serves to find positions and is removed once all enemies are placed.
-            Destroy(g);
+            Destroy(quanObj);
     }
 
     /// <summary>
@@ -158,9 +158,9 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
                     
                     
                     var cans = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), mon.transform) as GameObject;
-                    var g = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
+                    var imageObj = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
                     
-                    var clean = g.AddComponent<CleanMon>();
+                    var clean = imageObj.AddComponent<CleanMon>();
                     clean.myfather = mon;
                     
                     
@@ -199,9 +199,9 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
                 linshimonst.Add(mon);
                 
                 var cans = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), mon.transform) as GameObject;
-                var g = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
+                var imageObj = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
                 
-                var clean = g.AddComponent<CleanMon>();
+                var clean = imageObj.AddComponent<CleanMon>();
                 clean.myfather = mon;
 
             }
@@ -236,9 +236,9 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
                 linshimonst.Add(mon);
                 
                 var cans = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), mon.transform) as GameObject;
-                var g = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
+                var imageObj = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
                 
-                var clean = g.AddComponent<CleanMon>();
+                var clean = imageObj.AddComponent<CleanMon>();
                 clean.myfather = mon;
             }
     }
@@ -261,9 +261,9 @@ public class ClickBackground : MonoBehaviour ,IPointerDownHandler
         linshimonst.Add(monj);
         
         var cans = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), monj.transform) as GameObject;
-        var g = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
+        var imageObj = cans.GetComponentInChildren<UnityEngine.UI.Image>().gameObject;
         
-        var clean = g.AddComponent<CleanMon>();
+        var clean = imageObj.AddComponent<CleanMon>();
         clean.myfather = monj;
     }
 
