@@ -78,8 +78,8 @@ public class DailySignController : MonoBehaviour
         // DayOfWeek is 0 for Sunday. Shifting by 6 and the stored first day gives a 1-based day
         // within the player's week, e.g. Wednesday (3) with first day 0 (Monday) gives
         // ((3+6-0)%7)+1 = 3.
-        int totalDays = Convert.ToInt32(ServerTimeManager.Instance.CurrentDateTime.DayOfWeek);
-        totalDays = ((totalDays + 6 - DailySignInfoManager.Instance.FirstDayOfWeek) % 7) + 1;
+        int today = Convert.ToInt32(ServerTimeManager.Instance.CurrentDateTime.DayOfWeek);
+        today = ((today + 6 - DailySignInfoManager.Instance.FirstDayOfWeek) % 7) + 1;
 
         DailySignItemData[] dailySignItemDatas = DailySignInfoManager.Instance.GetDailySignItemDatas;
         int itemLen = dailySignItems.Length;
@@ -89,7 +89,7 @@ public class DailySignController : MonoBehaviour
         {
             // Days after today cannot be claimed, so the search stops at today; an earlier
             // unclaimed day takes focus first, letting missed days be made up.
-            if (i + 1 > totalDays)
+            if (i + 1 > today)
             {
                 break;
             }
@@ -112,7 +112,7 @@ public class DailySignController : MonoBehaviour
             {
                 frameSprName = "Havetoreceive";
             }
-            else if (day <= totalDays)
+            else if (day <= today)
             {
                 frameSprName = "Toreceive";
             }
@@ -138,7 +138,7 @@ public class DailySignController : MonoBehaviour
             itemObj.rightObj.SetActive(itemData.take_flag);
             itemObj.focusObj.SetActive(day == focusDay);
             itemObj.tokenTitleObj.SetActive(itemData.take_flag);
-            itemObj.greyObj.SetActive(day > totalDays);
+            itemObj.greyObj.SetActive(day > today);
 
             itemObj.rewardNumText.gameObject.SetActive(!itemData.take_flag);
             if (itemObj.rewardNumText.gameObject.activeSelf)
