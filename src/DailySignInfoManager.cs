@@ -153,8 +153,8 @@ public class DailySignInfoManager : CSingleton<DailySignInfoManager>
         int day = Convert.ToInt32(ServerTimeManager.Instance.CurrentDateTime.DayOfWeek);
         // Same 1-based day formula as the panel; requires at least seven rows, or the last days
         // index past the array.
-        int totalDays = ((day + 6 - FirstDayOfWeek) % 7) + 1;
-        return takeStates[totalDays - 1] == 1;
+        int today = ((day + 6 - FirstDayOfWeek) % 7) + 1;
+        return takeStates[today - 1] == 1;
     }
 
     /// <summary>
