@@ -34,7 +34,6 @@ public static class DateTimeExtend
     public static DateTime UnixTimeStamp2DateTime(this long unixTimeStamp)
     {
         // Inverse of ToUnixTimeStamp; the result is in local time.
-        DateTime dtDateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(unixTimeStamp);
-        return dtDateTime;
+        return TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(unixTimeStamp);
     }
 }
