@@ -63,8 +63,7 @@ public class DustbinTipsController : MonoBehaviour
         // it finishes.
         SnakeInfoManager.Instance.GoldNum += income;
         VFXUtil.PlayStar("bugLucky/dustbinTip/frame/gold", "bugLucky/goldBar/gold", 0.5f, 6, () => {
-            GameObject tempGo = GameObject.Find("bugLucky/goldBar/gold");
-            tempGo.GetComponent<Animation>().Play();
+            GameObject.Find("bugLucky/goldBar/gold").GetComponent<Animation>().Play();
         });
         // Destroy is deferred, so the callback still runs. dustbinAction(true) must follow the
         // gold update, because the caller then removes the bug data.
