@@ -42,7 +42,7 @@ public class GemBar : MonoBehaviour, IMsgReceiver
     void UpdateGem(params object[] param)
     {
         int newGemNum = SnakeInfoManager.Instance.GemNum;
-        bool suffix = false;
+        bool useAni = false;
         if (param.Length == 1)
         {
             newGemNum = (int)param[0];
@@ -50,10 +50,10 @@ public class GemBar : MonoBehaviour, IMsgReceiver
         else if (param.Length == 2)
         {
             newGemNum = (int)param[0];
-            suffix = (bool)param[1];
+            useAni = (bool)param[1];
         }
 
-        if (suffix)
+        if (useAni)
         {
             // Each animated change is appended after any still queued, so rapid updates play one
             // after another for 0.4s each, counting from the previous target. Floor keeps the
