@@ -58,7 +58,7 @@ public class GemBar : MonoBehaviour, IMsgReceiver
             // Each animated change is appended after any still queued, so rapid updates play one
             // after another for 0.4s each, counting from the previous target. Floor keeps the
             // shown number whole while the float interpolates.
-            mGemNumSequence.Append(DOTween.To(x => { double floorValue = Math.Floor((double)x); gemNumText.text = floorValue + ""; }, mOldGemNum, newGemNum, 0.4f));
+            mGemNumSequence.Append(DOTween.To(x => { double floorValue = Math.Floor(x); gemNumText.text = floorValue + ""; }, mOldGemNum, newGemNum, 0.4f));
             // Updated at once, not when the tween ends, so the next appended tween starts from
             // this target.
             mOldGemNum = newGemNum;
