@@ -47,8 +47,8 @@ public class GoldDiamondShowUI : MonoBehaviour
         // The counter rolls up in 40 steps of about 0.01 s. Example: 400 → 1200 steps by 20 each.
         // Integer division can leave a remainder, and a negative difference steps down, so the
         // final line snaps to the exact balance.
-        int big = MoneyController.AllGold - int.Parse(mygold.text);
-        int meici = big / 40;
+        int difference = MoneyController.AllGold - int.Parse(mygold.text);
+        int meici = difference / 40;
         for (int i = 40; i > 0; i--)
         {
             yield return new WaitForSeconds(0.01f);
@@ -72,8 +72,8 @@ public class GoldDiamondShowUI : MonoBehaviour
 
     IEnumerator GunDiamCoroutine()
     {
-        int big = MoneyController.AllDiamonds - int.Parse(mydiamond.text);
-        int meici = big / 40;
+        int difference = MoneyController.AllDiamonds - int.Parse(mydiamond.text);
+        int meici = difference / 40;
         for (int i = 40; i > 0; i--)
         {
             yield return new WaitForSeconds(0.01f);
