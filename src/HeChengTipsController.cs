@@ -70,8 +70,8 @@ public class HeChengTipsController : MonoBehaviour, IMsgReceiver
 				disctBugs.Add(item);	
 			}	
 		}
-		var cilist1 = new List<BugData>();
-		var cilist2 = new List<BugData>();
+		var grade1Merges = new List<BugData>();
+		var grade2Merges = new List<BugData>();
 		foreach (var item in disctBugs)
 		{
 			var bugCount = CSingleton<SnakeInfoManager>.Instance.GetBugCount(item.id,1);
@@ -80,21 +80,21 @@ public class HeChengTipsController : MonoBehaviour, IMsgReceiver
 			var cnt = bugCount / 3;
 			for (int i = 0; i < cnt; i++)
 			{
-				cilist1.Add(new BugData(item.id,1));			
+				grade1Merges.Add(new BugData(item.id,1));			
 			}
 			
 			bugCount = CSingleton<SnakeInfoManager>.Instance.GetBugCount(item.id, 2);
 			cnt = bugCount / 3;
 			for (int i = 0; i < cnt; i++)
 			{
-				cilist2.Add(new BugData(item.id, 2));
+				grade2Merges.Add(new BugData(item.id, 2));
 			}
 		}
 
-		var caniheCeng = new List<BugData>(cilist1.Count + cilist2.Count);
+		var caniheCeng = new List<BugData>(grade1Merges.Count + grade2Merges.Count);
 		// Grade-2 merges are listed before grade-1 ones.
-		caniheCeng.AddRange(cilist2);
-		caniheCeng.AddRange(cilist1);
+		caniheCeng.AddRange(grade2Merges);
+		caniheCeng.AddRange(grade1Merges);
 		// Existing rows are reused; only the surplus is destroyed or the shortfall created.
 		var diffCount = contentTf.childCount - caniheCeng.Count;
 		if (diffCount > 0)
