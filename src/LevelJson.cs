@@ -54,16 +54,16 @@ public class LevelJson : MonoBehaviour
     /// <summary>
     /// 保存级别数据方法
     /// </summary>
-    /// <param name="jiedianState"></param>
-    public static void SaveJiedianData(List<JiedianList> jiedianState)
+    /// <param name="jiedianLists"></param>
+    public static void SaveJiedianData(List<JiedianList> jiedianLists)
     {
         //存储数据到本地中的路径
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
-            string levelDataJson = JsonMapper.ToJson(jiedianState);
+            string levelDataJson = JsonMapper.ToJson(jiedianLists);
 
             StreamWriter sw = new StreamWriter(Application.dataPath + "/Resources/Datas/jiedian/jiedianS.txt");
-            sw.Write(levelDataJson.ToString());
+            sw.Write(levelDataJson);
 
             sw.AutoFlush = true;
             sw.Close();
@@ -91,8 +91,7 @@ public class LevelJson : MonoBehaviour
         }
         if (json != null)
         {
-            List<JiedianList> jiedianState = JsonMapper.ToObject<List<JiedianList>>(json);
-            return jiedianState;
+            return JsonMapper.ToObject<List<JiedianList>>(json);
         }
         return null;
     }
@@ -114,7 +113,7 @@ public class LevelJson : MonoBehaviour
 
             // The file name comes from Level.lv, so GetLevelData(lv) reads back the same file.
             StreamWriter sw = new StreamWriter(Application.dataPath + "/Resources/Datas/Lv" + Level.lv + ".txt");
-            sw.Write(levelDataJson.ToString());
+            sw.Write(levelDataJson);
 
             sw.AutoFlush = true;
             sw.Close();
@@ -144,8 +143,7 @@ public class LevelJson : MonoBehaviour
         }
         if (json != null)
         {
-            ZalviniaLevelData levelMap = JsonMapper.ToObject<ZalviniaLevelData>(json);
-            return levelMap;
+            return JsonMapper.ToObject<ZalviniaLevelData>(json);
         }
         return null;
     }
