@@ -155,7 +155,7 @@ public class LevelJson : MonoBehaviour
     {
         return Application.platform == RuntimePlatform.WindowsEditor && File.Exists(Application.dataPath + "/Resources/Datas/Lv" + lv + ".txt");
     }
-    public static bool IsExistLevelData02(int lv)
+    public static bool IsExistOldLevelData(int lv)
     {
         // Checks the old subfolder instead of the main Datas folder.
         return Application.platform == RuntimePlatform.WindowsEditor && File.Exists(Application.dataPath + "/Resources/Datas/old/Lv" + lv + ".txt");

@@ -44,7 +44,7 @@ public class TxtNameChange : MonoBehaviour
         // be moved onto its new name.
         for (int i = 500; i > 0; i--)
         {
-            if (LevelJson.IsExistLevelData02(i))
+            if (LevelJson.IsExistOldLevelData(i))
             {
                 string a01 = Application.dataPath + "/Resources/Datas/old/" + "Lv" + i + ".txt";
                 // For example, with add 5 and jian 2, Lv10 becomes Lv13.
