@@ -46,22 +46,22 @@ public class TxtNameChange : MonoBehaviour
         {
             if (LevelJson.IsExistOldLevelData(i))
             {
-                string a01 = Application.dataPath + "/Resources/Datas/old/" + "Lv" + i + ".txt";
+                string oldPath = Application.dataPath + "/Resources/Datas/old/" + "Lv" + i + ".txt";
                 // For example, with add 5 and jian 2, Lv10 becomes Lv13.
-                string a02 = Application.dataPath + "/Resources/Datas/new/" + "Lv" + (i + addx - jiany) + ".txt";
+                string newPath = Application.dataPath + "/Resources/Datas/new/" + "Lv" + (i + addx - jiany) + ".txt";
 
                 //改变名字
-                System.IO.FileInfo file = new System.IO.FileInfo(a01);
-                file.MoveTo(a02);
+                System.IO.FileInfo file = new System.IO.FileInfo(oldPath);
+                file.MoveTo(newPath);
                 yield return null;
 
-                ZalviniaLevelData l = GetLevelData02(i + addx - jiany);
-                l.lv = i + addx - jiany;
-                SaveLevelData02(l);
+                ZalviniaLevelData levelData = GetLevelData02(i + addx - jiany);
+                levelData.lv = i + addx - jiany;
+                SaveLevelData02(levelData);
                 yield return null;
 
                 yield return new WaitForSeconds(0.1f);
-                print("执行关卡:" + i + "  到:" + l.lv);
+                print("执行关卡:" + i + "  到:" + levelData.lv);
             }
         }
     }
@@ -76,7 +76,7 @@ public class TxtNameChange : MonoBehaviour
             var str = LitJson.JsonMapper.ToJson(Level);
             var Path = Application.dataPath + "/Resources/Datas/new/" + "Lv" + Level.lv + ".txt";
             var sw = new System.IO.StreamWriter(Path);
-            sw.Write(str.ToString());
+            sw.Write(str);
             sw.AutoFlush = true;
             sw.Close();
 
@@ -100,13 +100,11 @@ public class TxtNameChange : MonoBehaviour
         }
         else
         {
-            var txt = (Resources.Load("Datas/new/Lv" + Level) as TextAsset).text;
-            str = txt;
+            str = (Resources.Load("Datas/new/Lv" + Level) as TextAsset).text;
         }
         if (str != null)
         {
-            var jsondata = LitJson.JsonMapper.ToObject<ZalviniaLevelData>(str);
-            return jsondata;
+            return LitJson.JsonMapper.ToObject<ZalviniaLevelData>(str);
         }
         else
         {
