@@ -55,9 +55,9 @@ public class TxtNameChange : MonoBehaviour
                 file.MoveTo(newPath);
                 yield return null;
 
-                ZalviniaLevelData levelData = GetLevelData02(i + addx - jiany);
+                ZalviniaLevelData levelData = GetNewLevelData(i + addx - jiany);
                 levelData.lv = i + addx - jiany;
-                SaveLevelData02(levelData);
+                SaveNewLevelData(levelData);
                 yield return null;
 
                 yield return new WaitForSeconds(0.1f);
@@ -69,7 +69,7 @@ public class TxtNameChange : MonoBehaviour
     /// <summary>
     /// Writes only when running in the Windows editor; elsewhere nothing is saved.
     /// </summary>
-    public static void SaveLevelData02(ZalviniaLevelData Level)
+    public static void SaveNewLevelData(ZalviniaLevelData Level)
     {
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
@@ -88,7 +88,7 @@ public class TxtNameChange : MonoBehaviour
     /// Outside the Windows editor reads from Resources, which sees only files that were included at
     /// build time.
     /// </summary>
-    public static ZalviniaLevelData GetLevelData02(int Level)
+    public static ZalviniaLevelData GetNewLevelData(int Level)
     {
         string str;
         if (Application.platform == RuntimePlatform.WindowsEditor)
