@@ -29,9 +29,9 @@ public class MiniFightControl : MonoBehaviour
 
             return;
         }
-        Transform tempToSave = GameObject.Find("Canvas_4Button").transform;
+        Transform buttonCanvas = GameObject.Find("Canvas_4Button").transform;
 
-        theBattleRawImage = Instantiate(Resources.Load("Prefab/Minifight/Battle_RawImage"), tempToSave) as GameObject;
+        theBattleRawImage = Instantiate(Resources.Load("Prefab/Minifight/Battle_RawImage"), buttonCanvas) as GameObject;
 
         theBattleCamera = Instantiate(Resources.Load("Prefab/Minifight/CameraMiniFight")) as GameObject;
 
@@ -104,8 +104,8 @@ public class MiniFightControl : MonoBehaviour
         }
         // The count is read once first, because Destroy is deferred and the child indices stay
         // valid for the rest of this frame.
-        int a = eventhings.AllmonsterS_GameObject.transform.childCount;
-        for (int i = 0; i < a; i++)
+        int monsterCount = eventhings.AllmonsterS_GameObject.transform.childCount;
+        for (int i = 0; i < monsterCount; i++)
         {
             Destroy(eventhings.AllmonsterS_GameObject.transform.GetChild(i).gameObject);
         }
