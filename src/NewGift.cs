@@ -61,7 +61,7 @@ public class NewGift : MonoBehaviour {
         linHeroT.SetActive(false);
 
     }
-    private IEnumerator ToSpine02()
+    private IEnumerator ToSpineCoin()
     {
         getSpineCoin.GetComponent<Spine.Unity.SkeletonGraphic>().enabled = true;
         yield return new WaitForSeconds(1f);
@@ -79,7 +79,7 @@ public class NewGift : MonoBehaviour {
 
 
         PlayerPrefs.SetInt("测试礼物", 2);
-        StartCoroutine(ToSpine02());
+        StartCoroutine(ToSpineCoin());
     }
 
     private int signNum;
@@ -179,18 +179,18 @@ public class NewGift : MonoBehaviour {
             PlayerPrefs.SetFloat("24小时", 0);
             getHeroTbutton.gameObject.SetActive(true);
         }
-        string m;
+        string secondsText;
         // Converts the fractional minute into seconds, padding to two digits by taking the first
         // digit when under 10. For example, 90.25 minutes shows as 1:30:15.
         if ((PlayerPrefs.GetFloat("24小时") - (int)PlayerPrefs.GetFloat("24小时")) * 60 < 10)
         {
-            m = "0" + ((PlayerPrefs.GetFloat("24小时") - (int)PlayerPrefs.GetFloat("24小时")) * 60).ToString().Substring(0, 1);
+            secondsText = "0" + ((PlayerPrefs.GetFloat("24小时") - (int)PlayerPrefs.GetFloat("24小时")) * 60).ToString().Substring(0, 1);
         }
         else
         {
-            m = ((PlayerPrefs.GetFloat("24小时") - (int)PlayerPrefs.GetFloat("24小时")) * 60).ToString().Substring(0, 2);
+            secondsText = ((PlayerPrefs.GetFloat("24小时") - (int)PlayerPrefs.GetFloat("24小时")) * 60).ToString().Substring(0, 2);
         }
-        mytimeHeroText.text = ((int)PlayerPrefs.GetFloat("24小时") / 60) + ":" + ((int)PlayerPrefs.GetFloat("24小时")) % 60 + ":" + m;
+        mytimeHeroText.text = ((int)PlayerPrefs.GetFloat("24小时") / 60) + ":" + ((int)PlayerPrefs.GetFloat("24小时")) % 60 + ":" + secondsText;
         yield return new WaitForSeconds(0.5f);
         if (PlayerPrefs.GetFloat("24小时") > 0)
         {
