@@ -67,9 +67,9 @@ public class SaveJiedian : MonoBehaviour
 
     public void DelJiedian(int id)
     {
-        var thisJiedian = LevelJson.GetJiedianData();
-        thisJiedian.RemoveAt(id - 1);
-        LevelJson.SaveJiedianData(thisJiedian);
+        var jiedians = LevelJson.GetJiedianData();
+        jiedians.RemoveAt(id - 1);
+        LevelJson.SaveJiedianData(jiedians);
         // The list is rebuilt so the displayed ids match the shifted indices after removal.
         ShowjiedianSS();
     }
