@@ -28,8 +28,7 @@ public class SkillCellData
             // Level keys join the main id, "00" and the grade, e.g. main id 12 at grade 2 gives
             // "12002".
             int curLv = SkillInfoManager.GetSkillLv(mainSkillData.mainId + "00" + grade);
-            SkillItemData skillItemData = new SkillItemData(SkillInfoManager.GetSkillData(mainSkillData.mainId, grade, curLv));
-            skillItemDataArray[i] = skillItemData;
+            skillItemDataArray[i] = new SkillItemData(SkillInfoManager.GetSkillData(mainSkillData.mainId, grade, curLv));
         }
 
         skillItemDatas = skillItemDataArray;
