@@ -131,7 +131,7 @@ public class SkillInfoManager
             it => it.Value.ToDictionary(it2 => it2.Key,
                 it2 => it2.Value.ToArray()));
 
-        var temp = new List<SkillData>(skillDataConfigDict.Count);
+        var mainSkills = new List<SkillData>(skillDataConfigDict.Count);
 
         foreach (var it in skillDataConfigDict)
         {
@@ -147,7 +147,7 @@ public class SkillInfoManager
                     var mainSkill = arr[0];
                     if (mainSkill.lv == 0)
                     {
-                        temp.Add(mainSkill);
+                        mainSkills.Add(mainSkill);
                     }
                     else
                     {
@@ -162,7 +162,7 @@ public class SkillInfoManager
         }
 
         // Header order on screen follows mainId.
-        mainSkillConfigs = temp.OrderBy(it => it.mainId).ToArray();
+        mainSkillConfigs = mainSkills.OrderBy(it => it.mainId).ToArray();
 
         InitSkillLv();
     }
