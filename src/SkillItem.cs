@@ -134,12 +134,12 @@ public class SkillItem : MonoBehaviour
         consumeNumText.text = isMax ? "满级" : ZalviniaSystem.ShortFormat(currentSkillData.gold);
 
         // Any goldtype other than 2 shows the gold icon.
-        string anb = "gold";
+        string iconName = "gold";
         if (currentSkillData.goldtype == 2)
         {
-            anb = "jewel";
+            iconName = "jewel";
         }
-        consumeIconImage.sprite = SkillInfoManager.GetSprite(anb);
+        consumeIconImage.sprite = SkillInfoManager.GetSprite(iconName);
     }
 
 }
