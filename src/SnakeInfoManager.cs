@@ -30,14 +30,14 @@ public class SnakeInfoManager : CoffeeBean.CSingleton<SnakeInfoManager>, CoffeeB
     /// </summary>
     protected override void LazyInit()
     {
-        float nowWidth = 1080;
-        float nowHeight = 1920;
-        float nowRatio = nowWidth / nowHeight;
+        float referenceWidth = 1080;
+        float referenceHeight = 1920;
+        float referenceRatio = referenceWidth / referenceHeight;
         float realRatio = (float)Screen.width / Screen.height;
 
-        if(realRatio < nowRatio)
+        if(realRatio < referenceRatio)
         {
-            scaleFactor = realRatio / nowRatio;
+            scaleFactor = realRatio / referenceRatio;
         }
         else
         {
