@@ -321,8 +321,8 @@ public class SysEditor : MonoBehaviour
                 nowMonS.Add(g);
 
                 //生成编辑器用的UI
-                GameObject AA = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), g.transform) as GameObject;
-                AA.GetComponentInChildren<Image>().gameObject.AddComponent<CleanMon>().myfather = g;
+                GameObject editCanvas = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), g.transform) as GameObject;
+                editCanvas.GetComponentInChildren<Image>().gameObject.AddComponent<CleanMon>().myfather = g;
                 
             }
         }
@@ -401,12 +401,12 @@ public class SysEditor : MonoBehaviour
     //新建一个关卡
     private void GreateAnewLevel()
     {
-        ZalviniaLevelData t = new ZalviniaLevelData();
-        t.lv = selectLevel;
-        t.beijing = 1;
-        t.WarringBO = 0;
-        t.lv_bo.Add(0.1f);
-        t.lv_bo.Add(999);
+        ZalviniaLevelData newLevel = new ZalviniaLevelData();
+        newLevel.lv = selectLevel;
+        newLevel.beijing = 1;
+        newLevel.WarringBO = 0;
+        newLevel.lv_bo.Add(0.1f);
+        newLevel.lv_bo.Add(999);
 
         MonsterPos m = new MonsterPos();
         m.bo_ID = 1;
@@ -417,8 +417,8 @@ public class SysEditor : MonoBehaviour
         m.MonAI = 1;
         m.x = 0.54f;
         m.y = 0.54f;
-        t.Mons.Add(m);
-        LevelJson.SaveLevelData(t);
+        newLevel.Mons.Add(m);
+        LevelJson.SaveLevelData(newLevel);
         // Reloads through the input field, which still holds the new level number.
         ReadGuanka();
     }
