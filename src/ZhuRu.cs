@@ -21,17 +21,17 @@ public class ZhuRu : MonoBehaviour
         {
             print("输入正确的关卡和波次"); return;
         }
-        ZalviniaLevelData gt = LevelJson.GetLevelData(int.Parse(level.text));
-        Transform t= Instantiate(jiedian).transform;
+        ZalviniaLevelData levelData = LevelJson.GetLevelData(int.Parse(level.text));
+        Transform jiedianTf= Instantiate(jiedian).transform;
         
         // Uses SysEditor's monster prefabs, so this component must share a GameObject with
         // SysEditor.
         GameObject[] allEtty = GetComponent<SysEditor>().Mons;
-        foreach (var item in gt.Mons)
+        foreach (var item in levelData.Mons)
         {
             if (item.bo_ID==int.Parse(bo.text))
             {
-                GameObject g = Instantiate(allEtty[item.MonID - 1], new Vector2(item.x, item.y), Quaternion.identity, t);
+                GameObject g = Instantiate(allEtty[item.MonID - 1], new Vector2(item.x, item.y), Quaternion.identity, jiedianTf);
                 g.AddComponent <OnDes>();
                 g.AddComponent<FindSave>();
                 g.GetComponent<MonHP>().id = item.MonID;
@@ -44,8 +44,8 @@ public class ZhuRu : MonoBehaviour
                 SysEditor.nowMonS.Add(g);
 
                 //生成编辑器用的UI
-                GameObject AA = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), g.transform) as GameObject;
-                AA.GetComponentInChildren<Image>().gameObject.AddComponent<CleanMon>().myfather = g;
+                GameObject editCanvas = GameObject.Instantiate(Resources.Load("Prefab/EditMap/EditMonCanvas"), g.transform) as GameObject;
+                editCanvas.GetComponentInChildren<Image>().gameObject.AddComponent<CleanMon>().myfather = g;
                
             }
         }
