@@ -193,22 +193,21 @@ public class ZalviniaSystem : MonoBehaviour
         if (lastTime != "")
         {
             DateTime startTime = Convert.ToDateTime(lastTime);
-            DateTime endTime = Convert.ToDateTime(now);
+            DateTime endTime = now;
 
 
             TimeSpan startMinuteTimeSpan = new TimeSpan(startTime.Ticks);
             TimeSpan endMinuteTimeSpan = new TimeSpan(endTime.Ticks);
             minuts = endMinuteTimeSpan.Subtract(startMinuteTimeSpan).TotalMinutes;//获取总分钟数
-            double ss = endMinuteTimeSpan.Subtract(startMinuteTimeSpan).TotalSeconds;//获取总秒数
         }
-        double sss = 0;
+        double countdown = 0;
         if (PlayerPrefs.GetInt("体力") < maxVitality)
         {
-            // One point is already partly counted down by the saved countdown, so aa is the number
+            // One point is already partly counted down by the saved countdown, so intervalsLeft is the number
             // of full intervals left. Example: stamina 2 of 5, countdown 4, interval 10 gives
             // nextH 4 + 2×10 = 24 minutes to a full refill.
-            int aa = maxVitality - PlayerPrefs.GetInt("体力") - 1;
-            float nextH = PlayerPrefs.GetFloat("退出时倒计时") + aa * getVitalityTime;
+            int intervalsLeft = maxVitality - PlayerPrefs.GetInt("体力") - 1;
+            float nextH = PlayerPrefs.GetFloat("退出时倒计时") + intervalsLeft * getVitalityTime;
             if (minuts >= nextH)
             {
                 PlayerPrefs.SetInt("体力", maxVitality);
@@ -217,16 +216,16 @@ public class ZalviniaSystem : MonoBehaviour
             {
                 // One point is added per full interval, and the remainder becomes the new
                 // countdown.
-                int bb = (int)(minuts / getVitalityTime) + PlayerPrefs.GetInt("体力");
-                PlayerPrefs.SetInt("体力", bb);
+                int newVitality = (int)(minuts / getVitalityTime) + PlayerPrefs.GetInt("体力");
+                PlayerPrefs.SetInt("体力", newVitality);
 
-                sss = minuts % getVitalityTime;
+                countdown = minuts % getVitalityTime;
             }
             else
             {
-                sss = minuts;
+                countdown = minuts;
             }
-            waitTimeToVitality = sss;
+            waitTimeToVitality = countdown;
         }
 
 
