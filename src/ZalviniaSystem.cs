@@ -273,21 +273,21 @@ public class ZalviniaSystem : MonoBehaviour
         //时间为带小数的
         if (decimaTime.Contains("."))
         {
-            string[] strF = decimaTime.Split('.');
-            string strS = strF[0];
-            string strT = strF[1];
+            string[] parts = decimaTime.Split('.');
+            string wholePart = parts[0];
+            string fractionPart = parts[1];
             //未读秒数 小数位截取
-            if (string.IsNullOrWhiteSpace(strT))
+            if (string.IsNullOrWhiteSpace(fractionPart))
             {
-                strT = "00";
+                fractionPart = "00";
             }
             else
             {
                 // The fraction is read as hours-to-minutes: "2.5" becomes 0.5×60/100 = 0.3, and
                 // the padding then slices out "30", giving "2:30"; a zero fraction pads to "00".
-                strT = (double.Parse("0." + strT) * 60 / 100 + "000").Substring(2, 2);
+                fractionPart = (double.Parse("0." + fractionPart) * 60 / 100 + "000").Substring(2, 2);
             }
-            time = strS + ":" + strT;
+            time = wholePart + ":" + fractionPart;
         }
         //正常的
         else
