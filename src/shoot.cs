@@ -293,7 +293,7 @@ public class shoot : MonoBehaviour
 			switch (gunID)
 			{
 			case 4:
-				if ((bool)myLightbulletPrefab)
+				if (myLightbulletPrefab)
 				{
 					myLightbulletPrefab.GetComponent<bulletLight03Node>().target = null;
 				}
@@ -319,12 +319,12 @@ public class shoot : MonoBehaviour
 						base.transform.rotation = Quaternion.Slerp(base.transform.rotation, eventhings.playercq.transform.rotation, eventhings.Attackrotation / 5f);
 					}
 				}
-				else if ((bool)GetComponent<followPlayer>())
+				else if (GetComponent<followPlayer>())
 				{
 					GetComponent<followPlayer>().canRotatToFollower = true;
 				}
 			}
-			else if (traget != null && (bool)GetComponent<followPlayer>())
+			else if (traget != null && GetComponent<followPlayer>())
 			{
 				GetComponent<followPlayer>().canRotatToFollower = false;
 			}
@@ -400,7 +400,7 @@ public class shoot : MonoBehaviour
 	{
 		PlayMp3BulletS();
 		canshoot = false;
-		if ((bool)traget)
+		if (traget)
 		{
 			GameObject obj = UnityEngine.Object.Instantiate(firebulletHitColliider, traget.position, Quaternion.identity);
 			obj.GetComponent<bulletFire04hitCollider>().damage = txt_controller.GetBBAttack(gunID, myLevel()).attPoint;
@@ -644,7 +644,7 @@ public class shoot : MonoBehaviour
 
 	private void rotationOnAttAnim()
 	{
-		if ((bool)traget)
+		if (traget)
 		{
 			Vector3 from = traget.position - base.transform.position;
 			from.z = 0f;
@@ -665,7 +665,7 @@ public class shoot : MonoBehaviour
 	{
 		// The fire effect is not parented to this hero, so it must be removed here or it would
 		// outlive the hero.
-		if ((bool)myfirebullet)
+		if (myfirebullet)
 		{
 			UnityEngine.Object.Destroy(myfirebullet);
 		}
