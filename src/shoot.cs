@@ -140,21 +140,21 @@ public class shoot : MonoBehaviour
 				attProcess = 1;
 				break;
 			}
-			Vector3 from = traget.position - base.transform.position;
-			from.z = 0f;
+			Vector3 dir = traget.position - base.transform.position;
+			dir.z = 0f;
 			// The angle is measured from up (the y axis) about z, so a sprite that faces up points
 			// at the target.
-			float num = Vector3.SignedAngle(Vector3.up, from, Vector3.forward);
-			Quaternion b = Quaternion.Euler(0f, 0f, num);
+			float targetAngle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
+			Quaternion targetRotation = Quaternion.Euler(0f, 0f, targetAngle);
 			// Converts the current z angle from 0..360 to -180..180 so it compares with
 			// SignedAngle's range; 270 becomes -90.
-			float num2 = ((!(base.transform.rotation.eulerAngles.z < 180f)) ? (base.transform.rotation.eulerAngles.z - 360f) : base.transform.rotation.eulerAngles.z);
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, b, eventhings.Attackrotation);
-			if (Math.Abs(num - num2) < everSkillS.Attackangle)
+			float currentAngle = ((!(base.transform.rotation.eulerAngles.z < 180f)) ? (base.transform.rotation.eulerAngles.z - 360f) : base.transform.rotation.eulerAngles.z);
+			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, eventhings.Attackrotation);
+			if (Math.Abs(targetAngle - currentAngle) < everSkillS.Attackangle)
 			{
 				// Once within the tolerance, the hero snaps to the exact angle so the shot goes
 				// straight.
-				base.transform.rotation = b;
+				base.transform.rotation = targetRotation;
 				attProcess = 3;
 			}
 			break;
@@ -646,11 +646,10 @@ public class shoot : MonoBehaviour
 	{
 		if (traget)
 		{
-			Vector3 from = traget.position - base.transform.position;
-			from.z = 0f;
-			float num = Vector3.SignedAngle(Vector3.up, from, Vector3.forward);
-			Quaternion rotation = Quaternion.Euler(0f, 0f, num);
-			base.transform.rotation = rotation;
+			Vector3 dir = traget.position - base.transform.position;
+			dir.z = 0f;
+			float angle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
+			base.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 		}
 	}
 
