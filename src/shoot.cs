@@ -520,8 +520,7 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(bulletRay11, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 		obj.GetComponent<BulletRay11>().fatherTran = base.transform;
 		obj.GetComponent<BulletRay11>().level = myLevel();
-		Transform transform = obj.transform;
-		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 2f);
+		obj.transform.localScale = (Vector2)obj.transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 2f);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -545,8 +544,7 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(bullet13, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 		obj.GetComponent<bullet13>().fatherTran = base.transform;
 		obj.GetComponent<bullet13>().level = myLevel();
-		Transform transform = obj.transform;
-		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 1f);
+		obj.transform.localScale = (Vector2)obj.transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 1f);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -616,11 +614,9 @@ public class shoot : MonoBehaviour
 			GameObject obj = UnityEngine.Object.Instantiate(TornadobulletSkill5, list[index], myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 			// The size is the base plus the skill value as a percentage, so a value of 20 adds 0.2
 			// to the scale.
-			float num = everSkillS.Skillbullet05Size + float.Parse(SkillInfoManager.GetSkillData("1003002").number) / 100f;
-			obj.transform.localScale *= num;
+			obj.transform.localScale *= everSkillS.Skillbullet05Size + float.Parse(SkillInfoManager.GetSkillData("1003002").number) / 100f;
 			yield return new WaitForSeconds(everSkillS.Skillbullet05shotCD);
-			int num2 = TornadoCount;
-			TornadoCount = num2 - 1;
+			TornadoCount--;
 		}
 	}
 
