@@ -435,9 +435,9 @@ public class shoot : MonoBehaviour
 		obj.transform.localScale *= UPattackSiez();
 		// The bullet is turned 90 degrees about world z from the gun's rotation; its sprite does
 		// not face up by default.
-		Quaternion identity = Quaternion.identity;
-		identity.eulerAngles = new Vector3(0f, 0f, 90f);
-		obj.transform.Rotate(identity.eulerAngles, Space.World);
+		Quaternion turn = Quaternion.identity;
+		turn.eulerAngles = new Vector3(0f, 0f, 90f);
+		obj.transform.Rotate(turn.eulerAngles, Space.World);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -576,15 +576,15 @@ public class shoot : MonoBehaviour
 		faQuaternion2.eulerAngles = new Vector3(0f, 0f, 110f);
 		faQuaternion3.eulerAngles = new Vector3(0f, 0f, 70f);
 		skillshootwait = false;
-		GameObject gameObject = UnityEngine.Object.Instantiate(bulletSkill01, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject.transform.Rotate(faQuaternion.eulerAngles, Space.World);
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(bulletSkill01, pos3.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject2.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject2.transform.Rotate(faQuaternion2.eulerAngles, Space.World);
-		GameObject gameObject3 = UnityEngine.Object.Instantiate(bulletSkill01, pos5.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject3.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject3.transform.Rotate(faQuaternion3.eulerAngles, Space.World);
+		GameObject skillBullet = UnityEngine.Object.Instantiate(bulletSkill01, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet.transform.Rotate(faQuaternion.eulerAngles, Space.World);
+		GameObject skillBullet2 = UnityEngine.Object.Instantiate(bulletSkill01, pos3.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet2.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet2.transform.Rotate(faQuaternion2.eulerAngles, Space.World);
+		GameObject skillBullet3 = UnityEngine.Object.Instantiate(bulletSkill01, pos5.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet3.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet3.transform.Rotate(faQuaternion3.eulerAngles, Space.World);
 		float cd = float.Parse(SkillInfoManager.GetSkillData("1004003").number);
 		// The skill value works as a percentage cooldown cut at half weight; a value of 40 gives a
 		// wait of 0.8 times Skill01AtttimeS.
