@@ -22,7 +22,7 @@ public class Skillbullet05 : MonoBehaviour
 	{
 		// Moves along its own local up, which is set by the gun rotation it is spawned with.
 		base.transform.Translate(Vector2.up * Time.deltaTime * everSkillS.skillbullet05Speed);
-		if ((bool)myAnim && !doAnim)
+		if (myAnim && !doAnim)
 		{
 			doAnim = true;
 			myAnim.SetBool("tornado", true);
@@ -47,15 +47,14 @@ public class Skillbullet05 : MonoBehaviour
 		int i = 8;
 		while (i > 0)
 		{
-			if ((bool)monT)
+			if (monT)
 			{
 				// A negative max step makes MoveTowards push away, 0.06 units per step for 8
 				// steps, about 0.48 in all.
 				monT.transform.position = Vector2.MoveTowards(monT.transform.position, base.transform.position, -0.06f);
 			}
 			yield return new WaitForSeconds(0.005f);
-			int num = i;
-			i = num - 1;
+			i--;
 		}
 	}
 
@@ -63,8 +62,8 @@ public class Skillbullet05 : MonoBehaviour
 	{
 		// The explosion is spawned in OnDestroy, so it is created whenever this object is
 		// destroyed, including on a scene unload.
-		GameObject gameObject = UnityEngine.Object.Instantiate(mySelfspineBoom, base.transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
-		gameObject.GetComponent<skillfireAndICE>().ID = 5;
-		gameObject.GetComponent<skillfireAndICE>().transform.localScale *= txt_controller.GetBBAttack(8, mylevel).aoe / 100f;
+		GameObject boom = UnityEngine.Object.Instantiate(mySelfspineBoom, base.transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+		boom.GetComponent<skillfireAndICE>().ID = 5;
+		boom.GetComponent<skillfireAndICE>().transform.localScale *= txt_controller.GetBBAttack(8, mylevel).aoe / 100f;
 	}
 }
