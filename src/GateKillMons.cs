@@ -44,17 +44,16 @@ public class GateKillMons : MonoBehaviour
 		if (collision.tag == "Monster" && !monss.Contains(collision.gameObject))
 		{
 			monss.Add(collision.gameObject);
-			MonHP component = collision.gameObject.GetComponent<MonHP>();
+			MonHP monHP = collision.gameObject.GetComponent<MonHP>();
 			// Bosses take weapon-15 damage at this level; other monsters are pulled toward the
 			// vortex's start position.
-			if (component.imBoss)
+			if (monHP.imBoss)
 			{
-				int attPoint = txt_controller.GetBBAttack(15, level).attPoint;
-				component.Hpless(attPoint);
+				monHP.Hpless(txt_controller.GetBBAttack(15, level).attPoint);
 			}
 			else
 			{
-				component.startONheidong(myStartPos);
+				monHP.startONheidong(myStartPos);
 			}
 		}
 	}
