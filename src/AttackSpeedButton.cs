@@ -16,7 +16,7 @@ public class AttackSpeedButton : MonoBehaviour
 
 	private bool Onskill = false;
 
-	private float CDtime01 = 0f;
+	private float CDtimeNow = 0f;
 
 	private void Awake()
 	{
@@ -39,21 +39,21 @@ public class AttackSpeedButton : MonoBehaviour
 
 	private void Update()
 	{
-		if (Onskill && CDtime01 < CDtime)
+		if (Onskill && CDtimeNow < CDtime)
 		{
-			CDtime01 += 1f;
+			CDtimeNow += 1f;
 			// The boost is undone exactly at frame 2000; the button stays on cooldown until frame
 			// 2200.
-			if (CDtime01 == skilltime)
+			if (CDtimeNow == skilltime)
 			{
 				everSkillS.playershootSpeed += everSkillS.playershootSkill01;
 				everSkillS.playerbulletSpeed -= everSkillS.playerbulletSpeedSkill01;
 			}
-			chidImage.fillAmount = CDtime01 / CDtime;
+			chidImage.fillAmount = CDtimeNow / CDtime;
 		}
-		else if (Onskill && CDtime01 >= CDtime)
+		else if (Onskill && CDtimeNow >= CDtime)
 		{
-			CDtime01 = 0f;
+			CDtimeNow = 0f;
 			chidImage.fillAmount = 1f;
 			Onskill = false;
 		}
