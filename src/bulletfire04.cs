@@ -28,7 +28,6 @@ public class bulletfire04 : MonoBehaviour
         dirtarget.z = 0;
         float angle;
         angle = Vector3.SignedAngle(Vector3.up, dirtarget, Vector3.forward);
-        Quaternion quaternion = Quaternion.Euler(0, 0, angle);
-        transform.rotation = quaternion;
+        transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 }
