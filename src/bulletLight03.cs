@@ -34,7 +34,6 @@ public class bulletLight03 : MonoBehaviour
         dirtarget.z = 0;
         float angle;
         angle = Vector3.SignedAngle(Vector3.up, dirtarget, Vector3.forward);
-        Quaternion quaternion = Quaternion.Euler(0, 0, angle);
-        transform.rotation = quaternion;
+        transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 }
