@@ -73,11 +73,10 @@ public class GetHeroS : MonoBehaviour
         if (collision.gameObject.tag == "buffwall")
         {
             // Points the heading back toward the world origin.
-            Vector3 A = Vector3.zero - transform.position;
-            A.z = 0;
-            float angle = Vector3.SignedAngle(Vector3.up, A, Vector3.forward);
-            Quaternion quaternion = Quaternion.Euler(0, 0, angle);
-            transform.rotation = quaternion;
+            Vector3 dir = Vector3.zero - transform.position;
+            dir.z = 0;
+            float angle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
+            transform.rotation = Quaternion.Euler(0, 0, angle);
             if (mySP)
             {
                 mySP.rotation = Quaternion.identity;
