@@ -118,8 +118,7 @@ public class thisBuff : MonoBehaviour
             Vector3 dir = Vector3.zero - transform.position;
             dir.z = 0;
             float angle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
-            Quaternion rotation = Quaternion.Euler(0, 0, angle);
-            transform.rotation = rotation;
+            transform.rotation = Quaternion.Euler(0, 0, angle);
             mySprite.transform.rotation = Quaternion.identity;
         }
 
@@ -149,44 +148,44 @@ public class thisBuff : MonoBehaviour
 
     IEnumerator startBigSmall()
     {
-        float f = 0.12f;
+        float step = 0.12f;
         float t = 0.08f;
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale += new Vector3(f, f);
+        transform.localScale += new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
         yield return new WaitForSeconds(t);
-        transform.localScale -= new Vector3(f, f);
+        transform.localScale -= new Vector3(step, step);
     }
     void OnDestroy()
     {
