@@ -99,7 +99,7 @@ public class buffController : MonoBehaviour
         // The config value is a percentage added to the base size, so "50" adds 0.5 to the radius
         // multiplier.
         float heidongsize = everSkillS.blackholeSize + float.Parse(SkillInfoManager.GetSkillData("1006002").number) / 100;
-        thisheiGate = Instantiate(heiGatefab, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+        thisheiGate = Instantiate(heiGatefab, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
         thisheiGate.GetComponent<CircleCollider2D>().radius *= heidongsize;
         yield return new WaitForSeconds(1);
         // Config format is "chance|count", e.g. "30|4" gives four rolls, each with about a 30%
@@ -112,7 +112,7 @@ public class buffController : MonoBehaviour
             // Range(0, 101) returns 0 to 100, so a chance of 100 still fails when the roll is 100.
             if (UnityEngine.Random.Range(0, 101) < gailv)
             {
-                GameObject gameObject = Instantiate(heiGatefab, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                GameObject gameObject = Instantiate(heiGatefab, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
                 gameObject.GetComponent<CircleCollider2D>().radius *= heidongsize;
                 // The 1 s wait happens only after a hit, so failed rolls take no time.
                 yield return new WaitForSeconds(1);
@@ -125,7 +125,7 @@ public class buffController : MonoBehaviour
         // Same percent-to-multiplier rule and "chance|count" format as the black hole, with a 0.5
         // s spacing.
         float Icesize = everSkillS.iceberg + float.Parse(SkillInfoManager.GetSkillData("1002002").number) / 100;
-        GameObject ice = Instantiate(fireAndIce, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+        GameObject ice = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
         ice.GetComponent<skillfireAndICE>().ID = 4;
         ice.transform.localScale *= Icesize;
         yield return new WaitForSeconds(0.5f);
@@ -136,7 +136,7 @@ public class buffController : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0, 101) < gailv)
             {
-                GameObject gameObject = Instantiate(fireAndIce, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                GameObject gameObject = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
                 gameObject.GetComponent<skillfireAndICE>().ID = 4;
                 gameObject.transform.localScale *= Icesize;
                 yield return new WaitForSeconds(0.5f);
@@ -152,7 +152,7 @@ public class buffController : MonoBehaviour
         // two half-size ones.
         int fireCount = int.Parse(SkillInfoManager.GetSkillData("1001003").number) - 1;
         float firesize = everSkillS.flameSize + float.Parse(SkillInfoManager.GetSkillData("1001002").number) / 100;
-        GameObject fire1 = Instantiate(fireAndIce, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+        GameObject fire1 = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
         fire1.transform.localScale *= firesize;
 
         fire1.GetComponent<skillfireAndICE>().ID = 2;
@@ -162,7 +162,7 @@ public class buffController : MonoBehaviour
         while (fireCount > 0)
         {
             yield return new WaitForSeconds(everSkillS.flameCDtime);
-            GameObject fire2 = Instantiate(fireAndIce, GetTargetOrNull(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+            GameObject fire2 = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
             fire2.transform.localScale *= firesize / 2;
             fire2.GetComponent<skillfireAndICE>().ID = 2;
             fireCount--;
@@ -174,7 +174,7 @@ public class buffController : MonoBehaviour
     /// Skills aim at SkillShot's current target, or at the player's position when there is no
     /// target.
     /// </summary>
-    private Vector2 GetTargetOrNull()
+    private Vector2 GetTargetOrPlayer()
     {
 
         if (eventhings.playercq.GetComponent<SkillShot>().traget != null)
