@@ -104,16 +104,16 @@ public class buffController : MonoBehaviour
         yield return new WaitForSeconds(1);
         // Config format is "chance|count", e.g. "30|4" gives four rolls, each with about a 30%
         // chance to spawn another hole.
-        string[] ii = SkillInfoManager.GetSkillData("1006003").number.Split('|');
-        int gailv = int.Parse(ii[0]);
-        int Count = int.Parse(ii[1]);
+        string[] chanceAndCount = SkillInfoManager.GetSkillData("1006003").number.Split('|');
+        int gailv = int.Parse(chanceAndCount[0]);
+        int Count = int.Parse(chanceAndCount[1]);
         while (Count > 0)
         {
             // Range(0, 101) returns 0 to 100, so a chance of 100 still fails when the roll is 100.
             if (UnityEngine.Random.Range(0, 101) < gailv)
             {
-                GameObject gameObject = Instantiate(heiGatefab, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
-                gameObject.GetComponent<CircleCollider2D>().radius *= heidongsize;
+                GameObject moreHeiGate = Instantiate(heiGatefab, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                moreHeiGate.GetComponent<CircleCollider2D>().radius *= heidongsize;
                 // The 1 s wait happens only after a hit, so failed rolls take no time.
                 yield return new WaitForSeconds(1);
             }
@@ -129,16 +129,16 @@ public class buffController : MonoBehaviour
         ice.GetComponent<skillfireAndICE>().ID = 4;
         ice.transform.localScale *= Icesize;
         yield return new WaitForSeconds(0.5f);
-        string[] ii = SkillInfoManager.GetSkillData("1002003").number.Split('|');
-        int gailv = int.Parse(ii[0]);
-        int Count = int.Parse(ii[1]);
+        string[] chanceAndCount = SkillInfoManager.GetSkillData("1002003").number.Split('|');
+        int gailv = int.Parse(chanceAndCount[0]);
+        int Count = int.Parse(chanceAndCount[1]);
         while (Count > 0)
         {
             if (UnityEngine.Random.Range(0, 101) < gailv)
             {
-                GameObject gameObject = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
-                gameObject.GetComponent<skillfireAndICE>().ID = 4;
-                gameObject.transform.localScale *= Icesize;
+                GameObject moreIce = Instantiate(fireAndIce, GetTargetOrPlayer(), Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                moreIce.GetComponent<skillfireAndICE>().ID = 4;
+                moreIce.transform.localScale *= Icesize;
                 yield return new WaitForSeconds(0.5f);
             }
 
@@ -201,7 +201,7 @@ public class buffController : MonoBehaviour
     /// </summary>
     public void shuaBUFFVoid()
     {
-        int bb = UnityEngine.Random.Range(0, buffshuaPos.Length);
-        Instantiate(buffPerfab, buffshuaPos[bb].gameObject.transform.position, Quaternion.identity);
+        int index = UnityEngine.Random.Range(0, buffshuaPos.Length);
+        Instantiate(buffPerfab, buffshuaPos[index].gameObject.transform.position, Quaternion.identity);
     }
 }
