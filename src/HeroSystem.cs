@@ -40,47 +40,47 @@ public class HeroSystem : MonoBehaviour
         // Sorting order starts at 39 for the leader and drops by one per hero down to a floor of
         // 18, so earlier heroes draw over later ones.
         int paixu = 39;
-        foreach (var ttt in CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas())
+        foreach (var bugData in CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas())
         {
-            var jj = Instantiate(heroPrefab, raodao, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
-            jj.GetComponent<Hero_controller>().heroID = ttt.id;
-            jj.GetComponent<Hero_controller>().heroLv = ttt.grade;
-            jj.GetComponent<Hero_controller>().SpineRenderer.sortingOrder = paixu;
+            var hero = Instantiate(heroPrefab, raodao, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+            hero.GetComponent<Hero_controller>().heroID = bugData.id;
+            hero.GetComponent<Hero_controller>().heroLv = bugData.grade;
+            hero.GetComponent<Hero_controller>().SpineRenderer.sortingOrder = paixu;
             // Only the first hero has order 39, so only the leader gets the extra 1.2x scale, on
             // top of its level scale.
             if (paixu == 39)
             {
-                jj.transform.localScale *= 1.2f;
+                hero.transform.localScale *= 1.2f;
             }
             if (paixu > 18)
                 paixu--;
             // Level scale stacks with the leader bonus: a level 3 leader ends at 1.2 * 1.38 =
             // 1.656x. Levels outside 1 to 3 keep their size and only log.
-            switch (jj.GetComponent<Hero_controller>().heroLv)
+            switch (hero.GetComponent<Hero_controller>().heroLv)
             {
                 case 1:
                     {
-                        jj.transform.localScale *= 1.0f;
+                        hero.transform.localScale *= 1.0f;
                         break;
                     }
                 case 2:
                     {
-                        jj.transform.localScale *= 1.15f;
+                        hero.transform.localScale *= 1.15f;
                         break;
                     }
                 case 3:
                     {
-                        jj.transform.localScale *= 1.38f;
+                        hero.transform.localScale *= 1.38f;
                         break;
                     }
                 default:
                     Debug.Log("bb等级超出,请修改");
                     break;
             }
-            bugsList.Add(jj);
+            bugsList.Add(hero);
             // Spacing grows with level: a level 2 hero pushes the next one down 0.45 + 2 * 0.068 =
             // 0.586 units.
-            raodao -= new Vector2(0, 0.45f + jj.GetComponent<Hero_controller>().heroLv * 0.068f);
+            raodao -= new Vector2(0, 0.45f + hero.GetComponent<Hero_controller>().heroLv * 0.068f);
         }
         Vector2 newTrackforBugs = new Vector2(0, 0);
         // Fifty track points per hero, 0.05 apart, so three heroes give 150 points running from 0
@@ -135,8 +135,8 @@ public class HeroSystem : MonoBehaviour
     private void ChangeSnakeColor()//根据召唤物，圆形换色 
     {
         // Color follows the first bug entry, so the list must hold at least one item here.
-        int idss = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas()[0].id;
-        switch (idss)
+        int firstId = CoffeeBean.CSingleton<SnakeInfoManager>.Instance.GetBugDatas()[0].id;
+        switch (firstId)
         {
             case 1:
                 ColorUtility.TryParseHtmlString("#FFD100", out Color _color1);
