@@ -68,17 +68,16 @@ public class Hero_controller : MonoBehaviour
     {
         for (int i = 3; i > 0; i--)
         {
-            var ttt02 = new Color(1, 1, 1, 0.05f);
-            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(ttt02);
+            var fade = new Color(1, 1, 1, 0.05f);
+            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(fade);
             yield return new WaitForSeconds(.1f);
-            ttt02 = new Color(1, 1, 1, 0.25f);
-            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(ttt02);
+            fade = new Color(1, 1, 1, 0.25f);
+            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(fade);
             yield return new WaitForSeconds(.1f);
-            ttt02 = new Color(1, 1, 1, 0.42f);
-            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(ttt02);
+            fade = new Color(1, 1, 1, 0.42f);
+            myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(fade);
             yield return new WaitForSeconds(.1f);
         }
-        var ttt = new Color(1, 1, 1, 1);
-        myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(ttt);
+        myAnimator.GetComponent<Spine.Unity.SkeletonMecanim>().Skeleton.SetColor(new Color(1, 1, 1, 1));
     }
 }
