@@ -87,26 +87,26 @@ public class SynthesisController : MonoBehaviour
         if (isareplayer)
         {
             //替换玩家的英雄,实例化玩家的英雄头
-            GameObject syhr = Instantiate(heroPerfab, eventhings.playercq.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
-            StartCoroutine(PlaySpine(syhr.transform));
+            GameObject newHero = Instantiate(heroPerfab, eventhings.playercq.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+            StartCoroutine(PlaySpine(newHero.transform));
             //实例化动画
-            Instantiate(spine10, eventhings.AllotherS_GameObject.transform).GetComponent<Spine10>().baba = syhr.transform;
+            Instantiate(spine10, eventhings.AllotherS_GameObject.transform).GetComponent<Spine10>().baba = newHero.transform;
 
-            syhr.GetComponent<Hero_controller>().heroID = heroID + 10;
-            syhr.GetComponent<followPlayer>().imSynthesis = true;
+            newHero.GetComponent<Hero_controller>().heroID = heroID + 10;
+            newHero.GetComponent<followPlayer>().imSynthesis = true;
             // The player-side merge spawns at the player with an effect right away, plus the
             // delayed one from PlaySpine.
-            eventhings.heroTranS.Insert(0, syhr.transform);
+            eventhings.heroTranS.Insert(0, newHero.transform);
         }
         else
         {
-            GameObject syhr = Instantiate(heroPerfab, bb2Pos.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
-            syhr.GetComponent<Hero_controller>().heroID = heroID + 10;
-            syhr.GetComponent<followPlayer>().imSynthesis = true;
-            StartCoroutine(PlaySpine(syhr.transform));
+            GameObject newHero = Instantiate(heroPerfab, bb2Pos.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+            newHero.GetComponent<Hero_controller>().heroID = heroID + 10;
+            newHero.GetComponent<followPlayer>().imSynthesis = true;
+            StartCoroutine(PlaySpine(newHero.transform));
             // Other merges spawn at bb2Pos and go to index 1, just behind the player's hero, which
             // assumes heroTranS is not empty.
-            eventhings.heroTranS.Insert(1, syhr.transform);
+            eventhings.heroTranS.Insert(1, newHero.transform);
         }
         eventhings.RemoveNull();
     }
