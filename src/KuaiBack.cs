@@ -51,12 +51,11 @@ public class KuaiBack : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     {
         if (Moving)
         {
-            var fightCanmeraPos1 = new Vector2(FightCamera._fightCamera.transform.position.x, FightCamera._fightCamera.transform.position.y);
-            var fightCanmeraPos2 = Vector2.zero;
-            fightCanmeraPos2 = fightCanmeraPos1 - fightCanmeraPos;
+            var nowCameraPos = new Vector2(FightCamera._fightCamera.transform.position.x, FightCamera._fightCamera.transform.position.y);
+            var cameraMove = nowCameraPos - fightCanmeraPos;
             // The target is the start position plus drag pixels / 108 in world units, plus the
             // camera's movement since the drag began.
-            newPos2 = playerPos + (onV2 - startV2) / 108 + fightCanmeraPos2;
+            newPos2 = playerPos + (onV2 - startV2) / 108 + cameraMove;
             // Faces the marker along the first five track steps; the track needs at least six
             // points.
             float angle = Vector3.SignedAngle(transform.up, HeroSystem._me.movingTrack[0] - HeroSystem._me.movingTrack[5], Vector3.forward);
