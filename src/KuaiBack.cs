@@ -12,7 +12,7 @@ public class KuaiBack : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public Vector2 playerPos;//player 坐标
     public Vector2 fightCanmeraPos;//camera 坐标
     public static Vector2 newPos2;
-    public static Vector2 angle;
+    public static Vector2 dragDelta;
     public static bool Moving;
     public void OnBeginDrag(PointerEventData eventData)
     {
@@ -29,7 +29,7 @@ public class KuaiBack : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     {
         print("返回的坐标:" + eventData.position);
         print(eventData.position - onV2);
-        angle = (eventData.position - onV2);
+        dragDelta = (eventData.position - onV2);
         onV2 = eventData.position;
     }
 

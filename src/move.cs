@@ -354,8 +354,8 @@ public class move : MonoBehaviour
     }
     void JoyliNormal03()
     {
-        print(KuaiBack.angle/10f);
-        transform.Translate(KuaiBack.angle / 10f * Time.deltaTime);
+        print(KuaiBack.dragDelta/10f);
+        transform.Translate(KuaiBack.dragDelta / 10f * Time.deltaTime);
     }
     /// <summary>
     /// Places each follower 0.5 units apart along the recorded path of player positions, newest
