@@ -113,8 +113,8 @@ public class move : MonoBehaviour
         }
         else if (v3NormalJoy.magnitude > 0.001f)
         {//摇杆主要下达到maxSpeed 
-            float asf = joy_Controller.ZhongliSpeed * joy_Controller.maxAngle;
-            myfatherTransform.Translate(v3NormalJoy * Time.deltaTime * eventhings.playerMoveSpeed * eventhings.PlayerAllSpeed * eventhings.JoyStickSpeed * asf);
+            float speedFactor = joy_Controller.ZhongliSpeed * joy_Controller.maxAngle;
+            myfatherTransform.Translate(v3NormalJoy * Time.deltaTime * eventhings.playerMoveSpeed * eventhings.PlayerAllSpeed * eventhings.JoyStickSpeed * speedFactor);
         }
         else
         {//摇杆未下达时向上
@@ -122,7 +122,7 @@ public class move : MonoBehaviour
             transform.Translate(Vector2.up * Time.deltaTime * eventhings.playerMoveSpeed * eventhings.PlayerAllSpeed * eventhings.JoyStickSpeed * joy_Controller.taishou);
         }
     }
-    float angle03=0;
+    float tiltAngle=0;
     private void ZhongliRotitaion()
     {//方向修改
         if (zhongli)
@@ -133,9 +133,9 @@ public class move : MonoBehaviour
             {
                 // Atan2(-x, y) measures from screen up, the same axis the ship moves on with
                 // Translate(up).
-                angle03 = Mathf.Atan2(-dirZhongli.x, dirZhongli.y) * Mathf.Rad2Deg;
+                tiltAngle = Mathf.Atan2(-dirZhongli.x, dirZhongli.y) * Mathf.Rad2Deg;
             }
-            transform.rotation =  Quaternion.Euler(0, 0, angle03);
+            transform.rotation =  Quaternion.Euler(0, 0, tiltAngle);
         }
     }
     void ZhongliNormal()
@@ -364,18 +364,17 @@ public class move : MonoBehaviour
     public void EvernyOne()
     {
         int i = 0;
-        Vector2 localPos = new Vector2(eventhings.playerPos.x, eventhings.playerPos.y);
-        float YUnWHat = .5f;
-        foreach (GameObject tempBugsList in HeroSystem._me.bugsList)
+        float spacing = .5f;
+        foreach (GameObject bug in HeroSystem._me.bugsList)
         {
             if (i == 0)
             {
-                tempBugsList.transform.position = HeroSystem._me.movingTrack[0];
+                bug.transform.position = HeroSystem._me.movingTrack[0];
             }
             else
             {
 
-                float j = i * YUnWHat;
+                float j = i * spacing;
                 int index = 0;
                 // Walks the path segments until their total reaches the follower's distance j;
                 // this needs at least two recorded points.
@@ -394,13 +393,12 @@ public class move : MonoBehaviour
                 {
                     // Steps back from the later point by the overshoot, giving the point exactly j
                     // along the path.
-                    Vector2 dir = Vector2.MoveTowards(HeroSystem._me.movingTrack[index + 1], HeroSystem._me.movingTrack[index], all_dis - j);
-                    tempBugsList.transform.position = dir;
+                    bug.transform.position = Vector2.MoveTowards(HeroSystem._me.movingTrack[index + 1], HeroSystem._me.movingTrack[index], all_dis - j);
                 }
                 else
                 {
                     // Path too short: the follower waits at the second-to-last recorded point.
-                    tempBugsList.transform.position = HeroSystem._me.movingTrack[index - 1];
+                    bug.transform.position = HeroSystem._me.movingTrack[index - 1];
                 }
             }
             i++;
