@@ -79,10 +79,8 @@ public class MonHP : MonoBehaviour
         {
             if (scene.name == "FightNormal")
             {
-                MonsterHPTxt tempTonster = new MonsterHPTxt();
                 // Throws if the current level has no row in the HP table.
-                tempTonster = txt_controller.GetMonsterHP(NormalGameLevel._NormalGameLevel.Level, id);
-                MaxmyHP = myHP = tempTonster.hp;
+                MaxmyHP = myHP = txt_controller.GetMonsterHP(NormalGameLevel._NormalGameLevel.Level, id).hp;
             }
             else
             {
