@@ -6,7 +6,7 @@ using UnityEngine;
 public class LIZIStar : MonoBehaviour
 {
 
-    Vector2 v2 = new Vector2(3.2f, 8.8f);
+    Vector2 targetPos = new Vector2(3.2f, 8.8f);
 
     void Start()
     {
@@ -16,6 +16,6 @@ public class LIZIStar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        this.transform.position = Vector2.MoveTowards(this.transform.position, v2, 0.2f);
+        this.transform.position = Vector2.MoveTowards(this.transform.position, targetPos, 0.2f);
     }
 }
