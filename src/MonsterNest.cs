@@ -36,9 +36,9 @@ public class MonsterNest : MonoBehaviour
     void DesMe()
     {
         int zong = 0;
-        foreach (var my in myPosS)
+        foreach (var slot in myPosS)
         {
-            if (my.GetComponentInChildren<MonHP>())
+            if (slot.GetComponentInChildren<MonHP>())
             {
                 zong++;
             }
