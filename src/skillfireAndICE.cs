@@ -88,10 +88,10 @@ public class skillfireAndICE : MonoBehaviour
         Destroy(this.gameObject);
     }
 
-    IEnumerator desME(float f)
+    IEnumerator desME(float delay)
     {
 
-        yield return new WaitForSeconds(f);
+        yield return new WaitForSeconds(delay);
         Destroy(this.gameObject);
     }
 
