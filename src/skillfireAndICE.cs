@@ -106,10 +106,8 @@ public class skillfireAndICE : MonoBehaviour
                 // monster in the same frame.
                 GetComponent<CircleCollider2D>().enabled = false;
 
-                // The local variable hides the gameObject property, which is why this.gameObject
-                // is used below.
-                GameObject gameObject = Instantiate(_Myprefab, transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
-                gameObject.GetComponent<skillfireAndICE>().ID = 11;
+                GameObject blast = Instantiate(_Myprefab, transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                blast.GetComponent<skillfireAndICE>().ID = 11;
                 Destroy(this.gameObject);
                 break;
             case 2:
