@@ -88,10 +88,10 @@ public class skillfireAndICE : MonoBehaviour
         Destroy(this.gameObject);
     }
 
-    IEnumerator desME(float f)
+    IEnumerator desME(float delay)
     {
 
-        yield return new WaitForSeconds(f);
+        yield return new WaitForSeconds(delay);
         Destroy(this.gameObject);
     }
 
@@ -106,10 +106,8 @@ public class skillfireAndICE : MonoBehaviour
                 // monster in the same frame.
                 GetComponent<CircleCollider2D>().enabled = false;
 
-                // The local variable hides the gameObject property, which is why this.gameObject
-                // is used below.
-                GameObject gameObject = Instantiate(_Myprefab, transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
-                gameObject.GetComponent<skillfireAndICE>().ID = 11;
+                GameObject blast = Instantiate(_Myprefab, transform.position, Quaternion.identity, eventhings.allbulletS_GameObject.transform);
+                blast.GetComponent<skillfireAndICE>().ID = 11;
                 Destroy(this.gameObject);
                 break;
             case 2:

@@ -140,21 +140,21 @@ public class shoot : MonoBehaviour
 				attProcess = 1;
 				break;
 			}
-			Vector3 from = traget.position - base.transform.position;
-			from.z = 0f;
+			Vector3 dir = traget.position - base.transform.position;
+			dir.z = 0f;
 			// The angle is measured from up (the y axis) about z, so a sprite that faces up points
 			// at the target.
-			float num = Vector3.SignedAngle(Vector3.up, from, Vector3.forward);
-			Quaternion b = Quaternion.Euler(0f, 0f, num);
+			float targetAngle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
+			Quaternion targetRotation = Quaternion.Euler(0f, 0f, targetAngle);
 			// Converts the current z angle from 0..360 to -180..180 so it compares with
 			// SignedAngle's range; 270 becomes -90.
-			float num2 = ((!(base.transform.rotation.eulerAngles.z < 180f)) ? (base.transform.rotation.eulerAngles.z - 360f) : base.transform.rotation.eulerAngles.z);
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, b, eventhings.Attackrotation);
-			if (Math.Abs(num - num2) < everSkillS.Attackangle)
+			float currentAngle = ((!(base.transform.rotation.eulerAngles.z < 180f)) ? (base.transform.rotation.eulerAngles.z - 360f) : base.transform.rotation.eulerAngles.z);
+			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, eventhings.Attackrotation);
+			if (Math.Abs(targetAngle - currentAngle) < everSkillS.Attackangle)
 			{
 				// Once within the tolerance, the hero snaps to the exact angle so the shot goes
 				// straight.
-				base.transform.rotation = b;
+				base.transform.rotation = targetRotation;
 				attProcess = 3;
 			}
 			break;
@@ -293,7 +293,7 @@ public class shoot : MonoBehaviour
 			switch (gunID)
 			{
 			case 4:
-				if ((bool)myLightbulletPrefab)
+				if (myLightbulletPrefab)
 				{
 					myLightbulletPrefab.GetComponent<bulletLight03Node>().target = null;
 				}
@@ -319,12 +319,12 @@ public class shoot : MonoBehaviour
 						base.transform.rotation = Quaternion.Slerp(base.transform.rotation, eventhings.playercq.transform.rotation, eventhings.Attackrotation / 5f);
 					}
 				}
-				else if ((bool)GetComponent<followPlayer>())
+				else if (GetComponent<followPlayer>())
 				{
 					GetComponent<followPlayer>().canRotatToFollower = true;
 				}
 			}
-			else if (traget != null && (bool)GetComponent<followPlayer>())
+			else if (traget != null && GetComponent<followPlayer>())
 			{
 				GetComponent<followPlayer>().canRotatToFollower = false;
 			}
@@ -400,7 +400,7 @@ public class shoot : MonoBehaviour
 	{
 		PlayMp3BulletS();
 		canshoot = false;
-		if ((bool)traget)
+		if (traget)
 		{
 			GameObject obj = UnityEngine.Object.Instantiate(firebulletHitColliider, traget.position, Quaternion.identity);
 			obj.GetComponent<bulletFire04hitCollider>().damage = txt_controller.GetBBAttack(gunID, myLevel()).attPoint;
@@ -435,9 +435,9 @@ public class shoot : MonoBehaviour
 		obj.transform.localScale *= UPattackSiez();
 		// The bullet is turned 90 degrees about world z from the gun's rotation; its sprite does
 		// not face up by default.
-		Quaternion identity = Quaternion.identity;
-		identity.eulerAngles = new Vector3(0f, 0f, 90f);
-		obj.transform.Rotate(identity.eulerAngles, Space.World);
+		Quaternion turn = Quaternion.identity;
+		turn.eulerAngles = new Vector3(0f, 0f, 90f);
+		obj.transform.Rotate(turn.eulerAngles, Space.World);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -520,8 +520,7 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(bulletRay11, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 		obj.GetComponent<BulletRay11>().fatherTran = base.transform;
 		obj.GetComponent<BulletRay11>().level = myLevel();
-		Transform transform = obj.transform;
-		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 2f);
+		obj.transform.localScale = (Vector2)obj.transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 2f);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -545,8 +544,7 @@ public class shoot : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(bullet13, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 		obj.GetComponent<bullet13>().fatherTran = base.transform;
 		obj.GetComponent<bullet13>().level = myLevel();
-		Transform transform = obj.transform;
-		transform.localScale = (Vector2)transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 1f);
+		obj.transform.localScale = (Vector2)obj.transform.localScale * new Vector2(txt_controller.GetBBAttack(gunID, myLevel()).aoe / 100f, 1f);
 		yield return new WaitForSeconds(txt_controller.GetBBAttack(gunID, myLevel()).attSpeed * everSkillS.playershootSpeed);
 		attProcess = 4;
 		canshoot = true;
@@ -578,15 +576,15 @@ public class shoot : MonoBehaviour
 		faQuaternion2.eulerAngles = new Vector3(0f, 0f, 110f);
 		faQuaternion3.eulerAngles = new Vector3(0f, 0f, 70f);
 		skillshootwait = false;
-		GameObject gameObject = UnityEngine.Object.Instantiate(bulletSkill01, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject.transform.Rotate(faQuaternion.eulerAngles, Space.World);
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(bulletSkill01, pos3.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject2.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject2.transform.Rotate(faQuaternion2.eulerAngles, Space.World);
-		GameObject gameObject3 = UnityEngine.Object.Instantiate(bulletSkill01, pos5.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
-		gameObject3.GetComponent<skillfireAndICE>().ID = 1;
-		gameObject3.transform.Rotate(faQuaternion3.eulerAngles, Space.World);
+		GameObject skillBullet = UnityEngine.Object.Instantiate(bulletSkill01, pos1.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet.transform.Rotate(faQuaternion.eulerAngles, Space.World);
+		GameObject skillBullet2 = UnityEngine.Object.Instantiate(bulletSkill01, pos3.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet2.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet2.transform.Rotate(faQuaternion2.eulerAngles, Space.World);
+		GameObject skillBullet3 = UnityEngine.Object.Instantiate(bulletSkill01, pos5.position, myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
+		skillBullet3.GetComponent<skillfireAndICE>().ID = 1;
+		skillBullet3.transform.Rotate(faQuaternion3.eulerAngles, Space.World);
 		float cd = float.Parse(SkillInfoManager.GetSkillData("1004003").number);
 		// The skill value works as a percentage cooldown cut at half weight; a value of 40 gives a
 		// wait of 0.8 times Skill01AtttimeS.
@@ -616,11 +614,9 @@ public class shoot : MonoBehaviour
 			GameObject obj = UnityEngine.Object.Instantiate(TornadobulletSkill5, list[index], myGun.transform.rotation, eventhings.allbulletS_GameObject.transform);
 			// The size is the base plus the skill value as a percentage, so a value of 20 adds 0.2
 			// to the scale.
-			float num = everSkillS.Skillbullet05Size + float.Parse(SkillInfoManager.GetSkillData("1003002").number) / 100f;
-			obj.transform.localScale *= num;
+			obj.transform.localScale *= everSkillS.Skillbullet05Size + float.Parse(SkillInfoManager.GetSkillData("1003002").number) / 100f;
 			yield return new WaitForSeconds(everSkillS.Skillbullet05shotCD);
-			int num2 = TornadoCount;
-			TornadoCount = num2 - 1;
+			TornadoCount--;
 		}
 	}
 
@@ -644,13 +640,12 @@ public class shoot : MonoBehaviour
 
 	private void rotationOnAttAnim()
 	{
-		if ((bool)traget)
+		if (traget)
 		{
-			Vector3 from = traget.position - base.transform.position;
-			from.z = 0f;
-			float num = Vector3.SignedAngle(Vector3.up, from, Vector3.forward);
-			Quaternion rotation = Quaternion.Euler(0f, 0f, num);
-			base.transform.rotation = rotation;
+			Vector3 dir = traget.position - base.transform.position;
+			dir.z = 0f;
+			float angle = Vector3.SignedAngle(Vector3.up, dir, Vector3.forward);
+			base.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 		}
 	}
 
@@ -665,7 +660,7 @@ public class shoot : MonoBehaviour
 	{
 		// The fire effect is not parented to this hero, so it must be removed here or it would
 		// outlive the hero.
-		if ((bool)myfirebullet)
+		if (myfirebullet)
 		{
 			UnityEngine.Object.Destroy(myfirebullet);
 		}
