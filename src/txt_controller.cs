@@ -81,15 +81,15 @@ public class txt_controller : MonoBehaviour
         {
             return;
         }
-        string[] monsterLines = rewardputongcsv.text.Split('\n'); // 获取没一行的内容
+        string[] lines = rewardputongcsv.text.Split('\n'); // 获取没一行的内容
 
         // Row 0 is the header; the last split piece is skipped because the text ends in a newline.
         // A file without a trailing newline loses its last data row.
-        for (int i = 1; i < monsterLines.Length - 1; i++)
+        for (int i = 1; i < lines.Length - 1; i++)
         {
             // Plain comma split: a field containing a comma shifts every later column and breaks
             // int.Parse.
-            string[] rowArray = monsterLines[i].Split(','); // 获取每一格的内容
+            string[] rowArray = lines[i].Split(','); // 获取每一格的内容
 
             Rewardputong rewardputonginstance = new()
             {
@@ -111,12 +111,12 @@ public class txt_controller : MonoBehaviour
         {
             return;
         }
-        string[] monsterLines = levelcheckpoint.text.Split('\n'); // 获取每一行的内容
+        string[] lines = levelcheckpoint.text.Split('\n'); // 获取每一行的内容
         // Same header and trailing-line skipping as the reward table.
-        for (int i = 1; i < monsterLines.Length - 1; i++)
+        for (int i = 1; i < lines.Length - 1; i++)
         {
-            string[] rowArray = monsterLines[i].Split(','); // 获取每一格的内容
-            Levelcheckpoint monsterHP = new()
+            string[] rowArray = lines[i].Split(','); // 获取每一格的内容
+            Levelcheckpoint checkpoint = new()
             {
                 LevelID = int.Parse(rowArray[0])
             , name = rowArray[1]
@@ -130,7 +130,7 @@ public class txt_controller : MonoBehaviour
                 jiangli = int.Parse(rowArray[5])
             };
             // Dictionary.Add throws on a repeated LevelID.
-            LevelcheckpointList.Add(monsterHP.LevelID, monsterHP);
+            LevelcheckpointList.Add(checkpoint.LevelID, checkpoint);
         }
 
 
@@ -185,14 +185,14 @@ public class txt_controller : MonoBehaviour
         {
             return;
         }
-        string[] monsterLines = role_BB_AttLv.text.Split('\n'); // 获取每一行的内容
+        string[] lines = role_BB_AttLv.text.Split('\n'); // 获取每一行的内容
         // Rows must be grouped by boss id in ascending order starting at 1; the dictionary key is
         // this running counter, not the id column.
         int thisID = 1;
         BBAttack tempAttackJijiao = new BBAttack();
-        for (int i = 1; i < monsterLines.Length - 1; i++)
+        for (int i = 1; i < lines.Length - 1; i++)
         {
-            string[] rowArray = monsterLines[i].Split(','); // 获取每一格的内容
+            string[] rowArray = lines[i].Split(','); // 获取每一格的内容
 
             BBattack02 attackJijiao = new BBattack02();
             attackJijiao.name = rowArray[1];
@@ -205,7 +205,7 @@ public class txt_controller : MonoBehaviour
 
             // The second-to-last split piece is the final data row, so the group being built is
             // stored here; a final row of a new id first closes the previous group.
-            if (i == monsterLines.Length - 2)
+            if (i == lines.Length - 2)
             {
                 if (int.Parse(rowArray[0]) != thisID)
                 {
@@ -244,20 +244,20 @@ public class txt_controller : MonoBehaviour
     public static void ReadVersion(string txt)
     {
 
-        string[] monsterLines = txt.Split('\n'); // 获取每一行的内容
+        string[] lines = txt.Split('\n'); // 获取每一行的内容
         // No header row here, unlike the other tables; the first line is data. Add throws on a
         // repeated version.
-        for (int i = 0; i < monsterLines.Length - 1; i++)//最后一行为空，所以-1
+        for (int i = 0; i < lines.Length - 1; i++)//最后一行为空，所以-1
         {
-            string[] rowArray = monsterLines[i].Split(','); // 获取每一格的内容
+            string[] rowArray = lines[i].Split(','); // 获取每一格的内容
 
-            banbenGengXin monsterHP = new()
+            banbenGengXin versionItem = new()
             {
                 version = rowArray[0],
                 type = int.Parse(rowArray[1])
             };
 
-            ReadVersionDictionary.Add(monsterHP.version, monsterHP);
+            ReadVersionDictionary.Add(versionItem.version, versionItem);
         }
 
     }
