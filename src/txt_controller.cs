@@ -40,13 +40,13 @@ public class txt_controller : MonoBehaviour
 
     /// <summary>
     /// If the level has no row, TryGetValue leaves monsterList null and the next lookup throws; an
-    /// unknown id returns null, not the new object.
+    /// unknown id returns null.
     /// </summary>
     public static MonsterHPTxt GetMonsterHP(int level, int id)
     {
-        Dictionary<int, MonsterHPTxt> monsterList = new Dictionary<int, MonsterHPTxt>();
+        Dictionary<int, MonsterHPTxt> monsterList;
         MonsterHPTxtDictionary.TryGetValue(level, out monsterList);
-        MonsterHPTxt tempMonsterHPTxt = new MonsterHPTxt();
+        MonsterHPTxt tempMonsterHPTxt;
         monsterList.TryGetValue(id, out tempMonsterHPTxt);
         return tempMonsterHPTxt;
     }
@@ -170,10 +170,10 @@ public class txt_controller : MonoBehaviour
     //怪物类型获取
     public static BBattack02 GetBBAttack(int id, int level)
     {
-        BBAttack tempAttackJijiao = new();
+        BBAttack tempAttackJijiao;
         ReadBBAttackDictionary.TryGetValue(id, out tempAttackJijiao); //jijiaoConfigID
 
-        BBattack02 myNowLvItem = new BBattack02();
+        BBattack02 myNowLvItem;
         tempAttackJijiao.levelToatt.TryGetValue(level, out myNowLvItem);  //这就是你要的
 
         return myNowLvItem;
