@@ -45,7 +45,7 @@ public class GamepLevel : MonoBehaviour
     public GameObject guoguan;
     public Button guoguan1;
 
-    private float time1;
+    private float elapsedTime;
 
     /// <summary>
     /// Per-run copy of eventhings.herobuffS with the same shape. runtoMakehero1 overwrites column 0
@@ -137,9 +137,9 @@ public class GamepLevel : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Adds the default 0.02 s fixed step, so time1 tracks seconds only while the fixed
+        // Adds the default 0.02 s fixed step, so elapsedTime tracks seconds only while the fixed
         // timestep stays at its default.
-        time1 = time1 + 0.02f;
+        elapsedTime = elapsedTime + 0.02f;
         runtoMakehero1();
 
     }
@@ -158,7 +158,7 @@ public class GamepLevel : MonoBehaviour
         }
         for (int i = 0; i < thisherobuffS.GetLength(0); i++)
         {
-            if (time1 > thisherobuffS[i, 0])
+            if (elapsedTime > thisherobuffS[i, 0])
             {
                 // Pushing the trigger time far ahead makes each row fire at most once per run.
                 thisherobuffS[i, 0] = 9999999;
@@ -168,10 +168,10 @@ public class GamepLevel : MonoBehaviour
                 {
                     // The integer Random.Range excludes its upper bound, so the +1 makes the max
                     // count reachable. For example, 2 and 4 give 2, 3 or 4.
-                    int abc = Random.Range(thisherobuffS[i, 2], thisherobuffS[i, 3] + 1);
+                    int count = Random.Range(thisherobuffS[i, 2], thisherobuffS[i, 3] + 1);
                     if (nowMaxheroBuff <= eventhings.maxHerobuff)
                     {
-                        for (int q = abc; q > 0; q--)
+                        for (int q = count; q > 0; q--)
                         {
                             GotoMakeherobuff();
                         }
@@ -219,9 +219,9 @@ public class GamepLevel : MonoBehaviour
 
     private void GotoMakeherobuff()
     {
-        SpriteRenderer[] SRS = makeheroAndbuffPosS.GetComponentsInChildren<SpriteRenderer>();
-        int w = Random.Range(0, SRS.Length);//随机一个引用
-        Instantiate(heroBuffprefab, SRS[w].gameObject.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+        SpriteRenderer[] spawnPoints = makeheroAndbuffPosS.GetComponentsInChildren<SpriteRenderer>();
+        int index = Random.Range(0, spawnPoints.Length);//随机一个引用
+        Instantiate(heroBuffprefab, spawnPoints[index].gameObject.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
     }
 
     private void GotoMakebuffbuff(int max)
@@ -231,9 +231,9 @@ public class GamepLevel : MonoBehaviour
         {
             return;
         }
-        SpriteRenderer[] SRS = makeheroAndbuffPosS.GetComponentsInChildren<SpriteRenderer>();
-        int w = Random.Range(0, SRS.Length);//随机一个引用
-        Instantiate(buffprefab, SRS[w].gameObject.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
+        SpriteRenderer[] spawnPoints = makeheroAndbuffPosS.GetComponentsInChildren<SpriteRenderer>();
+        int index = Random.Range(0, spawnPoints.Length);//随机一个引用
+        Instantiate(buffprefab, spawnPoints[index].gameObject.transform.position, Quaternion.identity, eventhings.AllHeroS_GameObject.transform);
     }
 
 
@@ -274,8 +274,8 @@ public class GamepLevel : MonoBehaviour
             {
                 // Splits the stage HP pool by a random divisor. For example, a pool of 1000 and a
                 // divisor of 5 gives 200 HP for this monster.
-                long abc = (long)Mathf.Round(thislevelMonsterMaxHP / Random.Range(eventhings.maxMonsterHP, eventhings.minMonsterHP));
-                if (abc <= 0)
+                long hpShare = (long)Mathf.Round(thislevelMonsterMaxHP / Random.Range(eventhings.maxMonsterHP, eventhings.minMonsterHP));
+                if (hpShare <= 0)
                 {
                     break;
                 }
@@ -303,10 +303,10 @@ public class GamepLevel : MonoBehaviour
                 }
                 else
                 {
-                    if (thislevelMonsterMaxHP >= abc)
+                    if (thislevelMonsterMaxHP >= hpShare)
                     {
-                        thislevelMonsterNowHP -= abc;
-                        mon.GetComponent<MonHP>().myHP = mon.GetComponent<MonHP>().MaxmyHP = abc;
+                        thislevelMonsterNowHP -= hpShare;
+                        mon.GetComponent<MonHP>().myHP = mon.GetComponent<MonHP>().MaxmyHP = hpShare;
                     }
                 }
             }
@@ -413,26 +413,26 @@ public class GamepLevel : MonoBehaviour
         myEXP = myEXP + monHP;
         // The bar shows EXP as a share of the stage HP pool. For example, 250 of 1000 gives 0.25.
         expbang.GetComponent<Image>().fillAmount = 1f * myEXP / (1f * thislevelMonsterMaxHP);
-        float abc = expbang.GetComponent<Image>().fillAmount;
+        float progress = expbang.GetComponent<Image>().fillAmount;
         // The else-if chain advances at most one stage per kill, even if one kill crosses two
         // thresholds.
-        if (buguai == 1 && abc >= 0.1f)
+        if (buguai == 1 && progress >= 0.1f)
         {
             buguai = 2;
             ShuaMonsterEndlessForeach1060();
         }
-        else if (buguai == 2 && abc >= 0.4f)
+        else if (buguai == 2 && progress >= 0.4f)
         {
             buguai = 3;
             ShuaMonsterEndlessForeach1060();
         }
-        else if (buguai == 3 && abc >= 0.6f)
+        else if (buguai == 3 && progress >= 0.6f)
         {
             buguai = 4;
             ShuaMonsterEndlessForeach1060();
             
         }
-        else if (buguai == 4 && abc >= 0.9f)
+        else if (buguai == 4 && progress >= 0.9f)
         {
             buguai = 5;
             ShuaMonsterEndlessForeach1060();
@@ -483,8 +483,8 @@ public class GamepLevel : MonoBehaviour
                     eventhings.heroTranS[i].gameObject.GetComponent<Hero_controller>().heroDead();
                 }
                 eventhings.heroTranS.Clear();
-                var ss = eventhings.AllotherS_GameObject.GetComponentsInChildren<SpriteRenderer>();
-                foreach (var item in ss)
+                var renderers = eventhings.AllotherS_GameObject.GetComponentsInChildren<SpriteRenderer>();
+                foreach (var item in renderers)
                 {
                     Destroy(item.gameObject);
                 }
@@ -505,8 +505,8 @@ public class GamepLevel : MonoBehaviour
         // For example, with 20 saved, reaching 30 stores 30, while reaching 29 stores nothing.
         if (EndLevel / 10 > SaveLevel / 10)
         {
-            int y = (EndLevel / 10) * 10;
-            PlayerPrefs.SetInt("无尽等级", y);
+            int roundedLevel = (EndLevel / 10) * 10;
+            PlayerPrefs.SetInt("无尽等级", roundedLevel);
             Instantiate(levelSaveperfab, eventhings.UIshowGameobj.transform);
         }
         else
@@ -532,7 +532,7 @@ public class GamepLevel : MonoBehaviour
         // Builds a weighted pool with one entry per weight point, then picks one entry at random.
         // The type-1 and type-2 weights shrink with level, down to their floors, and type 2 is
         // also capped.
-        List<int> ceshi = new List<int>();
+        List<int> weightedPool = new List<int>();
         for (int i = 1; i < 5; i++)
         {
             switch (i)
@@ -541,62 +541,62 @@ public class GamepLevel : MonoBehaviour
                     {
                         // For example, xiaolv 50, xiaolvless 0.5 and level 20 give 50 - 10 = 40
                         // entries, unless that falls below xiaolvminimum.
-                        int a = everEndless.xiaolv - (int)Math.Round(everEndless.xiaolvless * gameEndlessLevel);
-                        if (a < everEndless.xiaolvminimum)
+                        int weight = everEndless.xiaolv - (int)Math.Round(everEndless.xiaolvless * gameEndlessLevel);
+                        if (weight < everEndless.xiaolvminimum)
                         {
-                            a = everEndless.xiaolvminimum;
+                            weight = everEndless.xiaolvminimum;
                         }
-                        while (a > 0)
+                        while (weight > 0)
                         {
-                            ceshi.Add(i);
-                            a--;
+                            weightedPool.Add(i);
+                            weight--;
                         }
                     }
                     break;
                 case 2:
                     {
-                        int b = everEndless.xiaolan - (int)Math.Round(everEndless.xiaolanless * gameEndlessLevel);
-                        if (b < everEndless.xiaolanminimum)
+                        int weight = everEndless.xiaolan - (int)Math.Round(everEndless.xiaolanless * gameEndlessLevel);
+                        if (weight < everEndless.xiaolanminimum)
                         {
-                            b = everEndless.xiaolanminimum;
+                            weight = everEndless.xiaolanminimum;
                         }
-                        else if (b > everEndless.xiaolanmaxmum)
+                        else if (weight > everEndless.xiaolanmaxmum)
                         {
-                            b = everEndless.xiaolanmaxmum;
+                            weight = everEndless.xiaolanmaxmum;
                         }
-                        while (b > 0)
+                        while (weight > 0)
                         {
-                            ceshi.Add(i);
-                            b--;
+                            weightedPool.Add(i);
+                            weight--;
                         }
                     }
                     break;
                 case 3:
                     {
-                        int c2 = everEndless.xiaozi;
-                        while (c2 > 0)
+                        int weight = everEndless.xiaozi;
+                        while (weight > 0)
                         {
-                            ceshi.Add(i);
-                            c2--;
+                            weightedPool.Add(i);
+                            weight--;
                         }
                     }
                     break;
                 case 4:
                     {
-                        int d = everEndless.daxishou;
-                        while (d > 0)
+                        int weight = everEndless.daxishou;
+                        while (weight > 0)
                         {
-                            ceshi.Add(i);
-                            d--;
+                            weightedPool.Add(i);
+                            weight--;
                         }
                     }
                     break;
             }
         }
-        int w = UnityEngine.Random.Range(0, ceshi.Count);
+        int pick = UnityEngine.Random.Range(0, weightedPool.Count);
         int ID = 0;
         GameObject randommon = null;
-        int randomMonster = ceshi[w];
+        int randomMonster = weightedPool[pick];
         switch (randomMonster)
         {
             case 1:
@@ -623,22 +623,22 @@ public class GamepLevel : MonoBehaviour
                 break;
         }
         // Spreads spawns over 0.01 to 2.01 s so one wave does not appear all in the same frame.
-        float f = UnityEngine.Random.Range(0.01f, 2.01f);
-        StartCoroutine(RandomMonTime(randommon, f, ID, pos));
+        float delay = UnityEngine.Random.Range(0.01f, 2.01f);
+        StartCoroutine(RandomMonTime(randommon, delay, ID, pos));
     }
 
 
-    IEnumerator RandomMonTime(GameObject whtchMon, float f, int iD, SpriteRenderer pos)
+    IEnumerator RandomMonTime(GameObject whtchMon, float delay, int iD, SpriteRenderer pos)
     {
-        yield return new WaitForSeconds(f);
-        var a = Instantiate(whtchMon, pos.gameObject.transform.position, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
-        a.GetComponent<MonHP>().id = iD;
+        yield return new WaitForSeconds(delay);
+        var monster = Instantiate(whtchMon, pos.gameObject.transform.position, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
+        monster.GetComponent<MonHP>().id = iD;
         // A monster that appears within 0.8 units of the player is removed at once. Otherwise a
         // red marker is shown at the spawn point.
-        if (Vector2.Distance(a.transform.position, eventhings.playerPos) <= 0.8f)
+        if (Vector2.Distance(monster.transform.position, eventhings.playerPos) <= 0.8f)
         {
             allMonster--;
-            Destroy(a);
+            Destroy(monster);
         }
         else
         {
