@@ -115,10 +115,10 @@ public class NormalGameLevel : MonoBehaviour
     {
         yield return new WaitForSeconds(3);
         eventhings.PlayerAllSpeed = 1;
-        MakeMonsss();
+        StartNextWave();
     }
 
-    void MakeMonsss()
+    void StartNextWave()
     {
         eventhings.PlayerAllSpeed = 1;
         // boci counts waves from 1. Once all waves have run, the stage is passed.
@@ -126,7 +126,7 @@ public class NormalGameLevel : MonoBehaviour
         if (boci < bociMax)
         {
             boci++;
-            StartCoroutine(MakemmCoroutine());
+            StartCoroutine(WaveCoroutine());
         }
         else
         {
@@ -137,7 +137,7 @@ public class NormalGameLevel : MonoBehaviour
 
     bool isClear;
     bool boClear;
-    IEnumerator MakemmCoroutine()
+    IEnumerator WaveCoroutine()
     {
         thisBOmaxCount = 0;
         boClear = false;
@@ -153,7 +153,7 @@ public class NormalGameLevel : MonoBehaviour
             // boci has already been incremented, so this reads the delay before the next wave
             // starts on a timer, even if the field is not yet cleared.
             yield return new WaitForSeconds(thisLevel.lv_bo[boci]);
-            MakeMonsss();
+            StartNextWave();
         }
 
     }
@@ -177,7 +177,7 @@ public class NormalGameLevel : MonoBehaviour
             thisBOmaxCount++;
             Vector3 pos = new Vector3(mon.x, mon.y);
             Instantiate(spine10_02, pos, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
-            StartCoroutine(MakeMonster03(mon));
+            StartCoroutine(SpawnMonster(mon));
         }
     }
 
@@ -186,17 +186,17 @@ public class NormalGameLevel : MonoBehaviour
         yield return new WaitForSeconds(time);
         Vector3 pos = new Vector3(mon.x, mon.y);
         Instantiate(spine10_02, pos, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
-        StartCoroutine(MakeMonster03(mon));
+        StartCoroutine(SpawnMonster(mon));
     }
 
 
-    IEnumerator MakeMonster03(MonsterPos mon)
+    IEnumerator SpawnMonster(MonsterPos mon)
     {
-        Vector3 mmpos = new Vector3(mon.x, mon.y);
+        Vector3 spawnPos = new Vector3(mon.x, mon.y);
         yield return new WaitForSeconds(eventhings.makeMonWaitTime);
         // MonID counts from 1, so it indexes MonS at MonID-1.
-        var GO = Instantiate(MonS[mon.MonID - 1], mmpos, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
-        GO.GetComponent<MonHP>().id = mon.MonID;
+        var monster = Instantiate(MonS[mon.MonID - 1], spawnPos, Quaternion.identity, eventhings.AllmonsterS_GameObject.transform);
+        monster.GetComponent<MonHP>().id = mon.MonID;
         // boClear stays false from a wave's start until one of its monsters has spawned, so an empty
         // field before that does not count as cleared.
         boClear = true;
@@ -235,7 +235,7 @@ public class NormalGameLevel : MonoBehaviour
             // This stops the pending timer for the next wave, so the next wave does not start
             // twice.
             StopAllCoroutines();
-            MakeMonsss();
+            StartNextWave();
         }
         else
         {
