@@ -74,7 +74,7 @@ public class FightCamera : MonoBehaviour
     /// </summary>
     internal void goforRotation(bool zhuan)
     {
-        f = 0;
+        shakePhase = 0;
         if (zhuan)
         {
             goRotation = true;
@@ -86,16 +86,16 @@ public class FightCamera : MonoBehaviour
 
         }
     }
-    private float f = 0f;
-    private float f2 = 2f;//摄像机最大角度
+    private float shakePhase = 0f;
+    private float shakeAngle = 2f;//摄像机最大角度
     void Update()
     {
         if (goRotation)
         {
-            f += 0.3f;
-            // PingPong(f, 2) - 1 rocks the camera between -1 and +1 degrees, moving 0.3 degrees
+            shakePhase += 0.3f;
+            // PingPong(shakePhase, 2) - 1 rocks the camera between -1 and +1 degrees, moving 0.3 degrees
             // per frame.
-            transform.rotation = Quaternion.Euler(0, 0, Mathf.PingPong(f, f2) - f2 / 2);
+            transform.rotation = Quaternion.Euler(0, 0, Mathf.PingPong(shakePhase, shakeAngle) - shakeAngle / 2);
         }//摄像机晃动
         // 方法2-----位置
         transform.position = new Vector3(eventhings.playerPos.x, eventhings.playerPos.y, -10);
