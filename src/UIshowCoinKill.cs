@@ -12,8 +12,8 @@ public class UIshowCoinKill : MonoBehaviour
 	public int monsterKills = 0;
 	public GameObject coinImage;
 	public GameObject killImage;
-	float f;
-	float r;
+	float coinSwing;
+	float killPulse;
 	bool killAnim;
 	bool coinAnim;
 	/// <summary>
@@ -64,21 +64,21 @@ public class UIshowCoinKill : MonoBehaviour
 		}
 	}
 	void Update(){
-		f += 3f;
-		r += 0.2f;
+		coinSwing += 3f;
+		killPulse += 0.2f;
 		if(coinAnim == true){
 			// Swings between -17.5 and +17.5 degrees.
-			coinImage.GetComponent<RectTransform>().rotation = Quaternion.Euler(0f, 0f, Mathf.PingPong(f, 35f) - 17.5f);
+			coinImage.GetComponent<RectTransform>().rotation = Quaternion.Euler(0f, 0f, Mathf.PingPong(coinSwing, 35f) - 17.5f);
 		}
 		
 		if(killAnim == true){
 			// x scale ranges 0.75 to 1.25 and y ranges 0.85 to 1.15.
-			killImage.GetComponent<RectTransform>().localScale = new Vector3(1f + (Mathf.PingPong(r, 5f) /10f-0.25f),1f + (Mathf.PingPong(r, 3f) /10f-0.15f),0f);
+			killImage.GetComponent<RectTransform>().localScale = new Vector3(1f + (Mathf.PingPong(killPulse, 5f) /10f-0.25f),1f + (Mathf.PingPong(killPulse, 3f) /10f-0.15f),0f);
 		}
 
 	}
 	void ToStop(){
-		f = 0f;
+		coinSwing = 0f;
 		killAnim = false;
 		coinAnim = false;
 		coinImage.GetComponent<RectTransform>().rotation = Quaternion.Euler(0f, 0f, 0f);
