@@ -54,12 +54,12 @@ public class JoyStick : MonoBehaviour, IDragHandler, IEndDragHandler, IInitializ
         childRectTrans.anchoredPosition = Vector2.zero;
         GetHV();
         //结束拖动时关闭遥感
-        Color aa = JoyAcolor;
-        Color bb = JoyBcolor;
+        Color backColor = JoyAcolor;
+        Color knobColor = JoyBcolor;
         // Alpha 0 hides the stick when released but keeps its colors for the next drag.
-        aa.a = bb.a = 0;
-        GetComponent<Image>().color = aa;
-        childRectTrans.gameObject.GetComponent<Image>().color = bb;
+        backColor.a = knobColor.a = 0;
+        GetComponent<Image>().color = backColor;
+        childRectTrans.gameObject.GetComponent<Image>().color = knobColor;
         meONDrag = false;
         gameObject.transform.parent.GetComponent<JoyStickback>().onT = false;
 
