@@ -54,13 +54,13 @@ public class LevelupForSkill : MonoBehaviour {
     }
     void moveUpUI ()
     {
-        RectTransform localPosition = uilevelupskill.GetComponent<RectTransform>();
-        localPosition.position = localPosition.position + new Vector3(0, 9f);
+        RectTransform rectTransform = uilevelupskill.GetComponent<RectTransform>();
+        rectTransform.position = rectTransform.position + new Vector3(0, 9f);
     }
     void moveDownUI()
     {
-        RectTransform localPosition = uilevelupskill.GetComponent<RectTransform>();
-        localPosition.position = localPosition.position + new Vector3(0, -9f);
+        RectTransform rectTransform = uilevelupskill.GetComponent<RectTransform>();
+        rectTransform.position = rectTransform.position + new Vector3(0, -9f);
     }
     void stopbutton()
     {
