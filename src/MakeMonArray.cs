@@ -17,18 +17,18 @@ public class MakeMonArray : MonoBehaviour
     public Image down;
     public Image left;
     public Image right;
-    int i;
+    int lastGroup;
     internal void MonsterPosS()
     {
-        int k;
+        int group;
         // Random.Range(1, 5) gives 1 to 4. The loop never repeats the previous group, while the
-        // first call can pick any group because i starts at 0.
+        // first call can pick any group because lastGroup starts at 0.
         do
         {
-            k = UnityEngine.Random.Range(1, 5);
-        } while (k == i);
-        i = k;
-        switch (k)
+            group = UnityEngine.Random.Range(1, 5);
+        } while (group == lastGroup);
+        lastGroup = group;
+        switch (group)
         {
             case 1:
                 ShowPos(shua1);
