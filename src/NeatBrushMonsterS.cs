@@ -29,16 +29,16 @@ public class NeatBrushMonsterS : MonoBehaviour
     /// </summary>
     internal void NeatBrushMons(ref long nowhp, long maxhp)
     {
-        GameObject goCircular;
+        GameObject nest;
         
         // startpos comes back as the return value; targetPos, the rotation and the pattern number
         // come back through the out parameters.
-        Vector2 startpos = RandomDirection(out Vector2 targetPos, out float euler, out int i3);
-        goCircular = Instantiate(RanNest(i3), startpos, Quaternion.Euler(0, 0, euler), eventhings.AllmonsterS_GameObject.transform);
+        Vector2 startpos = RandomDirection(out Vector2 targetPos, out float euler, out int pattern);
+        nest = Instantiate(RanNest(pattern), startpos, Quaternion.Euler(0, 0, euler), eventhings.AllmonsterS_GameObject.transform);
 
         // Set straight after Instantiate, before the nest's first Update, because
         // MonsterNest.Awake has already stored the spawn point as its start.
-        goCircular.GetComponent<MonsterNest>().targetPos = targetPos;
+        nest.GetComponent<MonsterNest>().targetPos = targetPos;
 
         GameObject mons;
         // About one nest in four gets mons01 and the rest get mons02; mons03 is never picked here.
@@ -50,7 +50,7 @@ public class NeatBrushMonsterS : MonoBehaviour
         {
             mons = mons02;
         }
-        foreach (Transform pos in goCircular.GetComponent<MonsterNest>().myPosS)
+        foreach (Transform pos in nest.GetComponent<MonsterNest>().myPosS)
         {
             // Monsters are children of their slots, so the nest's MonHP count sees them and they
             // move with the nest.
@@ -61,7 +61,7 @@ public class NeatBrushMonsterS : MonoBehaviour
     /// Pattern number of the previous call, so two calls in a row never use the same pattern.
     /// </summary>
     int last = 0;
-    Vector2 RandomDirection(out Vector2 targetPos, out float euler, out int i3)
+    Vector2 RandomDirection(out Vector2 targetPos, out float euler, out int pattern)
     {
         while (true)
         {
@@ -77,57 +77,57 @@ public class NeatBrushMonsterS : MonoBehaviour
                     // Patterns 1 to 4 are edge-to-edge sweeps; 2 and 4 rotate the nest by 90
                     // degrees for horizontal motion.
                     case 1:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
-                        targetPos = Updownleftright(i, out Vector3 vtarget);
-                        return vtarget;
+                        targetPos = Updownleftright(i, out Vector3 startPos);
+                        return startPos;
                     case 2:
-                        i3 = i;
+                        pattern = i;
                         euler = 90;
-                        targetPos = Updownleftright(i, out vtarget);
-                        return vtarget;
+                        targetPos = Updownleftright(i, out startPos);
+                        return startPos;
                     case 3:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
-                        targetPos = Updownleftright(i, out vtarget);
-                        return vtarget;
+                        targetPos = Updownleftright(i, out startPos);
+                        return startPos;
                     case 4:
-                        i3 = i;
+                        pattern = i;
                         euler = 90;
-                        targetPos = Updownleftright(i, out vtarget);
-                        return vtarget;
+                        targetPos = Updownleftright(i, out startPos);
+                        return startPos;
                     // Patterns 5 to 8 go between the posC points; 5 and 7 are one pair run in
                     // opposite directions, as are 6 and 8.
                     case 5:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
                         //目标点
                         targetPos = posC3.localPosition;
                         //返回起始点
                         return posC1.localPosition;
                     case 6:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
                         //目标点
                         targetPos = posC4.localPosition;
                         //返回起始点
                         return posC2.localPosition;
                     case 7:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
                         //目标点
                         targetPos = posC1.localPosition;
                         //返回起始点
                         return posC3.localPosition;
                     case 8:
-                        i3 = i;
+                        pattern = i;
                         euler = 0;
                         //目标点
                         targetPos = posC2.localPosition;
                         //返回起始点
                         return posC4.localPosition;
                     default:
-                        i3 = i;
+                        pattern = i;
                         Debug.LogError("程序出错");
                         targetPos = Vector2.zero;
                         euler = 0;
@@ -138,10 +138,10 @@ public class NeatBrushMonsterS : MonoBehaviour
 
     }
     /// <summary>
-    /// Returns the target point and passes the start point out through vtarget. Start and target
+    /// Returns the target point and passes the start point out through startPos. Start and target
     /// share one index ii, so each sweep crosses straight over to the opposite side.
     /// </summary>
-    Vector2 Updownleftright(int i, out Vector3 vtarget)
+    Vector2 Updownleftright(int i, out Vector3 startPos)
     {
         int ii;
         switch (i)
@@ -149,40 +149,40 @@ public class NeatBrushMonsterS : MonoBehaviour
             case 1:
                 //上下
                 ii = Random.Range(0, 4);
-                vtarget = posH[ii].position;
+                startPos = posH[ii].position;
                 return posB[ii].position;
             case 2:
                 //左右
                 ii = Random.Range(0, 4);
-                vtarget = posL[ii].position;
+                startPos = posL[ii].position;
                 return posR[ii].position;
 
             case 3:
                 //下上
                 ii = Random.Range(0, 4);
-                vtarget = posB[ii].position;
+                startPos = posB[ii].position;
                 return posH[ii].position;
 
             case 4:
                 //右左
                 ii = Random.Range(0, 4);
-                vtarget = posR[ii].position;
+                startPos = posR[ii].position;
                 return posL[ii].position;
 
 
             default:
                 Debug.Log("整齐刷怪出错");
-                vtarget = Vector2.zero;
+                startPos = Vector2.zero;
                 return Vector2.zero;
         }
     }
 
 
 
-    GameObject RanNest(int i3)
+    GameObject RanNest(int pattern)
     {
         // The posC patterns use only box or circular nests, each with a 50% chance.
-        if (i3 > 4)
+        if (pattern > 4)
         {
             if (Random.Range(0, 2) != 0)
             {
