@@ -128,10 +128,10 @@ public class UIGameOver : MonoBehaviour
 	{
 		// Players keep 10% of the coins earned in the run; 250 gives (int)25.0 = 25, and fractions
 		// are cut off.
-		float x3 = 0.1f;
+		float coinShare = 0.1f;
 		GameCoin.text = ZalviniaSystem.ShortFormat(PlayerPrefs.GetInt("金币"));
 		GameDiamonds.text = ZalviniaSystem.ShortFormat(PlayerPrefs.GetInt("钻石"));
-		levelcoin1.text = ((int)(eventhings.playerCoins * x3)).ToString();//击杀金币*10%
+		levelcoin1.text = ((int)(eventhings.playerCoins * coinShare)).ToString();//击杀金币*10%
 		settlementUI.SetActive(true);                           //结算UI显示
 		// Read before 击杀 is updated below, so this shows the best from earlier runs even when this
 		// run beats it.
@@ -142,7 +142,7 @@ public class UIGameOver : MonoBehaviour
 		// Base diamond and coin rewards are saved here once; the ad bonus in GGX3_Guanggao adds on
 		// top.
 		PlayerPrefs.SetInt("钻石", PlayerPrefs.GetInt("钻石") + GetDiamonds);//结算获得的钻石加入总钻石
-		PlayerPrefs.SetInt("金币", (int)(eventhings.playerCoins * x3) + PlayerPrefs.GetInt("金币"));
+		PlayerPrefs.SetInt("金币", (int)(eventhings.playerCoins * coinShare) + PlayerPrefs.GetInt("金币"));
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			Umeng.Analytics.Event("HB_2001", eventhings.playerkill.ToString());
@@ -244,10 +244,10 @@ public class UIGameOver : MonoBehaviour
 		{
 			Umeng.Analytics.Event("JS_Sbjb_001", GamepLevel._gamepLevel.gameEndlessLevel.ToString());
 		}
-		float x3 = 0.1f;
+		float coinShare = 0.1f;
 		// Together with the 10% already saved at settlement, this gives 3x in total: 250 coins
 		// give 25 + 50 = 75.
-		PlayerPrefs.SetInt("金币", PlayerPrefs.GetInt("金币") + (int)((eventhings.playerCoins * 2 * x3)));//结算倍率3
+		PlayerPrefs.SetInt("金币", PlayerPrefs.GetInt("金币") + (int)((eventhings.playerCoins * 2 * coinShare)));//结算倍率3
 		// Diamonds likewise end at 3x: GetDiamonds at settlement plus 2 * GetDiamonds here.
 		PlayerPrefs.SetInt("钻石", PlayerPrefs.GetInt("钻石") + GetDiamonds * 2);                    //结算获得的钻石翻倍（*2）加入总钻石
 		BlackButton();
