@@ -47,13 +47,13 @@ public class UI_Settlement : MonoBehaviour
     void GetDifference()                                                //获取奖品信息，进度条计算 或奖品宝箱动画处理
     {
         int giftlevel = levelstate.jiangli;                            //目前奖品
-        int ssslevel = nowlevel;                                    //当前关卡
+        int nextPrizeLevel = nowlevel;                                    //当前关卡
         // Walks forward until it finds a level whose jiangli is not zero. If no later level has a
         // reward, this loop never ends.
         while (giftlevel == 0)          //找下一个奖励
         {
-            ssslevel++;
-            giftlevel = txt_controller.GetLevelcheckpoint(ssslevel).jiangli;
+            nextPrizeLevel++;
+            giftlevel = txt_controller.GetLevelcheckpoint(nextPrizeLevel).jiangli;
         }
         giftNameText.text = txt_controller.GetRewardputong(giftlevel)[0].miaoshu;         //下个奖品名字
         if (txt_controller.GetRewardputong(giftlevel)[0].id < 2000)                        //下个奖品是小人
@@ -66,22 +66,22 @@ public class UI_Settlement : MonoBehaviour
         }
 
         int lastLevel = levelstate.jiangli;   //上一个奖品
-        int getSssslevel = nowlevel;         //这个的上一个关卡
+        int lastPrizeLevel = nowlevel;         //这个的上一个关卡
         // Walks backward to the last level that gave a prize. Reaching 0 forces lastLevel to 1,
         // which ends the loop, so level 0 counts as the start of the strip.
         do
         {
-            if (getSssslevel > 1)
+            if (lastPrizeLevel > 1)
             {
-                getSssslevel--;
-                lastLevel = txt_controller.GetLevelcheckpoint(getSssslevel).jiangli;
+                lastPrizeLevel--;
+                lastLevel = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
             }
-            else if (getSssslevel == 1)
+            else if (lastPrizeLevel == 1)
             {
-                lastLevel = txt_controller.GetLevelcheckpoint(getSssslevel).jiangli;
-                getSssslevel--;
+                lastLevel = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
+                lastPrizeLevel--;
             }
-            else if (getSssslevel == 0)
+            else if (lastPrizeLevel == 0)
             {
                 lastLevel = 1;
             }
@@ -89,7 +89,7 @@ public class UI_Settlement : MonoBehaviour
         } while (lastLevel == 0);
 
         float dangqianweizhi;
-        if (nowlevel == getSssslevel)   //当前关卡拿奖品了
+        if (nowlevel == lastPrizeLevel)   //当前关卡拿奖品了
         {
             dangqianweizhi = 0;
         }
@@ -97,12 +97,12 @@ public class UI_Settlement : MonoBehaviour
         {
             // Example: the last prize was at level 3, the next is at 8, and the level just cleared
             // is 5. The bar starts at (5-1-3)/(8-3) = 0.2.
-            dangqianweizhi = ((nowlevel - 1) - getSssslevel) / ((ssslevel - getSssslevel) + 0f);
+            dangqianweizhi = ((nowlevel - 1) - lastPrizeLevel) / ((nextPrizeLevel - lastPrizeLevel) + 0f);
         }
 
         // Continuing the example, the target is (5-3)/5 = 0.4. The +0f keeps the division in
         // floating point.
-        float gotoweizhi = (nowlevel - 0f - getSssslevel) / ((ssslevel - getSssslevel) + 0f);
+        float gotoweizhi = (nowlevel - 0f - lastPrizeLevel) / ((nextPrizeLevel - lastPrizeLevel) + 0f);
 
         giftJinduTiao.localScale = new Vector2(dangqianweizhi, 1f);
 
@@ -125,8 +125,8 @@ public class UI_Settlement : MonoBehaviour
             }
             giftJinduTiao.localScale = new Vector2(dangqianweizhi, 1f);
             yield return new WaitForSeconds(0.01f);
-            int intpush = (int)(dangqianweizhi * 100);
-            percentageText.text = intpush.ToString() + "%";
+            int percent = (int)(dangqianweizhi * 100);
+            percentageText.text = percent.ToString() + "%";
         }
 
         // The reward is granted only after the bar animation. Values 1..1999 spawn a character
@@ -177,12 +177,12 @@ public class UI_Settlement : MonoBehaviour
         }
         // The effect paths depend on the exact names of the instantiated canvas objects, including
         // the "(Clone)" suffix.
-        string localType = "Canvas-UIMain/Settlement-image(Clone)/jiedian2_money/";
-        VFXUtil.PlayStar(localType + "Gold_Image_txt", "Canvas-UIMain/Gold&Diamonds(Clone)/Gold-Image/Image", 1f, 6.3f);
+        string panelPath = "Canvas-UIMain/Settlement-image(Clone)/jiedian2_money/";
+        VFXUtil.PlayStar(panelPath + "Gold_Image_txt", "Canvas-UIMain/Gold&Diamonds(Clone)/Gold-Image/Image", 1f, 6.3f);
 
         if (levelstate.diamond != 0)
         {
-            VFXUtil.PlayJewel(localType + "Diamonds_Image_txt", "Canvas-UIMain/Gold&Diamonds(Clone)/Diamonds-Image/Image", 1f, 6.3f);
+            VFXUtil.PlayJewel(panelPath + "Diamonds_Image_txt", "Canvas-UIMain/Gold&Diamonds(Clone)/Diamonds-Image/Image", 1f, 6.3f);
         }
 
         UiMainNormal._uiMain.UI_level_Image.GetComponent<Uistat_levelNormal>().ShowEndAnim();
