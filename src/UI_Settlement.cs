@@ -133,13 +133,13 @@ public class UI_Settlement : MonoBehaviour
         // reward, and 2001 or 4001 open the box.
         if (levelstate.jiangli > 0 & levelstate.jiangli < 2000)            //掉小人
         {
-            (Instantiate(Resources.Load<GameObject>("Prefab/Snack/RewardBug"), UiMainNormal._uiMain.transform) as GameObject).GetComponent<RewardBugController>().Init(levelstate.jiangli);
+            Instantiate(Resources.Load<GameObject>("Prefab/Snack/RewardBug"), UiMainNormal._uiMain.transform).GetComponent<RewardBugController>().Init(levelstate.jiangli);
         }
         else if (levelstate.jiangli == 2001 | levelstate.jiangli == 4001)  //掉箱子
         {
             boxSpine.GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.AddAnimation(0, "open", false, 0);
             yield return new WaitForSeconds(0.2f);
-            (Instantiate(Resources.Load<GameObject>("Prefab/Snack/RewardMore"), UiMainNormal._uiMain.transform) as GameObject).GetComponent<RewardMoreController>().Init(levelstate.jiangli);
+            Instantiate(Resources.Load<GameObject>("Prefab/Snack/RewardMore"), UiMainNormal._uiMain.transform).GetComponent<RewardMoreController>().Init(levelstate.jiangli);
         }
         // The continue button only starts listening after the animation and reward, so the level
         // cannot be left partway through.
