@@ -247,10 +247,10 @@ public class UIstat : MonoBehaviour
         rectTransform = allbutton.GetComponent<RectTransform>();
         rectTransform.position += Vector3.down * 10;
         buttonAll();
-        SkeletonGraphic s = logoimage.GetComponent<SkeletonGraphic>();
+        SkeletonGraphic logoSkeleton = logoimage.GetComponent<SkeletonGraphic>();
         // Takes 0.06 alpha off each tick. Colour arithmetic doesn't clamp, so extra ticks could
         // push alpha below zero.
-        s.color -= new Color(0, 0, 0, 1 / 4f * 0.24f);
+        logoSkeleton.color -= new Color(0, 0, 0, 1 / 4f * 0.24f);
 
     }
 
