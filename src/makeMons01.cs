@@ -10,9 +10,9 @@ public class makeMons01 : MonoBehaviour
         // at the root as well as at each child.
         MyPosS = GetComponentsInChildren<Transform>();
 
-        foreach (var monser in MyPosS)
+        foreach (var pos in MyPosS)
         {
-            Instantiate(monster01, monser.position,Quaternion.identity,eventhings.AllmonsterS_GameObject.transform);
+            Instantiate(monster01, pos.position,Quaternion.identity,eventhings.AllmonsterS_GameObject.transform);
         }
 
         // The spawner removes itself once its monsters exist; they are parented elsewhere and
