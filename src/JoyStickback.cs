@@ -46,11 +46,11 @@ public class JoyStickback : MonoBehaviour, IDragHandler, IEndDragHandler
         {
             // Three chasing steps per tick, each scaled by joyMoveControl; zero leaves the stick
             // in place.
-            joystick.transform.position = Vector2.Lerp(joystick.transform.position, (Vector2)DragPosSIQU(DragPos), 0.2f * eventhings.joyMoveControl);
+            joystick.transform.position = Vector2.Lerp(joystick.transform.position, DragPosSIQU(DragPos), 0.2f * eventhings.joyMoveControl);
 
-            joystick.transform.position = Vector2.MoveTowards(joystick.transform.position, (Vector2)DragPosSIQU(DragPos), eventhings.JoyMove * eventhings.joyMoveControl);
+            joystick.transform.position = Vector2.MoveTowards(joystick.transform.position, DragPosSIQU(DragPos), eventhings.JoyMove * eventhings.joyMoveControl);
 
-            joystick.transform.position = Vector2.Lerp(joystick.transform.position, (Vector2)DragPosSIQU(DragPos), 0.1f * eventhings.joyMoveControl);
+            joystick.transform.position = Vector2.Lerp(joystick.transform.position, DragPosSIQU(DragPos), 0.1f * eventhings.joyMoveControl);
 
         }
     }
