@@ -243,9 +243,7 @@ public class UIstat : MonoBehaviour
     private void movebutton()
     {
 
-        RectTransform rectTransform;
-        rectTransform = allbutton.GetComponent<RectTransform>();
-        rectTransform.position += Vector3.down * 10;
+        allbutton.GetComponent<RectTransform>().position += Vector3.down * 10;
         buttonAll();
         SkeletonGraphic logoSkeleton = logoimage.GetComponent<SkeletonGraphic>();
         // Takes 0.06 alpha off each tick. Colour arithmetic doesn't clamp, so extra ticks could
@@ -327,9 +325,7 @@ public class UIstat : MonoBehaviour
     /// </summary>
     internal void UIreduction()
     {
-        RectTransform rectTransform;
-        rectTransform = allbutton.GetComponent<RectTransform>();
-        rectTransform.position = uiPosition.position;
+        allbutton.GetComponent<RectTransform>().position = uiPosition.position;
 
         logoimage.GetComponent<SkeletonGraphic>().color = Color.white;
         ShowCoinVitalityTxtvitality();
