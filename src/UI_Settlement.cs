@@ -46,47 +46,47 @@ public class UI_Settlement : MonoBehaviour
     }
     void GetDifference()                                                //获取奖品信息，进度条计算 或奖品宝箱动画处理
     {
-        int giftlevel = levelstate.jiangli;                            //目前奖品
+        int nextGift = levelstate.jiangli;                            //目前奖品
         int nextPrizeLevel = nowlevel;                                    //当前关卡
         // Walks forward until it finds a level whose jiangli is not zero. If no later level has a
         // reward, this loop never ends.
-        while (giftlevel == 0)          //找下一个奖励
+        while (nextGift == 0)          //找下一个奖励
         {
             nextPrizeLevel++;
-            giftlevel = txt_controller.GetLevelcheckpoint(nextPrizeLevel).jiangli;
+            nextGift = txt_controller.GetLevelcheckpoint(nextPrizeLevel).jiangli;
         }
-        giftNameText.text = txt_controller.GetRewardputong(giftlevel)[0].miaoshu;         //下个奖品名字
-        if (txt_controller.GetRewardputong(giftlevel)[0].id < 2000)                        //下个奖品是小人
+        giftNameText.text = txt_controller.GetRewardputong(nextGift)[0].miaoshu;         //下个奖品名字
+        if (txt_controller.GetRewardputong(nextGift)[0].id < 2000)                        //下个奖品是小人
         {
-            GoShowGift(txt_controller.GetRewardputong(giftlevel)[0].heroID);
+            GoShowGift(txt_controller.GetRewardputong(nextGift)[0].heroID);
         }
-        else if (txt_controller.GetRewardputong(giftlevel)[0].id == 2001 | txt_controller.GetRewardputong(giftlevel)[0].id == 4001)   //下个奖品是箱子
+        else if (txt_controller.GetRewardputong(nextGift)[0].id == 2001 | txt_controller.GetRewardputong(nextGift)[0].id == 4001)   //下个奖品是箱子
         {
             boxSpine.SetActive(true);
         }
 
-        int lastLevel = levelstate.jiangli;   //上一个奖品
+        int lastGift = levelstate.jiangli;   //上一个奖品
         int lastPrizeLevel = nowlevel;         //这个的上一个关卡
-        // Walks backward to the last level that gave a prize. Reaching 0 forces lastLevel to 1,
+        // Walks backward to the last level that gave a prize. Reaching 0 forces lastGift to 1,
         // which ends the loop, so level 0 counts as the start of the strip.
         do
         {
             if (lastPrizeLevel > 1)
             {
                 lastPrizeLevel--;
-                lastLevel = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
+                lastGift = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
             }
             else if (lastPrizeLevel == 1)
             {
-                lastLevel = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
+                lastGift = txt_controller.GetLevelcheckpoint(lastPrizeLevel).jiangli;
                 lastPrizeLevel--;
             }
             else if (lastPrizeLevel == 0)
             {
-                lastLevel = 1;
+                lastGift = 1;
             }
 
-        } while (lastLevel == 0);
+        } while (lastGift == 0);
 
         float dangqianweizhi;
         if (nowlevel == lastPrizeLevel)   //当前关卡拿奖品了
