@@ -109,8 +109,8 @@ public class GamepLevel : MonoBehaviour
         int coun = 15;
         foreach (var item in posS)
         {
-            int d = Random.Range(0, 2);
-            if (coun >= 15 || d != 0)
+            int roll = Random.Range(0, 2);
+            if (coun >= 15 || roll != 0)
             {
                 break;
             }
