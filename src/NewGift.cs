@@ -244,13 +244,7 @@ public class NewGift : MonoBehaviour {
         text_Getcoin.transform.GetChild(0).GetComponent<Text>().text = "Get " + (signNum * 3).ToString() + " coins";
         text_Getcoin.gameObject.SetActive(true);
         text_Getcoin.transform.GetChild(0).transform.localScale = new Vector3(1, 1, 1);
-        StartCoroutine(HideGetcoin());
-    }
-
-    private IEnumerator HideGetcoin()
-    {
-        yield return new WaitForSeconds(1f);
-        text_Getcoin.gameObject.SetActive(false);
+        StartCoroutine(BugDisplay.DelayTime(1f, () => text_Getcoin.gameObject.SetActive(false)));
     }
     #endregion
 
